@@ -646,7 +646,7 @@ public class AI : MonoBehaviour
     /// </summary>
     public void AdjustTheCPUAIToTheLevel(int level)
     {
-        if (Singleton<Blackboard>.Instance.gameMode != Blackboard.GameMode.FreePlay)
+        if (Singleton<Blackboard>.Instance.gameMode != Blackboard.GameMode.Friendly)
             level++;
 
         if (level > 9)
@@ -713,7 +713,7 @@ public class AI : MonoBehaviour
 
         // FreePlay uses the user's level as the key, without the +1 that AdjustTheCPUAIToTheLevel
         // applies.
-        if (Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.FreePlay)
+        if (Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.Friendly)
         {
             speedVelocity = (float)Singleton<Blackboard>.Instance.aiValues["SPEED"][Singleton<Blackboard>.Instance.userLevel.ToString()];
             jumpVelocity = (float)Singleton<Blackboard>.Instance.aiValues["JUMP"][Singleton<Blackboard>.Instance.userLevel.ToString()];
@@ -1236,11 +1236,11 @@ public class AI : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        if (GameManager.Instance.gameState == GameManager.Game.PlayingMode)
+        if (GameManager.Instance.gameState == GameManager.Game.Running)
         {
             if (GameManager.Instance.matchState == GameManager.Match.Playing || GameManager.Instance.matchState == GameManager.Match.SuddenDeath)
             {
-                if (previousMatchState == GameManager.Match.Intro)
+                if (previousMatchState == GameManager.Match.Starting)
                 {
                     ResetPowerUpConditions();
                     ResetTimeTheUserHasBeenTooFarTimer();
@@ -1740,7 +1740,7 @@ public class AI : MonoBehaviour
     /// </summary>
     PlayerStrategies Strategy()
     {
-        if (GameManager.Instance.gameState == GameManager.Game.PlayingMode)
+        if (GameManager.Instance.gameState == GameManager.Game.Running)
         {
             if (IsUnderAsideEffect())
             {

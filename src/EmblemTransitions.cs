@@ -61,7 +61,7 @@ public class EmblemTransitions : MonoBehaviour
 		GetComponent<TweenPosition>().PlayForward();
 		GetComponent<TweenScale>().PlayForward();
 		
-		if(Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.Exhibition)
+		if(Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.Friendly)
 		{
 			transform.FindChild("Emblem Menu/Emblem").GetComponent<UIButton>().enabled = true;;
 		}

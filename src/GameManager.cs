@@ -586,7 +586,7 @@ public class GameManager : MonoBehaviour
         playerUserController = player.GetComponent<PlayerController>();
 
         //set sides
-		if (cpuPlayerAI.playerPosition == AI.Position.Left) 
+		if (cpuPlayerAI.playerPosition == GameManager.SidePositions.Left) 
 		{
 			leftPlayer = enemy;
 			cpuPosition = "left";
@@ -1473,7 +1473,7 @@ public class GameManager : MonoBehaviour
 		if (timeLeft <= 0 && cpuScore == userScore) 
 		{
 			if ( Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.Survival || 
-			    (Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.Tournament && CompetitionManager.Instance.CurrentTournament.CurrentPhase != Phase.Group) ||
+			    (Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.Tournament && CompetitionManager.Instance.CurrentTournament.CurrentPhase != Phase.GroupStage) ||
                 Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.TeamChallenge) 
 			{
 				timeLeft = 0;

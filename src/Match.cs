@@ -170,7 +170,7 @@ public class Match{
 		if (Blackboard.Instance.gameMode == Blackboard.GameMode.League) {
 			score = TweakTheSimulationForTheLeague (ref allowTie);
 		} else if (Blackboard.Instance.gameMode == Blackboard.GameMode.Tournament) {
-			if (CompetitionManager.Instance.CurrentTournament.CurrentPhase == Phase.Group) {
+			if (CompetitionManager.Instance.CurrentTournament.CurrentPhase == Phase.GroupStage) {
 				score = TweakTheSimulationForTheLeagueInGroupStage ();
 				allowTie = false;
 			} else if (CompetitionManager.Instance.CurrentTournament.CurrentPhase == Phase.RoundOf16 || 

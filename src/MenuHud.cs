@@ -6,6 +6,7 @@ public class MenuHud : MonoBehaviour {
 	
 	public Stack menuStack;
 	public MenuTypes selectedMenu;
+	public DeviceType device;
 	
 	public GameObject splashMenu;
 	public GameObject mainMenu;
@@ -194,7 +195,7 @@ public class MenuHud : MonoBehaviour {
 					
 			//El usuario aun sigue en la pantalla de puntajes del mini torneo de la fase de grupos.
 			if( ( (CompetitionManager.Instance.CurrentTournament.CurrentPhase == Phase.Ended) ||
-				 ( (CompetitionManager.Instance.CurrentTournament.CurrentPhase == Phase.Groups) && (CompetitionManager.Instance.CurrentTournament.Groups[0].CurrentStage == 3) && (CompetitionManager.Instance.CurrentTournament.PlayerTeamStillContinueInTournamentAfterGroupPhase() == false) ) ) ) {
+				 ( (CompetitionManager.Instance.CurrentTournament.CurrentPhase == Phase.GroupStage) && (CompetitionManager.Instance.CurrentTournament.Groups[0].CurrentStage == 3) && (CompetitionManager.Instance.CurrentTournament.PlayerTeamStillContinueInTournamentAfterGroupPhase() == false) ) ) ) {
 
 				PushScreensForEndTournament();
 			}//El usuario ha avanzado a octavos de final.
@@ -222,7 +223,7 @@ public class MenuHud : MonoBehaviour {
 				MenuManager.Instance.TriggerOnMenuChanged(currentMenu.name);
 				
 			}//El usuario aun sigue en la pantalla de puntajes del mini torneo de la fase de grupos.
-			else if( (CompetitionManager.Instance.CurrentTournament.CurrentPhase == Phase.Groups) ) {
+			else if( (CompetitionManager.Instance.CurrentTournament.CurrentPhase == Phase.GroupStage) ) {
 				
 				PushToStackActivating(splashMenu);
 				splashMenu.transform.localPosition = new Vector3( worldUnitsDisplayWidth , 0 , 0);
@@ -422,7 +423,7 @@ public class MenuHud : MonoBehaviour {
 				}
 			}else if( Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.Tournament) {
 				//Check if we are on the group stage of the tournament
-				if( CompetitionManager.Instance.CurrentTournament.CurrentPhase == Phase.Groups ) {
+				if( CompetitionManager.Instance.CurrentTournament.CurrentPhase == Phase.GroupStage ) {
 					Singleton<SingletonAnalyticsManager>.Instance.GoogleAnalyticsSendScreen("Tournament Previous League Menu");	
 				}
 			}
@@ -491,7 +492,7 @@ public class MenuHud : MonoBehaviour {
 		PushToStackActivating(tournamentTableMenu);
 		tournamentTableMenu.transform.localPosition = new Vector3( worldUnitsDisplayWidth , 0 , 0);
 		
-		if( (CompetitionManager.Instance.CurrentTournament.Type != TournamentType.Mini) && 
+		if( (CompetitionManager.Instance.CurrentTournament.Type != TournamentType.Light) && 
 	       (CompetitionManager.Instance.CurrentTournament.CurrentPhase == Phase.Ended) &&
 	       (CompetitionManager.Instance.CurrentTournament.TheUserGotThroughTheGroupStage() == false) ) {
 			PushToStackActivating(tournamentPreviousLeagueMenu);
@@ -664,7 +665,7 @@ public class MenuHud : MonoBehaviour {
 			
 			// With no tournament, or past the groups, the playoff ranking is shown.
 			if( (CompetitionManager.Instance.CurrentTournament != null) && 
-				(CompetitionManager.Instance.CurrentTournament.CurrentPhase == Phase.Groups) ) {
+				(CompetitionManager.Instance.CurrentTournament.CurrentPhase == Phase.GroupStage) ) {
 				PushToStackActivating(rankingCupGroupsMenu);
 			}
 			else {

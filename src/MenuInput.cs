@@ -52,7 +52,7 @@ public class MenuInput : MonoBehaviour
 	void OnApplicationPause(bool pauseStatus)
     {
 		// pauseStatus == true means App in background
-		if (pauseStatus == true && GameManager.Instance != null && GameManager.Instance.gameState == GameManager.Game.Start)
+		if (pauseStatus == true && GameManager.Instance != null && GameManager.Instance.gameState == GameManager.Game.Running)
         {
 			GameManager.Instance.PauseButtonPressed ();
 		}
@@ -95,7 +95,7 @@ public class MenuInput : MonoBehaviour
 				Blackboard.Instance.sceneToLoad = Blackboard.Scene.Menu;
 				GameManager.Instance.LoadPause(true);
 				
-				if(Blackboard.Instance.gameMode == Blackboard.GameMode.Tournament || Blackboard.Instance.gameMode == Blackboard.GameMode.League || Blackboard.Instance.gameMode == Blackboard.GameMode.Survival || Blackboard.Instance.gameMode == Blackboard.GameMode.Quick || Blackboard.Instance.gameMode == Blackboard.GameMode.TeamChallenge)
+				if(Blackboard.Instance.gameMode == Blackboard.GameMode.Tournament || Blackboard.Instance.gameMode == Blackboard.GameMode.League || Blackboard.Instance.gameMode == Blackboard.GameMode.Survival || Blackboard.Instance.gameMode == Blackboard.GameMode.Friendly || Blackboard.Instance.gameMode == Blackboard.GameMode.TeamChallenge)
 				{
 					// Leaving a scored mode counts as a 0–10 loss; both stores are set so they
 					// agree.

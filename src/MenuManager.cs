@@ -1860,7 +1860,7 @@ public class MenuManager : MonoBehaviour
 		if (tournamentList[Blackboard.Instance.selectedTournament].matches == 8)
 		{
 			//simple
-			CompetitionManager.Instance.CreateTournament(TournamentType.Simple, CompetitionManager.Instance.GetTeamWithID(selectedTeam));
+			CompetitionManager.Instance.CreateTournament(TournamentType.Light, CompetitionManager.Instance.GetTeamWithID(selectedTeam));
 		}
 		else if (tournamentList[Blackboard.Instance.selectedTournament].matches == 16)
 		{

@@ -11,7 +11,7 @@ public class OnlineComponent : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-		if(Blackboard.Instance.gameType == Blackboard.GameType.OFFLINE)
+		if(Blackboard.Instance.gameType == Blackboard.GameType.Offline)
         {
 			Destroy(this);
 		}

@@ -467,7 +467,7 @@ public class PlayerController : MonoBehaviour {
 	void Update () {
 		
 		// Gestor del comportamiento del personaje
-		if(GameManager.Instance.gameState == GameManager.Game.Playing) 
+		if(GameManager.Instance.gameState == GameManager.Game.Running) 
 		{
 			
 			// Primera vez
@@ -827,7 +827,7 @@ public class PlayerController : MonoBehaviour {
             (GameManager.Instance.userPowerUpState == GameManager.PowerUpStates.Ready ||
              GameManager.Instance.userPowerUpState == GameManager.PowerUpStates.Ended))
         {
-            if (GameManager.Instance.gameState == GameManager.Game.Playing)
+            if (GameManager.Instance.gameState == GameManager.Game.Running)
             {
                 stateInfo = playerGrabbedAnimator.GetCurrentAnimatorStateInfo(0);
 

@@ -300,7 +300,7 @@ public class PowerUpTypeD : PowerUpFX
         if (powerUpFade.color.a != 0f)
             powerUpFade.color = new Color(powerUpFade.color.r, powerUpFade.color.g, powerUpFade.color.b, 0f);
 
-        if (kindOfParticles == KindOfParticles.Light && !powerUpSprite.enabled)
+        if (kindOfParticles == KindOfParticles.MadeWithASprite && !powerUpSprite.enabled)
             powerUpSprite.enabled = true;
     }
 

@@ -195,7 +195,7 @@ public class TeamChallengePodiumMenuController : MonoBehaviour {
 	    Singleton<Blackboard>.Instance.userPlayerSelectedTeam = Singleton<Blackboard>.Instance.playerTag;
 	    // Every dictionary holding the tag is scanned with no early exit, so if there are several
 	    // matches the last one sets the stored team index.
-	    for (int i = 0; i < Singleton<Blackboard>.Instance.teamsDictionary.Count; i++)
+	    for (int i = 0; i < Singleton<Blackboard>.Instance.teamsDictionary.Length; i++)
 	    {
 	        string teamName;
 	        if (Singleton<Blackboard>.Instance.teamsDictionary[i].TryGetValue(Singleton<Blackboard>.Instance.playerTag, out teamName))
@@ -221,7 +221,7 @@ public class TeamChallengePodiumMenuController : MonoBehaviour {
 	/// </summary>
 	private string GetTeamNameWithTag(string tag)           
 	{
-		for(int i = 0; i < Singleton<Blackboard>.Instance.teamsDictionary.Count; i++)
+		for(int i = 0; i < Singleton<Blackboard>.Instance.teamsDictionary.Length; i++)
         {
             string teamName;
             if(Singleton<Blackboard>.Instance.teamsDictionary[i].TryGetValue(tag, out teamName))

@@ -82,7 +82,7 @@ public class TeamChallengeScoreMenuController : MonoBehaviour {
         }
 
         //Team for oponent name
-        for (int i = 0; i < Singleton<Blackboard>.Instance.teamsDictionary.Count; i++)
+        for (int i = 0; i < Singleton<Blackboard>.Instance.teamsDictionary.Length; i++)
         {
             string teamName;
             if (Singleton<Blackboard>.Instance.teamsDictionary[i].TryGetValue(Singleton<Blackboard>.Instance.cpuPlayerSelectedTeam, out teamName))

@@ -56,7 +56,7 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            Component c = (Component)Activator.CreateInstance(type);
+            Component c = (Component)Activator.CreateInstance(type, true);
             c.owner = this;
             components.Add(c);
             Engine.Added(c);

@@ -1,0 +1,97 @@
+// The host's commands, as the Unity player with NGUI would deliver them; the tests use them too.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+public static class Player
+{
+    /// <summary>Splits a command line into words; "double quotes" keep a name with spaces whole.</summary>
+    public static string[] Split(string line)
+    {
+        List<string> words = new List<string>();
+        StringBuilder word = null;
+        bool quoted = false;
+        foreach (char ch in line)
+        {
+            if (ch == '"') { quoted = !quoted; word = word ?? new StringBuilder(); continue; }
+            if (char.IsWhiteSpace(ch) && !quoted) { if (word != null) words.Add(word.ToString()); word = null; continue; }
+            (word = word ?? new StringBuilder()).Append(ch);
+        }
+        if (word != null) words.Add(word.ToString());
+        return words.ToArray();
+    }
+
+    /// <summary>The active object with that name, or whose path from the root ends with that path.</summary>
+    public static GameObject Find(string name)
+    {
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+            if (!t.gameObject.isPlaceholder && (t.name == name || Path(t).EndsWith("/" + name))) return t.gameObject;
+        return null;
+    }
+
+    public static string Path(Transform t)
+    {
+        return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+    }
+
+    /// <summary>Press and release: OnPress(true), OnPress(false), OnClick, as NGUI's UICamera sends them.
+    /// "Type.Method" calls that public handler on the live component; else an OnGUI button with that label.</summary>
+    public static void Tap(string name)
+    {
+        GameObject go = Find(name);
+        if (go != null)
+        {
+            UICamera.currentTouch.current = go;
+            go.SendMessage("OnPress", true);
+            go.SendMessage("OnPress", false);
+            go.SendMessage("OnClick");
+        }
+        else if (!CallHandler(name))
+            GUI.pressedLabel = name;
+        Engine.Frame();
+    }
+
+    static bool CallHandler(string name)
+    {
+        int dot = name.LastIndexOf('.');
+        if (dot < 0) return false;
+        string type = name.Substring(0, dot), method = name.Substring(dot + 1);
+        Component target = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == type);
+        if (target == null) return false;
+        target.GetType().GetMethod(method, Type.EmptyTypes).Invoke(target, null);
+        return true;
+    }
+
+    /// <summary>Hold (true) or let go (false) of a button.</summary>
+    public static void Press(string name, bool pressed)
+    {
+        GameObject go = Find(name);
+        if (go == null) { Console.Error.WriteLine("no active object " + name); return; }
+        UICamera.currentTouch.current = go;
+        go.SendMessage("OnPress", pressed);
+        Engine.Frame();
+    }
+
+    /// <summary>The physics engine reports that A touched B.</summary>
+    public static void Touch(string a, string b)
+    {
+        GameObject first = Find(a), second = Find(b);
+        if (first == null || second == null) { Console.Error.WriteLine("no active object " + (first == null ? a : b)); return; }
+        Engine.Contact(first, second, "Enter");
+        Engine.Frame();
+    }
+
+    public static void Wait(float seconds) { Engine.Run(seconds); }
+
+    /// <summary>The screen as text: the scene, then each active label's path and text.</summary>
+    public static string Show()
+    {
+        StringBuilder screen = new StringBuilder("scene: " + Application.loadedLevelName + "\n");
+        foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
+            if (!label.gameObject.isPlaceholder && label.enabled && !string.IsNullOrEmpty(label.text))
+                screen.Append(Path(label.transform)).Append(": ").Append(label.text.Replace("\n", " ")).Append('\n');
+        return screen.ToString();
+    }
+}

@@ -1,0 +1,32 @@
+// The start: plays the Unity player's part. It loads "Menu Scene" and reads commands from standard input.
+using System;
+using UnityEngine;
+
+static class Program
+{
+    static void Main()
+    {
+        Scenes.Register();
+        Engine.LoadScene("Menu Scene");
+        Engine.Frame();
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            string[] words = Player.Split(line.Trim());
+            if (words.Length == 0) continue;
+            string arg = words.Length > 1 ? words[1] : "";
+            switch (words[0])
+            {
+                case "tap": Player.Tap(arg); break;
+                case "press": Player.Press(arg, true); break;
+                case "release": Player.Press(arg, false); break;
+                case "touch": Player.Touch(arg, words.Length > 2 ? words[2] : ""); break;
+                case "wait": Player.Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
+                case "show": Console.Write(Player.Show()); break;
+                case "quit": Engine.ApplicationQuit(); return;
+                default: Console.Error.WriteLine("unknown command: " + words[0]); break;
+            }
+        }
+        Engine.ApplicationQuit();
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Result of the last SingletonInternetManager connection check.
+/// </summary>
+public enum InternetStatus {
+	Offline,
+	Online,
+}

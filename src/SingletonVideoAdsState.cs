@@ -1,0 +1,10 @@
+/// <summary>
+/// Outcome of a rewarded video request.
+/// </summary>
+public enum SingletonVideoAdsState {
+	Watched,
+	NotLoaded,
+	CancelledByUser,
+	Error,
+	ReachedLimitsPerDay,
+}

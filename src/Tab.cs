@@ -1,0 +1,9 @@
+/// <summary>
+/// Tabs of the shop panel.
+/// </summary>
+public enum Tab {
+	None,
+	Coins,
+	Gems,
+	Free,
+}
