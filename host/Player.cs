@@ -43,7 +43,7 @@ public static class Player
         GameObject go = Find(name);
         if (go != null)
         {
-            UICamera.currentTouch.current = go;
+            UICamera.currentTouch = new UICamera.MouseOrTouch { current = go };
             go.SendMessage("OnPress", true);
             go.SendMessage("OnPress", false);
             go.SendMessage("OnClick");
@@ -69,8 +69,19 @@ public static class Player
     {
         GameObject go = Find(name);
         if (go == null) { Console.Error.WriteLine("no active object " + name); return; }
-        UICamera.currentTouch.current = go;
+        UICamera.currentTouch = new UICamera.MouseOrTouch { current = go };
         go.SendMessage("OnPress", pressed);
+        Engine.Frame();
+    }
+
+    /// <summary>Types the text into the input NAME and submits it, as NGUI's UIInput does on Enter.</summary>
+    public static void Write(string name, string text)
+    {
+        GameObject go = Find(name);
+        UIInput input = go == null ? null : go.GetComponent<UIInput>();
+        if (input == null) { Console.Error.WriteLine("no active input " + name); return; }
+        input.value = text;
+        EventDelegate.Execute(input.onSubmit);
         Engine.Frame();
     }
 

@@ -20,6 +20,7 @@ static class Program
                 case "tap": Player.Tap(arg); break;
                 case "press": Player.Press(arg, true); break;
                 case "release": Player.Press(arg, false); break;
+                case "type": Player.Write(arg, words.Length > 2 ? words[2] : ""); break;
                 case "touch": Player.Touch(arg, words.Length > 2 ? words[2] : ""); break;
                 case "wait": Player.Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
                 case "show": Console.Write(Player.Show()); break;

@@ -128,10 +128,12 @@ public class CompetitionManager
 			return false;
 		}
         
-		// Returns true only when the league has ended, and only then is it saved.
+		// True when a stage was played; the league is then saved.
 		leagueEnded = CurrentLeague.Simulate(playerMatch);
-		// Invoked without a null check, so a handler must be subscribed before this is called.
-		OnLeagueSimulated();
+		if(OnLeagueSimulated != null)
+		{
+			OnLeagueSimulated();
+		}
 
         if(leagueEnded)
         {

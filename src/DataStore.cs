@@ -11,11 +11,14 @@ public class DataStore<T>
 	}
 
 	/// <summary>
-	/// Gives default (null for classes) when nothing is stored under name.
+	/// Reads the local copy, else the default shipped in Resources under the same name; gives default
+	/// (null for classes) when there is neither.
 	/// </summary>
 	public T Retrieve(string name)
 	{
-		return RetrieveDirecltyFormTextFile(DataUtils.Retrieve(name));
+		string json = DataUtils.Retrieve(name);
+		UnityEngine.TextAsset shipped = json == null ? UnityEngine.Resources.Load<UnityEngine.TextAsset>(name) : null;
+		return RetrieveDirecltyFormTextFile(shipped != null ? shipped.text : json);
 	}
 
 	/// <summary>

@@ -734,7 +734,7 @@ public class GameManager : MonoBehaviour
 	
 	private void MatchDidStart()
 	{               
-		Singleton<SingletonTutorial>.Instance.ShowTutorial(true);
+		Singleton<SingletonTutorial>.Instance.ShowTutorial(false);
 		playerUserController.ResetPlayer();
 		cpuPlayerAI.ResetPlayer();
 	}
@@ -1231,6 +1231,7 @@ public class GameManager : MonoBehaviour
 					
 					if (Singleton<Blackboard>.Instance.challengeMatchesPlayed == 2) {
 						m.param3 = Localization.Localize("CHALLENGE_COMPLETED"); //"Challenge completed";
+						Singleton<Blackboard>.Instance.teamChallengeWon = true;
 					} else {
 						m.param3 = Localization.Localize("CHALLENGE_POPUP_DESCRIPTION"); //"Challenge pending";
 						// A pending challenge makes the next match harder: the CPU is set two

@@ -11,8 +11,8 @@ public class GoalController : MonoBehaviour
 	/// Layer numbers used to tell which side is the user and which is the CPU; they must match the
 	/// project's layer settings.
 	/// </summary>
-	private const int UserLayer = 9;
-	private const int CpuLayer = 10;
+	private const int UserLayer = 10;
+	private const int CpuLayer = 9;
 
 	public GameObject leftPlayer;
 	public GameObject rightPlayer;

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Marks a menu button with the league or tournament slot it opens.
+/// A menu button: ShowMenu opens its menu (Back included), LeagueN and TournamentN choose that
+/// slot and go on to the team choice, Play starts a match of its game mode.
 /// </summary>
 public class MenuHudInput : MonoBehaviour {
 
@@ -25,7 +26,60 @@ public class MenuHudInput : MonoBehaviour {
 		Tournament7,
 		Tournament8,
 		Tournament9,
+		ShowMenu,
+		Play,
 	}
 
 	public MenuHudButtonTypes buttonType;
+	public MenuTypes menu;
+	public Blackboard.GameMode gameMode;
+
+	void OnClick() {
+		MenuManager manager = MenuManager.Instance;
+		Blackboard blackboard = Singleton<Blackboard>.Instance;
+
+		if (buttonType == MenuHudButtonTypes.ShowMenu) {
+			manager.menuHud.ShowMenu(menu);
+		}
+		// A locked slot is refused: nothing is chosen and the menu stays.
+		else if (buttonType >= MenuHudButtonTypes.League1 && buttonType <= MenuHudButtonTypes.League9) {
+			if (manager.isLeagueLocked(buttonType)) return;
+			blackboard.selectedLeague = manager.indexForButtonType(buttonType);
+			manager.menuHud.ShowMenu(MenuTypes.FriendlyTeam);
+		}
+		else if (buttonType >= MenuHudButtonTypes.Tournament1 && buttonType <= MenuHudButtonTypes.Tournament9) {
+			if (manager.isTournamentLocked(buttonType)) return;
+			blackboard.selectedTournament = manager.indexForButtonType(buttonType);
+			manager.menuHud.ShowMenu(MenuTypes.FriendlyTeam);
+		}
+		else if (buttonType == MenuHudButtonTypes.Play) {
+			Play(manager, blackboard);
+		}
+	}
+
+	/// <summary>
+	/// A league or cup is created when none is running (it is dropped when its prize is given);
+	/// a survival run goes on after a won survival match, else a new one starts.
+	/// </summary>
+	void Play(MenuManager manager, Blackboard blackboard) {
+		bool survivalGoesOn = blackboard.gameMode == Blackboard.GameMode.Survival && blackboard.userScore > blackboard.cpuScore;
+
+		blackboard.gameMode = gameMode;
+		manager.GameModeChanged();
+
+		if (gameMode == Blackboard.GameMode.Friendly) {
+			manager.CreateFriendly();
+		} else if (gameMode == Blackboard.GameMode.League) {
+			if (CompetitionManager.Instance.CurrentLeague == null) manager.CreateLeague();
+			manager.GetNewLeagueMatch();
+		} else if (gameMode == Blackboard.GameMode.Tournament) {
+			if (CompetitionManager.Instance.CurrentTournament == null) manager.CreateTournament();
+			manager.GetNewTournamentMatch();
+		} else if (gameMode == Blackboard.GameMode.Survival) {
+			if (!survivalGoesOn) manager.CreateSurvival();
+			manager.GetNewSurvivalMatch();
+		}
+
+		Application.LoadLevel("Pre Match Loader Scene");
+	}
 }

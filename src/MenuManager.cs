@@ -298,6 +298,8 @@ public class MenuManager : MonoBehaviour
 
 		LoadVideoAdsManager ();
 
+		LoadAnalytics ();
+
 		//Cargar info de los retos
 		ChallengeManager.Instance.LoadChallenges ();
 

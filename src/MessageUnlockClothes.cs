@@ -2,15 +2,16 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// Pop-up offering the kit MenuManager.equipmentUnlocking (1 second, 2 third) for param3 gems, with
-/// param1 as its text. Accept pays and unlocks it; without enough gems the shop is shown instead.
+/// Pop-up offering the kit MenuManager.equipmentUnlocking (1 second, 2 third) for param3 coins, with
+/// param1 as its text. Accept pays and unlocks it; without enough coins the exchange of gems for the
+/// coins missing is offered instead.
 /// </summary>
 public class MessageUnlockClothes : MessageComponentAbstract {
 
 	public UILabel labelMessage;
 	public UILabel labelPrice;
 
-	private int priceInGems;
+	private int price;
 
 	public static event Action willShowUnlockClothesMessage;
 	public static event Action didHideUnlockClothesMessage;
@@ -23,23 +24,23 @@ public class MessageUnlockClothes : MessageComponentAbstract {
 	}
 
 	public override void ShowWithMessage (Message message) {
-		priceInGems = int.Parse (message.param3);
+		price = int.Parse (message.param3);
 		labelMessage.text = message.param1;
 		labelPrice.text = message.param3;
 		base.ShowWithMessage (message);
 	}
 
 	public void Accept () {
-		if (priceInGems <= Singleton<Blackboard>.Instance.gems) {
-			Singleton<Blackboard>.Instance.gems -= priceInGems;
+		if (price <= Singleton<Blackboard>.Instance.coins) {
+			Singleton<Blackboard>.Instance.AddOrSubstractCoinsAnimatingTheLabel (true, false, price);
 			MenuManager.Instance.SetEquipmentUnlocked (MenuManager.Instance.equipmentUnlocking, true);
-			MenuManager.Instance.UpdatePlayerInformation ();
 			Singleton<SoundManager>.Instance.playSfx ("FX_Menu_Gems");
 
 			CloseMessage ();
 		} else {
 			Message message = new Message ();
-			message.Type = Message.MessageType.Shop;
+			message.Type = Message.MessageType.ExchangeMoney;
+			message.param1 = (price - Singleton<Blackboard>.Instance.coins).ToString ();
 			Singleton<SingletonMessagesCenter>.Instance.EnqueueAndShowNow (message);
 		}
 	}

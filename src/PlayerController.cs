@@ -622,7 +622,7 @@ public class PlayerController : MonoBehaviour {
         else if (playerState == PlayerStates.Stunned) UserStunned(false);
         else if (playerState == PlayerStates.Teleported)
         {
-            CancelInvoke("TeleporEnded");
+            CancelInvoke("TeleportEnded");
             TeleportEnded();
         }
 
@@ -2495,8 +2495,8 @@ public class PlayerController : MonoBehaviour {
 		// to normal.
 		if (GameManager.Instance.userPowerUpState == GameManager.PowerUpStates.Ready || GameManager.Instance.userPowerUpState == GameManager.PowerUpStates.Starting)
 		{
-			CancelInvoke("PowerUp");
-			CancelInvoke("PowerUpEnds");
+			CancelInvoke("ActionPowerUp");
+			CancelInvoke("ActionPowerUpEnds");
 			RestorePhysicsNormalValues();
 		}
 		

@@ -340,7 +340,7 @@ public class PlayerLoader : MonoBehaviour {
 		LoadDefaultOpponent();
 
 		//Elegimos un jugador random de la plantilla, solo si el jugador mostrado tiene que ser random
-		MenuManager.Instance.cpuPlayerIndex = UnityEngine.Random.Range(0,MenuManager.Instance.playersOfTheCPUTeam.Count-1);
+		MenuManager.Instance.cpuPlayerIndex = UnityEngine.Random.Range(0,MenuManager.Instance.playersOfTheCPUTeam.Count);
 		// The recursion has no depth limit. If no player of the team can be loaded it never ends,
 		// since each call draws again.
 		if(((Object)this.gameObject.transform.parent).name == "Opponent Selector" && !LoadSelectedPlayer(Singleton<Blackboard>.Instance.cpuPlayerSelectedTeam, MenuManager.Instance.playersOfTheCPUTeam[MenuManager.Instance.cpuPlayerIndex].Number,true)){

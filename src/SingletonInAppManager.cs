@@ -130,8 +130,8 @@ public class SingletonInAppManager : Singleton<SingletonInAppManager>
 
     private void SubscribeToPrime31EventsAndroid()
     {
-        GoogleIABManager.billingNotSupportedEvent += BillingSupportedEvent;
-        GoogleIABManager.billingSupportedEvent += BillingNotSupportedEvent;
+        GoogleIABManager.billingNotSupportedEvent += BillingNotSupportedEvent;
+        GoogleIABManager.billingSupportedEvent += BillingSupportedEvent;
         GoogleIABManager.queryInventorySucceededEvent += QueryInventorySucceededEvent;
         GoogleIABManager.queryInventoryFailedEvent += QueryInventoryFailedEvent;
         GoogleIABManager.purchaseSucceededEvent += PurchaseSucceededEvent;
@@ -141,14 +141,14 @@ public class SingletonInAppManager : Singleton<SingletonInAppManager>
         GoogleIABManager.consumePurchaseFailedEvent += ConsumePurchaseFailedEvent;
     }
 
-    private void BillingSupportedEvent(string obj)
+    private void BillingNotSupportedEvent(string obj)
     {
-        Debug.Log("[SINGLETONIAPMANAGER] - BillingSupportedEvent: " + obj);
+        Debug.Log("[SINGLETONIAPMANAGER] - BillingNotSupportedEvent: " + obj);
     }
 
-    private void BillingNotSupportedEvent()
+    private void BillingSupportedEvent()
     {
-        Debug.Log("[SINGLETONIAPMANAGER] - BillingNotSupportedEvent");
+        Debug.Log("[SINGLETONIAPMANAGER] - BillingSupportedEvent");
     }
 
     private void QueryInventorySucceededEvent(List<GooglePurchase> googlePurchasesRecived,

@@ -15,11 +15,13 @@ public class SingletonInternetManager : Singleton<SingletonInternetManager>
 	public InternetStatus internetStatus = InternetStatus.Offline;
 
 	/// <summary>
-	/// InternetOnline is raised only when the check finds a connection, so never here.
+	/// InternetOnline is raised only when the check finds a connection, so never here; the date
+	/// still comes from the device clock, as GetNistOrSystemDateAsync gives it.
 	/// </summary>
 	public void CheckInternetConnectionAsync()
 	{
 		internetStatus = InternetStatus.Offline;
+		GetNistOrSystemDateAsync();
 	}
 
 	/// <summary>

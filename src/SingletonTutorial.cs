@@ -52,6 +52,8 @@ public class SingletonTutorial : Singleton <SingletonTutorial> {
 	
 	public void ShowTutorial(bool firstLaunch) 
 	{
+		if (EncryptedPlayerPrefs.GetInt("FirstLaunchTutorial", 0) == 1)
+			return;
 		// Marked as seen before instantiating, so a failure below still keeps it from showing
 		// again.
 		EncryptedPlayerPrefs.SetInt("FirstLaunchTutorial",1);

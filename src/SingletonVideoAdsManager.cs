@@ -45,7 +45,7 @@ public class SingletonVideoAdsManager : Singleton<SingletonVideoAdsManager>
 
 	public bool WillReceiveVideosInEditor = true;
 
-	public float waitingVideoTimeout;
+	public float waitingVideoTimeout = 10f;
 
 	private bool requestVideoStarted;
 
@@ -240,8 +240,7 @@ public class SingletonVideoAdsManager : Singleton<SingletonVideoAdsManager>
 	}
 
     /// <summary>
-    /// CLOSE_FINISHED does not clear requestInProgress unless the daily reward listener takes it.
-    /// Any other message only resets the zone.
+    /// A message other than these three only resets the zone.
     /// </summary>
     public void OnMBEResultReceived(string message)
     {
@@ -671,6 +670,7 @@ public class SingletonVideoAdsManager : Singleton<SingletonVideoAdsManager>
         {
             this.SingletonManagerStateChanged(SingletonVideoAdsState.Watched, this.requestZone);
         }
+        this.requestInProgress = false;
     }
 
     private void watchVideoInShop()

@@ -126,7 +126,7 @@ public class Tournament
 
     public List<List<Match>> GetStageInGroups(int stage)
     {
-        if (stage >= 4)
+        if (stage >= 3)
         {
             Debug.Log("In Tournaments, all leagues have 3 round");
             return null;
@@ -277,9 +277,8 @@ public class Tournament
                     {
                         value = false;
                     }
-                    
-                    count++;
                 }
+                count++;
             }
         }
         Debug.Log("------> Result: " + value);
@@ -425,8 +424,8 @@ public class Tournament
 
     public bool TheUserGotThroughTheGroupStage()
     {
-        // Reads the quarter-final from Historic, which throws if that round was never stored.
-        List<Match> matches = Historic[(int)Phase.QuarterFinal];
+        // Reads the first knockout round from Historic, which throws if that round was never stored.
+        List<Match> matches = Historic[(int)(Type == TournamentType.Complete ? Phase.RoundOf16 : Phase.QuarterFinal)];
 
         for (int i = 0; i < matches.Count; i++)
         {

@@ -376,7 +376,7 @@ namespace UnityEngine
             foreach (Component c in all)
                 if (c is Behaviour b && b.awoken && b.isActiveAndEnabled) Call(b, "OnDisable");
             foreach (Component c in all) EndComponent(c);
-            foreach (Transform t in go.GetComponentsInChildren<Transform>(true)) t.gameObject.destroyed = true;
+            foreach (Component c in all) if (c is Transform t) t.gameObject.destroyed = true;
             if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
             objects.RemoveAll(g => g.destroyed);
         }

@@ -12,7 +12,7 @@ namespace UnityEngine
         public float aspect { get { return (float)pixelWidth / pixelHeight; } }
 
         /// <summary>The live enabled cameras.</summary>
-        public static Camera[] allCameras { get { return FindObjectsOfType<Camera>().Where(c => c.enabled && c.gameObject.activeInHierarchy).ToArray(); } }
+        public static Camera[] allCameras { get { return FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray(); } }
 
         /// <summary>The first live camera tagged "MainCamera", else the first camera found.</summary>
         public static Camera main

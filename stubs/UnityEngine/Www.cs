@@ -1,14 +1,20 @@
-// Part of the stand-in for the Unity engine: web requests; there is no network, so each fails at once.
+// Part of the stand-in for the Unity engine: web requests; there is no network, so each fails at once, unless a
+// test's own call has put a reply for that URL in WWW.served.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class WWW
     {
-        public WWW(string url) { }
+        /// <summary>Replies a test serves by URL; nothing else answers.</summary>
+        public static readonly Dictionary<string, string> served = new Dictionary<string, string>();
 
-        public string error { get { return "no network"; } }
-        public string text { get { return ""; } }
+        readonly string reply;
+
+        public WWW(string url) { served.TryGetValue(url, out reply); }
+
+        public string error { get { return reply == null ? "no network" : null; } }
+        public string text { get { return reply ?? ""; } }
         public Texture2D texture { get { return null; } }
     }
 

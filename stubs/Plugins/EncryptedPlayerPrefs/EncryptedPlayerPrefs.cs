@@ -1,4 +1,5 @@
-// Stands in for the community EncryptedPlayerPrefs script: PlayerPrefs whose values are stored AES-encrypted under a fixed key.
+// Stands in for the community EncryptedPlayerPrefs script: PlayerPrefs whose values are stored AES-encrypted under a fixed key, each under
+// the MD5 hash of its name, so they never meet plain PlayerPrefs of the same name.
 using System;
 using System.Globalization;
 using System.Security.Cryptography;
@@ -11,14 +12,19 @@ public static class EncryptedPlayerPrefs
 
     static readonly byte[] iv = new byte[16];
 
+    static string Hashed(string key)
+    {
+        return Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(key)));
+    }
+
     public static bool HasKey(string key)
     {
-        return PlayerPrefs.HasKey(key);
+        return PlayerPrefs.HasKey(Hashed(key));
     }
 
     public static void DeleteKey(string key)
     {
-        PlayerPrefs.DeleteKey(key);
+        PlayerPrefs.DeleteKey(Hashed(key));
     }
 
     public static void Save()
@@ -31,20 +37,20 @@ public static class EncryptedPlayerPrefs
         using (Aes aes = Aes.Create())
         {
             aes.Key = EncryptedPlayerPrefs.key;
-            PlayerPrefs.SetString(key, Convert.ToBase64String(aes.EncryptCbc(Encoding.UTF8.GetBytes(value ?? string.Empty), iv)));
+            PlayerPrefs.SetString(Hashed(key), Convert.ToBase64String(aes.EncryptCbc(Encoding.UTF8.GetBytes(value ?? string.Empty), iv)));
         }
     }
 
     /// <summary>The stored value, or defaultValue when the key is missing or its value does not decrypt.</summary>
     public static string GetString(string key, string defaultValue = "")
     {
-        if (!PlayerPrefs.HasKey(key)) return defaultValue;
+        if (!HasKey(key)) return defaultValue;
         try
         {
             using (Aes aes = Aes.Create())
             {
                 aes.Key = EncryptedPlayerPrefs.key;
-                return Encoding.UTF8.GetString(aes.DecryptCbc(Convert.FromBase64String(PlayerPrefs.GetString(key, string.Empty)), iv));
+                return Encoding.UTF8.GetString(aes.DecryptCbc(Convert.FromBase64String(PlayerPrefs.GetString(Hashed(key), string.Empty)), iv));
             }
         }
         catch (FormatException) { return defaultValue; }

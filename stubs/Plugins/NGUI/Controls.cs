@@ -1,5 +1,7 @@
-// Stands in for NGUI 3.x: UIProgressBar, UISlider, UIPopupList and UIInput (values kept as set).
+// Stands in for NGUI 3.x: UIProgressBar, UISlider, UIPopupList and UIInput (values kept as set; an input's label
+// shows its value, a submitted input runs its onSubmit list).
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIProgressBar : MonoBehaviour
@@ -20,5 +22,10 @@ public class UIPopupList : MonoBehaviour
 
 public class UIInput : MonoBehaviour
 {
-    public string value = "";
+    string text = "";
+    public UILabel label;
+    public List<EventDelegate> onSubmit = new List<EventDelegate>();
+
+    /// <summary>The text typed; its label shows it.</summary>
+    public string value { get { return text; } set { text = value; if (label != null) label.text = value; } }
 }

@@ -10,10 +10,15 @@ public class GoogleIAB
     /// <summary>Purchased products not yet consumed.</summary>
     public static readonly List<GooglePurchase> owned = new List<GooglePurchase>();
 
-    /// <summary>For tests only: the next purchaseProduct of this product is paid and succeeds.</summary>
-    public static void SucceedNextPurchase(string productId)
+    /// <summary>Store listings a test gave; none otherwise.</summary>
+    static readonly List<GoogleSkuInfo> listed = new List<GoogleSkuInfo>();
+
+    /// <summary>For tests only: the next purchaseProduct of this product is paid and succeeds; with a price,
+    /// the store also lists the product at that price from the next inventory query on.</summary>
+    public static void SucceedNextPurchase(string productId, string price = null)
     {
         paidProduct = productId;
+        if (price != null) listed.Add(new GoogleSkuInfo { productId = productId, price = price });
     }
 
     public static void init(string publicKey)
@@ -21,10 +26,10 @@ public class GoogleIAB
         GoogleIABManager.BillingSupported();
     }
 
-    /// <summary>Answers with what is owned (nothing unless a test paid) and no catalogue: no prices.</summary>
+    /// <summary>Answers with what is owned (nothing unless a test paid) and no catalogue (no prices) beyond what a test listed.</summary>
     public static void queryInventory(string[] skus)
     {
-        GoogleIABManager.InventoryQueried(new List<GooglePurchase>(owned), new List<GoogleSkuInfo>());
+        GoogleIABManager.InventoryQueried(new List<GooglePurchase>(owned), new List<GoogleSkuInfo>(listed));
     }
 
     public static void purchaseProduct(string sku)

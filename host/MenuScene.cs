@@ -1,0 +1,229 @@
+// "Menu Scene": the UI Root with MenuHud and the menus it pushes and pops, the MenuManager object with the settings
+// checkboxes and the language selector, the information panel, the main menu's buttons, demo player and ball.
+// Other parts of the table add their objects to these menus from their own files through the hooks at the end.
+using System;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    static void MenuScene()
+    {
+        Make("Main Camera", null, typeof(Camera)).tag = "MainCamera";
+        Make("GAv3", null, typeof(GoogleAnalyticsV3));
+        GameObject root = Make("UI Root", null, typeof(UIRoot), typeof(MenuHud));
+        MenuHud hud = root.GetComponent<MenuHud>();
+
+        // The team choice menus are awake from the start, as MenuManager.Awake fills their emblem cards (and so is
+        // added after them); the other menus wake when MenuHud first pushes them.
+        hud.friendlyTeamMenu = Menu(hud, "Friendly Team Menu", typeof(PlayerSelectionEnabler));
+        GameObject teams = EmblemGrid(hud.friendlyTeamMenu.transform, "Team Emblem Selector");
+        GameObject opponents = EmblemGrid(hud.friendlyTeamMenu.transform, "Opponent Emblem Selector");
+        hud.friendlyTeamMenu.SetActive(true);
+        hud.survivalMenu = Menu(hud, "Survival Menu");
+        hud.survivalMenu.tag = "Survival";
+        GameObject survivors = EmblemGrid(hud.survivalMenu.transform, "Survival Emblem Selector");
+        hud.survivalMenu.SetActive(true);
+        MenuManager manager = Make("Menu Manager", null, typeof(MenuManager), typeof(AdMantle)).GetComponent<MenuManager>();
+        manager.menuHud = hud;
+        manager.teamsScrollViewGrid = teams;
+        manager.opponentsScrollViewGrid = opponents;
+        manager.survivalScrollViewGrid = survivors;
+        manager.userEmblem = Emblem(teams);
+        manager.opponentEmblem = Emblem(opponents);
+        Emblem(survivors);
+
+        hud.splashMenu = Menu(hud, "Splash Menu", typeof(SplashPanel));
+        SplashPanel splash = hud.splashMenu.GetComponent<SplashPanel>();
+        splash.playButton = Button(hud.splashMenu.transform, "Play Button", MenuTypes.Main);
+        splash.officialAppGameObject = Make("Official App", hud.splashMenu.transform, typeof(UITexture));
+        hud.splashMenu.SetActive(true);
+
+        hud.mainMenu = Menu(hud, "Main Menu", typeof(MenuLayer));
+        MenuLayer layer = hud.mainMenu.GetComponent<MenuLayer>();
+        layer.menuButtons = Make("Menu Buttons", hud.mainMenu.transform);
+        Button(layer.menuButtons.transform, "Friendly Button", MenuTypes.FriendlyTeam);
+        Button(layer.menuButtons.transform, "League Button", MenuTypes.League);
+        Button(layer.menuButtons.transform, "Survival Button", MenuTypes.Survival);
+        Button(layer.menuButtons.transform, "Tournament Button", MenuTypes.Tournament);
+        Button(layer.menuButtons.transform, "Editor Button", MenuTypes.PlayerEditor);
+        Button(hud.mainMenu.transform, "Settings Button", MenuTypes.Settings);
+        Button(hud.mainMenu.transform, "Shop Button", MenuTypes.Shop);
+        layer.menuPlayer = Make("Menu Player", null, typeof(Rigidbody2D), typeof(PlayerControllerMenu)).GetComponent<PlayerControllerMenu>();
+        layer.menuBall = Make("Menu Ball", null, typeof(Rigidbody2D), typeof(Collider2D), typeof(BallControllerMenu)).GetComponent<BallControllerMenu>();
+        layer.menuPlayer.ball = layer.menuBall.gameObject;
+        layer.menuPlayer.tag = "Player";
+        Make("Body", layer.menuPlayer.transform, typeof(Animator));
+        Make("Foot", layer.menuPlayer.transform, typeof(FootControllerMenu)).GetComponent<FootControllerMenu>().ball = layer.menuBall.gameObject;
+        layer.menuBall.GetComponent<Collider2D>().sharedMaterial = new PhysicsMaterial2D();
+        MainMenuTweensReach(layer);
+
+        hud.settingsMenu = Menu(hud, "Settings Menu");
+        Transform settings = hud.settingsMenu.transform;
+        manager.soundsCheckbox = Checkbox(settings, "Sounds Checkbox", manager, "SoundsCheckboxClicked");
+        manager.musicCheckbox = Checkbox(settings, "Music Checkbox", manager, "MusicCheckboxClicked");
+        manager.alertsCheckbox = Checkbox(settings, "Alerts Checkbox", manager, "AlertsCheckboxClicked");
+        manager.everyplayCheckbox = Checkbox(settings, "Everyplay Checkbox", manager, "EveryplayCheckboxClicked");
+        manager.gamepadCheckbox = Checkbox(settings, "Gamepad Checkbox", manager, null);
+        manager.gamepadCheckbox.AddComponent<GamepadSettingVisibility>();
+        // The language list: a button under an object named after each language (in the order of the selector's flags)
+        // chooses it; the language button opens and closes the list.
+        manager.languageSelector = Make("Language Selector", settings, typeof(LanguageSelectorController));
+        LanguageSelectorController flags = manager.languageSelector.GetComponent<LanguageSelectorController>();
+        flags.flagsTextures = new System.Collections.Generic.List<UITexture>();
+        foreach (string language in new[] { "English", "French", "Italian", "Chinese", "Spanish", "German", "Japanese", "Portuguese", "Russian", "Hebrew", "Arabic", "Korean" })
+        {
+            Transform item = Make(language, manager.languageSelector.transform).transform;
+            flags.flagsTextures.Add(Make("Flag", item, typeof(UITexture)).GetComponent<UITexture>());
+            OnClick(OnClick(Make("Button", item, typeof(UIButton)), manager, language + "LanguageSelected"), flags, "FlagsTexturesUnloader");
+        }
+        manager.languageSelector.SetActive(false);
+        manager.languageButton = OnClick(OnClick(Make("Language Button", settings, typeof(UIButton)), manager, "ChooseLanguageButtonPressed"), flags, "FlagsTexturesLoader");
+        Button(settings, "Back Button", MenuTypes.Back);
+
+        manager.survivalRecord = Label("Survival Record", hud.survivalMenu.transform).gameObject;
+        PlayButton(hud.friendlyTeamMenu.transform, "Play Friendly", Blackboard.GameMode.Friendly);
+        PlayButton(hud.friendlyTeamMenu.transform, "Play League", Blackboard.GameMode.League);
+        PlayButton(hud.friendlyTeamMenu.transform, "Play Cup", Blackboard.GameMode.Tournament);
+        PlayButton(hud.friendlyTeamMenu.transform, "Play Next Round", Blackboard.GameMode.Survival);
+        PlayButton(hud.survivalMenu.transform, "Play Survival", Blackboard.GameMode.Survival);
+        Label("Back Label", Button(hud.friendlyTeamMenu.transform, "Back Button", MenuTypes.Back).transform);
+        Label("Label", Make("Title", hud.friendlyTeamMenu.transform).transform);
+        Button(hud.survivalMenu.transform, "Back Button", MenuTypes.Back);
+
+        hud.friendlyPlayerMenu = Menu(hud, "Friendly Player Menu");
+        hud.leagueMenu = Menu(hud, "League Menu");
+        hud.tournamentMenu = Menu(hud, "Tournament Menu");
+        hud.playerConfigMenu = Menu(hud, "Player Configuration Menu");
+        hud.shopMenu = Menu(hud, "Shop Menu");
+        hud.scoreMenu = Menu(hud, "Score Panel");
+        hud.prizeMenu = Menu(hud, "Prize Menu");
+        hud.leagueTableMenu = Menu(hud, "League Table Menu");
+        hud.tournamentPreviousLeagueMenu = Menu(hud, "Tournament Previous League Menu");
+        hud.tournamentTableMenu = Menu(hud, "Tournament Table Menu");
+        hud.rankingLeagueMenu = Menu(hud, "Ranking League Menu");
+        hud.rankingCupGroupsMenu = Menu(hud, "Ranking Cup Groups Menu");
+        hud.rankingCupPlayoffMenu = Menu(hud, "Ranking Cup Playoff Menu");
+        hud.playerEditorMenu = Menu(hud, "Editor Menu");
+        hud.teamChallengeMenu = Menu(hud, "Team Challenge Menu");
+        PlayButton(hud.teamChallengeMenu.transform, "Play Team Challenge", Blackboard.GameMode.TeamChallenge);
+        hud.teamChallengeScoreMenu = Menu(hud, "Team Challenge Score Menu");
+        hud.teamChallengePodiumMenu = Menu(hud, "Team Challenge Podium Menu");
+        hud.moreAppsMenu = Menu(hud, "More Apps Menu");
+
+        InformationPanel information = Make("Information Panel", root.transform, typeof(InformationPanel)).GetComponent<InformationPanel>();
+        information.coins = Label("Coins", information.transform);
+        information.gems = Label("Gems", information.transform);
+        information.userLevel = Label("Level", information.transform);
+
+        PlayerMenus(hud, manager);
+        EconomyMenus(hud);
+        CompetitionMenus(hud, manager);
+        MatchMenus(hud, manager);
+        ServicesMenus(hud, manager);
+    }
+
+    // Hooks for the parts of the table that have not added their own call above.
+    static partial void CompetitionMenus(MenuHud hud, MenuManager manager);
+    static partial void MatchMenus(MenuHud hud, MenuManager manager);
+    static partial void ServicesMenus(MenuHud hud, MenuManager manager);
+
+    /// <summary>"Loader Scene": its script opens the scene Blackboard.sceneToLoad names.</summary>
+    static void LoaderScene()
+    {
+        Make("Loader", null, typeof(LoaderSceneManager));
+    }
+
+    /// <summary>A menu MenuHud pushes and pops: its slide-in reports TweenPositionEnded and its leaving scale OnFinished
+    /// to the UI Root's MenuHud. It starts inactive; MenuHud activates it when pushed.</summary>
+    static GameObject Menu(MenuHud hud, string name, params Type[] scripts)
+    {
+        GameObject menu = Make(name, hud.transform, scripts);
+        TweenPosition slide = menu.AddComponent<TweenPosition>();
+        slide.duration = 0.5f; slide.enabled = false;
+        slide.eventReceiver = hud.gameObject; slide.callWhenFinished = "TweenPositionEnded";
+        TweenScale leave = menu.AddComponent<TweenScale>();
+        leave.to = Vector3.zero; leave.duration = 0.3f; leave.enabled = false;
+        leave.eventReceiver = hud.gameObject; leave.callWhenFinished = "OnFinished";
+        menu.SetActive(false);
+        return menu;
+    }
+
+    /// <summary>The main menu's slide-in sets the demo player and ball going; its leaving stops them.</summary>
+    static void MainMenuTweensReach(MenuLayer layer)
+    {
+        layer.GetComponent<TweenPosition>().onFinished.Add(new EventDelegate(layer, "TweenPositionEnded"));
+        layer.GetComponent<TweenScale>().onFinished.Add(new EventDelegate(layer, "TweenScaleEnded"));
+    }
+
+    /// <summary>A button that opens a menu through MenuHudInput.</summary>
+    static GameObject Button(Transform parent, string name, MenuTypes menu)
+    {
+        GameObject button = Make(name, parent, typeof(MenuHudInput));
+        MenuHudInput input = button.GetComponent<MenuHudInput>();
+        input.buttonType = MenuHudInput.MenuHudButtonTypes.ShowMenu;
+        input.menu = menu;
+        return button;
+    }
+
+    /// <summary>A button that starts a match of the mode through MenuHudInput.</summary>
+    static GameObject PlayButton(Transform parent, string name, Blackboard.GameMode mode)
+    {
+        GameObject button = Make(name, parent, typeof(MenuHudInput));
+        MenuHudInput input = button.GetComponent<MenuHudInput>();
+        input.buttonType = MenuHudInput.MenuHudButtonTypes.Play;
+        input.gameMode = mode;
+        return button;
+    }
+
+    /// <summary>An NGUI button whose click calls the target's method, as an EventDelegate wired in the scene.</summary>
+    static GameObject OnClick(GameObject button, MonoBehaviour target, string method)
+    {
+        button.GetComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
+        return button;
+    }
+
+    /// <summary>A settings checkbox: a UIToggle with its Checkmark and Background, clicked through a UIButton.</summary>
+    static GameObject Checkbox(Transform parent, string name, MonoBehaviour target, string method)
+    {
+        GameObject box = Make(name, parent, typeof(UIToggle), typeof(UIButton));
+        Make("Checkmark", box.transform);
+        Make("Background", box.transform);
+        if (method != null) OnClick(box, target, method);
+        return box;
+    }
+
+    /// <summary>The emblem selector's loader of the chosen team's emblem and name (after MenuManager, whose lists it reads).</summary>
+    static GameObject Emblem(GameObject grid)
+    {
+        EmblemLoader loader = Make("Emblem", grid.transform.parent.parent, typeof(EmblemLoader)).GetComponent<EmblemLoader>();
+        loader.label = Label("Team Name", loader.transform).gameObject;
+        return loader.gameObject;
+    }
+
+    /// <summary>A scroll view (a clipped UIPanel) under an object of that name, holding a grid.</summary>
+    static GameObject Grid(Transform menu, string name)
+    {
+        return Make("Grid", Make("Scroll View", Make(name, menu).transform, typeof(UIPanel)).transform);
+    }
+
+    /// <summary>An emblem selector: its previous/next buttons and a grid with a card for each team of Teams-Only.json,
+    /// which MenuManager binds to the teams in order.</summary>
+    static GameObject EmblemGrid(Transform menu, string name)
+    {
+        GameObject grid = Grid(menu, name);
+        Make("Left Button", menu.Find(name));
+        Make("Right Button", menu.Find(name));
+        int count = LitJson.JsonMapper.ToObject(((TextAsset)Resources.Load("Teams-Only")).text).Count;
+        for (int i = 0; i < count; i++)
+        {
+            Transform card = Make("Card " + (i + 1), grid.transform, typeof(EmblemPrefabComponent)).transform;
+            Label("Country", card);
+            foreach (string texture in new[] { "Player", "Emblem", "PowerUp" }) Make(texture, card, typeof(UITexture));
+            Make("PowerUp Button", card, typeof(UIButton));
+            UISprite[] stars = new UISprite[5];
+            for (int s = 0; s < 5; s++) stars[s] = Make("Star " + (s + 1), card, typeof(UISprite)).GetComponent<UISprite>();
+            card.GetComponent<EmblemPrefabComponent>().starsGameObject = stars;
+        }
+        return grid;
+    }
+}

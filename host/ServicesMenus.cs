@@ -1,0 +1,41 @@
+// The services' part of the table. In "Menu Scene": the more-apps menu (its scroll view, two app tiles and the main
+// menu's button to it), the Play Games button, the atlas choice, the ranking buttons of the pre-match menu, the
+// settings' Everyplay enabler and the Arabic entry's fixed texts. The tutorial overlay prefabs (phone and tablet),
+// whose TutorialComponent part is closed through TutorialComponent.CloseTutorial, as its close button's EventDelegate
+// would.
+using UnityEngine;
+
+public static partial class Scenes
+{
+    static partial void ServicesMenus(MenuHud hud, MenuManager manager)
+    {
+        Button(hud.mainMenu.transform, "More Apps Button", MenuTypes.MoreApps);
+        Make("PlayGames Button", hud.mainMenu.transform, typeof(UIButton), typeof(GameCenterEnabler));
+        Make("Atlas Quality", hud.transform, typeof(AtlasQualitySelector));
+        Transform apps = Make("Scroll View", hud.moreAppsMenu.transform, typeof(UIPanel), typeof(ScrollViewResizer)).transform;
+        foreach (AlleRoAppButton.Position position in new[] { AlleRoAppButton.Position.One, AlleRoAppButton.Position.Two })
+        {
+            AlleRoAppButton app = Make("App " + position, apps, typeof(UITexture), typeof(UIButton), typeof(AlleRoAppButton)).GetComponent<AlleRoAppButton>();
+            app.position = position;
+            Label("Name", app.transform);
+            OnClick(app.gameObject, app, "AppPressed");
+        }
+        Button(hud.moreAppsMenu.transform, "Back Button", MenuTypes.Back);
+
+        hud.friendlyTeamMenu.AddComponent<RankingButtonActivator>().RankingLeagueButton = Make("Ranking League Button", hud.friendlyTeamMenu.transform, typeof(UIButton));
+        hud.friendlyTeamMenu.AddComponent<RankingCupButtonActivator>().RankingCupButton = Make("Ranking Cup Button", hud.friendlyTeamMenu.transform, typeof(UIButton));
+
+        EveryplayButtonEnabler everyplay = hud.settingsMenu.AddComponent<EveryplayButtonEnabler>();
+        everyplay.everyplaySettingsButton = manager.everyplayCheckbox;
+        everyplay.languageSettingsButton = manager.languageButton;
+        Transform arabic = manager.languageSelector.transform.Find("Arabic");
+        Make("Title", arabic, typeof(TextMesh), typeof(Fix3dTextCS)).GetComponent<Fix3dTextCS>().text = "العربية";
+        Make("Caption", arabic, typeof(GUIText), typeof(FixGUITextCS)).GetComponent<FixGUITextCS>().text = "العربية";
+    }
+
+    static partial void RegisterServicesPrefabs()
+    {
+        foreach (string name in new[] { "TutorialMenus", "TutorialMenusIpad" })
+            Engine.prefabs["Prefabs/Tutorial/" + name] = () => Make("Tutorial", Make(name).transform, typeof(TutorialComponent)).transform.parent.gameObject;
+    }
+}
