@@ -2,9 +2,10 @@
 // CupPrefab whose "Button" chooses that slot; the main menu's League Button refreshes the league slots through
 // LeaguePanel.LeagueInitializer), the league table (ClasificationPanel over TeamDataPrefab rows), the cup table
 // (TournamentFinalsPanel's bracket), the previous league with the round of 16 drawn from it (RoundOf16Panel), the prize
-// (its slide-in ends in ViewDidAppear) and the team challenge: the clubs' emblems (Prefabs/EditorEmblems, one
-// ChallengeTeamSelector each), the versus cards, the two scores and the podium. Its prefabs: CupPrefab, TeamDataPrefab,
-// EditorEmblems and the two team challenge result pop-ups, closed through their "OK" button.
+// (its slide-in ends in ViewDidAppear), the play button of the next survival round on the team menu a won survival
+// match goes back to, and the team challenge: the clubs' emblems (Prefabs/EditorEmblems, one ChallengeTeamSelector
+// each), the versus cards, the two scores and the podium. Its prefabs: CupPrefab, TeamDataPrefab, EditorEmblems and the
+// two team challenge result pop-ups, closed through their "OK" button.
 using UnityEngine;
 
 public static partial class Scenes
@@ -18,7 +19,6 @@ public static partial class Scenes
         OnClick(leagueButton.AddComponent<UIButton>().gameObject, manager.leaguePanel, "LeagueInitializer");
         Button(hud.leagueMenu.transform, "Back Button", MenuTypes.Back);
 
-        manager.tournamentPanel = hud.tournamentMenu.AddComponent<TournamentPanel>();
         manager.tournamentCupScrollViewGrid = Grid(hud.tournamentMenu.transform, "Cups");
         manager.tournamentCupScrollViewGrid.AddComponent<UIGrid>().cellWidth = 300;
         Slots(manager.tournamentCupScrollViewGrid.transform, MenuHudInput.MenuHudButtonTypes.Tournament1);
@@ -36,8 +36,9 @@ public static partial class Scenes
         for (int i = 1; i <= 8; i++) Slot(roundOf16, "Match " + i);
         Button(hud.tournamentPreviousLeagueMenu.transform, "Back Button", MenuTypes.Back);
 
+        PlayButton(hud.friendlyTeamMenu.transform, "Play Survival", Blackboard.GameMode.Survival);
         PrizeMenu(hud.prizeMenu);
-        TeamChallengeMenus(hud, manager);
+        TeamChallengeMenus(hud);
     }
 
     /// <summary>The nine slots of a league or cup menu, the first choosing the slot of that button type.</summary>
@@ -106,31 +107,25 @@ public static partial class Scenes
         prize.title = Label("Title", menu.transform).gameObject;
         prize.category = Label("Category", menu.transform).gameObject;
         prize.coins = Label("Coins", menu.transform).gameObject;
-        prize.facebookReward = Label("Facebook Reward", menu.transform);
-        prize.particleGameObject = Make("Confetti", menu.transform, typeof(ParticleSystem));
         prize.assetController = Make("Winner Elements", menu.transform, typeof(WinnerElementAssetsController)).GetComponent<WinnerElementAssetsController>();
         menu.GetComponent<TweenPosition>().onFinished.Add(new EventDelegate(prize, "ViewDidAppear"));
         Button(menu.transform, "Back Button", MenuTypes.Back);
     }
 
     /// <summary>The team challenge: the clubs' emblems (first menu), the versus cards (second menu), the two scores and the podium.</summary>
-    static void TeamChallengeMenus(MenuHud hud, MenuManager manager)
+    static void TeamChallengeMenus(MenuHud hud)
     {
         Transform menu = hud.teamChallengeMenu.transform;
         TeamChallengeMenusController controller = hud.teamChallengeMenu.AddComponent<TeamChallengeMenusController>();
         controller.firstMenu = Make("Clubs", menu);
-        manager.teamsDisplayer = controller.firstMenu.AddComponent<TeamsDisplayer>();
+        controller.firstMenu.AddComponent<TeamsDisplayer>();
         Make("Emblems", controller.firstMenu.transform);
         controller.secondMenu = Make("Versus", menu, typeof(TweenPosition));
         controller.secondMenu.SetActive(false);
         TeamChallengueEmblemToJoinLoader cards = hud.teamChallengeMenu.AddComponent<TeamChallengueEmblemToJoinLoader>();
         Transform versus = controller.secondMenu.transform;
-        cards.playerTexture = Make("Player Emblem", versus, typeof(UITexture)).GetComponent<UITexture>();
         cards.playerLabel = Label("Player Team", versus);
-        cards.playerSlider = Make("Player Rating", versus, typeof(UISlider)).GetComponent<UISlider>();
-        cards.oponentTexture = Make("Opponent Emblem", versus, typeof(UITexture)).GetComponent<UITexture>();
         cards.oponentLabel = Label("Opponent Team", versus);
-        cards.oponentSlider = Make("Opponent Rating", versus, typeof(UISlider)).GetComponent<UISlider>();
         Button(menu, "Back Button", MenuTypes.Back);
 
         TeamChallengeScoreMenuController scores = hud.teamChallengeScoreMenu.AddComponent<TeamChallengeScoreMenuController>();

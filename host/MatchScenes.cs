@@ -13,10 +13,10 @@ public static partial class Scenes
         Transform t = loader.transform;
         loader.loadingScrollBar = Make("Loading Bar", t);
         Make("Scroll Bar Foreground", loader.loadingScrollBar.transform, typeof(UISprite));
-        loader.matchLabel = MatchLabel("Match", t);
-        loader.stadiumNameLabel = MatchLabel("Stadium", t);
-        loader.leftTeamName = MatchLabel("Left Team", t);
-        loader.rightTeamName = MatchLabel("Right Team", t);
+        loader.matchLabel = Label("Match", t);
+        loader.stadiumNameLabel = Label("Stadium", t);
+        loader.leftTeamName = Label("Left Team", t);
+        loader.rightTeamName = Label("Right Team", t);
         loader.leftEmblemTexture = Make("Left Emblem", t, typeof(UITexture)).GetComponent<UITexture>();
         loader.rightEmblemTexture = Make("Right Emblem", t, typeof(UITexture)).GetComponent<UITexture>();
         loader.leftPowerupTexture = Make("Left PowerUp", t, typeof(UITexture)).GetComponent<UITexture>();
@@ -44,7 +44,7 @@ public static partial class Scenes
             "ParticleEase_MB", "ParticleEase_MB_LightBlue", "ParticleBackFoot_MB", "ParticleFire", "ParticleFireBlue", "ParticleFireYellow",
             "ParticleThunder", "ParticleThunderRed", "ParticleLine", "ParticleLineRedBlue", "ParticleWater", "ParticlePoison" })
             Make(name, ball.transform, typeof(ParticleSystem));
-        WithTag(Make("ParticleSupershotStandar", ball.transform, typeof(ParticleSystem)), "Ball Particle System");
+        WithTag(Make("ParticleSupershotStandar", ball.transform, typeof(ParticleSystem), typeof(Renderer), typeof(ParticleSortingLayer)), "Ball Particle System");
 
         GameObject user = MatchPlayer("Player User", "Player", 10, new Vector3(-2f, -1f, 0f), typeof(PlayerController), ball);
         GameObject cpu = MatchPlayer("Player CPU", "Enemy", 9, new Vector3(2f, -1f, 0f), typeof(AI), ball);
@@ -65,7 +65,7 @@ public static partial class Scenes
         Make("Panel", root.transform.Find("Camera"), typeof(UIPanel));   // where the tutorial opens
         Make("TimeCircle", root.transform, typeof(UISprite));
         Transform board = Make("Scoreboard", root.transform, typeof(UIWidget)).transform;
-        WithTag(MatchLabel("Timer", board).gameObject, "Timer");
+        WithTag(Label("Timer", board).gameObject, "Timer");
         foreach (string side in new[] { "Left", "Right" })
         {
             WithTag(Make(side + " Player Score", board, typeof(UILabel), typeof(TweenScale)), side + " Player Score");
@@ -103,13 +103,34 @@ public static partial class Scenes
         MatchTween(hud.retryVideoMenu.GetComponent<TweenAlpha>(), 0.5f, null, null);
         Transform retry = hud.retryVideoMenu.transform;
         Make("Information Panel", retry, typeof(InformationPanel));
-        MatchLabel("Label - Retry", Make("Data", retry).transform);
+        Label("Label - Retry", Make("Data", retry).transform);
         Make("BackgroundBlack", retry, typeof(BoxCollider));
         hud.videoButton = MatchMenuButton("Video Button", retry, MenuInput.MenuButtonTypes.WatchVideo);
         hud.videoNGUIButton = hud.videoButton.GetComponent<UIButton>();
         OnClick(Make("Gems Button", retry, typeof(UIButton), typeof(BoxCollider)), manager.GetComponent<GameManager>(), "WasteGemsToRetry");
         hud.countdownSprite = Make("Countdown", retry, typeof(UISprite)).GetComponent<UISprite>();
         hud.retryVideoMenu.SetActive(false);
+    }
+
+    /// <summary>The menu's score panel: the result, the match, goal and total coins it credits, the survival record, and
+    /// its back button.</summary>
+    static partial void MatchMenus(MenuHud hud, MenuManager manager)
+    {
+        Transform panel = hud.scoreMenu.transform;
+        ScorePanel score = hud.scoreMenu.AddComponent<ScorePanel>();
+        Label("Back Label", Button(panel, "Back Button", MenuTypes.Back).transform);
+        score.scorePanel = Make("Score", panel);
+        Transform result = score.scorePanel.transform;
+        Label("Title", result);
+        Label("Label", Make("Sprite", Make("Match", result).transform).transform);
+        Transform goals = Make("Goals", result).transform;
+        Label("Label", goals);
+        Label("Label", Make("Sprite", goals).transform);
+        Label("Label", Make("Sprite", Make("Total", result).transform).transform);
+        score.scoreboard = Make("Scoreboard", panel);
+        Label("Player", score.scoreboard.transform);
+        Label("Opponent", score.scoreboard.transform);
+        score.survivalRecord = Label("Survival Record", panel).gameObject;
     }
 
     static partial void RegisterMatchPrefabs()
@@ -145,15 +166,11 @@ public static partial class Scenes
     /// <summary>A player: its body and trigger, the animator, head and foot, shadow, particles and power-up anchor.</summary>
     static GameObject MatchPlayer(string name, string tag, int layer, Vector3 position, Type script, GameObject ball)
     {
-        GameObject player = Make(name, null, typeof(Rigidbody2D), typeof(Collider2D), typeof(Animator), script);
+        GameObject player = Make(name, null, typeof(Rigidbody2D), typeof(Collider2D), typeof(Animator));
         WithTag(player, tag).layer = layer;
         player.transform.position = position;
         player.GetComponent<Collider2D>().isTrigger = true;
-        if (script == typeof(AI)) player.GetComponent<AI>().ball = ball;
-        else player.GetComponent<PlayerController>().ball = ball;
         GameManager.SidePositions side = layer == 10 ? GameManager.SidePositions.Left : GameManager.SidePositions.Right;
-        if (script == typeof(AI)) player.GetComponent<AI>().playerPosition = side;
-        else player.GetComponent<PlayerController>().playerPosition = side;
         foreach (string part in new[] { "Head", "Foot" })
         {
             GameObject limb = WithTag(Make(part, player.transform, typeof(Collider2D), typeof(FootController)), part);
@@ -170,6 +187,10 @@ public static partial class Scenes
             "Particle_Electrocuted_Red", "Particle_Burn", "Particle_Burn_Blue", "ParticleTeleport", "ParticleTeleportRed" })
             Make(particles, player.transform, typeof(ParticleSystem));
         WithTag(MatchAt("Power Up Transform", player.transform, position.x, position.y + 1f), "Power Up Transform");
+        // Added after the head and foot, so that the player's stats, written to their FootControllers in its Awake, stay.
+        player.AddComponent(script);
+        if (script == typeof(AI)) { player.GetComponent<AI>().ball = ball; player.GetComponent<AI>().playerPosition = side; }
+        else { player.GetComponent<PlayerController>().ball = ball; player.GetComponent<PlayerController>().playerPosition = side; }
         return player;
     }
 
@@ -217,8 +238,6 @@ public static partial class Scenes
         tween.callWhenFinished = callback;
         tween.enabled = false;
     }
-
-    static UILabel MatchLabel(string name, Transform parent) { return Make(name, parent, typeof(UILabel)).GetComponent<UILabel>(); }
 
     static GameObject WithTag(GameObject go, string tag) { go.tag = tag; return go; }
 

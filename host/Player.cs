@@ -23,11 +23,15 @@ public static class Player
         return words.ToArray();
     }
 
-    /// <summary>The active object with that name, or whose path from the root ends with that path.</summary>
+    /// <summary>The active object with that name, or whose path from the root ends with that path; "NAME#N" the N-th
+    /// of them (say the third cell of a grid of clones).</summary>
     public static GameObject Find(string name)
     {
+        int hash = name.LastIndexOf('#'), nth;
+        if (hash <= 0 || !int.TryParse(name.Substring(hash + 1), out nth)) nth = 1;
+        else name = name.Substring(0, hash);
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-            if (!t.gameObject.isPlaceholder && (t.name == name || Path(t).EndsWith("/" + name))) return t.gameObject;
+            if (!t.gameObject.isPlaceholder && (t.name == name || Path(t).EndsWith("/" + name)) && --nth == 0) return t.gameObject;
         return null;
     }
 

@@ -24,6 +24,11 @@ public static partial class Scenes
         OnClick(Make("Change PowerUp", powerUp, typeof(UIButton)), manager, "SelectPowerUpPressed");
         Button(hud.friendlyTeamMenu.transform, "Skills Button", MenuTypes.PlayerConfiguration);
         SkillsPanel(hud.playerConfigMenu.transform);
+        // Playing with a kit still locked is refused with the reason; going back clears the locks and kits.
+        foreach (GameObject menu in new[] { hud.friendlyTeamMenu, hud.playerConfigMenu })
+            foreach (MenuHudInput play in menu.GetComponentsInChildren<MenuHudInput>(true))
+                if (play.buttonType == MenuHudInput.MenuHudButtonTypes.Play) play.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(kits, "AdvanceOnSubMenu"));
+        hud.friendlyTeamMenu.transform.Find("Back Button").gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(kits, "BackUpOnSubMenu"));
     }
 
     static void EditorMenu(Transform menu)
@@ -124,11 +129,10 @@ public static partial class Scenes
             typeof(PlayerSkills).GetField(skill + "Max").SetValue(skills, Make("Max", group));
         }
         skills.playButton = PlayButton(menu, "Play Button", Blackboard.GameMode.Friendly);
-        skills.playButton.AddComponent<UIButton>();
         skills.playButton.AddComponent<BoxCollider>();
-        skills.playVideoButton = Make("Video Button", skills.transform, typeof(UIButton), typeof(BoxCollider));
+        skills.playVideoButton = OnClick(Make("Video Button", skills.transform, typeof(UIButton), typeof(BoxCollider)), skills, "PlaySkillVideo");
+        skills.playVideoReward = Label("Reward", skills.playVideoButton.transform);
         Button(menu, "Back Button", MenuTypes.Back);
-        Make("Next Button", menu);
     }
 
     static partial void RegisterPlayerPrefabs()

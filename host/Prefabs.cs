@@ -29,6 +29,7 @@ public static partial class Scenes
         blackboard.userPlayerSelectedTeam = "FCB";
         blackboard.userPlayerSelectedID = 7;
         blackboard.indexTeam = 1;
+        blackboard.indexSurvival = 1;
         blackboard.cpuPlayerSelectedTeam = "RMA";
         blackboard.cpuPlayerSelectedID = 7;
         blackboard.indexOpponent = 2;

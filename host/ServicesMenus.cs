@@ -1,8 +1,8 @@
 // The services' part of the table. In "Menu Scene": the more-apps menu (its scroll view, two app tiles and the main
-// menu's button to it), the Play Games button, the atlas choice, the ranking buttons of the pre-match menu, the
-// settings' Everyplay enabler and the Arabic entry's fixed texts. The tutorial overlay prefabs (phone and tablet),
-// whose TutorialComponent part is closed through TutorialComponent.CloseTutorial, as its close button's EventDelegate
-// would.
+// menu's button to it), the Play Games button, the atlas choice, the blurred screenshot's texture, the ranking
+// buttons of the pre-match menu, the score panel's video sharing button, the settings' Everyplay enabler and the
+// Arabic entry's fixed texts. The tutorial overlay prefabs (phone and tablet), whose TutorialComponent part is closed
+// through TutorialComponent.CloseTutorial, as its close button's EventDelegate would.
 using UnityEngine;
 
 public static partial class Scenes
@@ -12,6 +12,7 @@ public static partial class Scenes
         Button(hud.mainMenu.transform, "More Apps Button", MenuTypes.MoreApps);
         Make("PlayGames Button", hud.mainMenu.transform, typeof(UIButton), typeof(GameCenterEnabler));
         Make("Atlas Quality", hud.transform, typeof(AtlasQualitySelector));
+        Make("Blur Screenshot", hud.transform, typeof(UITexture), typeof(ScreenShotForBlur));
         Transform apps = Make("Scroll View", hud.moreAppsMenu.transform, typeof(UIPanel), typeof(ScrollViewResizer)).transform;
         foreach (AlleRoAppButton.Position position in new[] { AlleRoAppButton.Position.One, AlleRoAppButton.Position.Two })
         {
@@ -24,6 +25,12 @@ public static partial class Scenes
 
         hud.friendlyTeamMenu.AddComponent<RankingButtonActivator>().RankingLeagueButton = Make("Ranking League Button", hud.friendlyTeamMenu.transform, typeof(UIButton));
         hud.friendlyTeamMenu.AddComponent<RankingCupButtonActivator>().RankingCupButton = Make("Ranking Cup Button", hud.friendlyTeamMenu.transform, typeof(UIButton));
+
+        ScorePanel score = hud.scoreMenu.GetComponent<ScorePanel>();
+        score.everyplayButton = Make("Everyplay Button", hud.scoreMenu.transform);
+        Label("Label Reward", Make("Sprite", OnClick(Make("Share", score.everyplayButton.transform, typeof(UIButton)), score, "ManageEveryplay").transform).transform);
+        Make("Thumbnail Image", Make("Thumbnail", score.everyplayButton.transform, typeof(UISprite)).transform, typeof(UITexture));
+        score.enableEveryplayText = Label("Enable Everyplay", hud.scoreMenu.transform).gameObject;
 
         EveryplayButtonEnabler everyplay = hud.settingsMenu.AddComponent<EveryplayButtonEnabler>();
         everyplay.everyplaySettingsButton = manager.everyplayCheckbox;

@@ -65,9 +65,7 @@ public class IAPTextFiller : MonoBehaviour {
 				{
 				case IAPParameter.Price:
 				{
-					// This branch only runs when iapCurrency is null, so the Price case here
-					// throws.
-					label.text = iapCurrency.Price;
+					label.text = iapInfo.Price;
 					break;
 				}	
 				}

@@ -52,14 +52,17 @@ public class MenuHudInput : MonoBehaviour {
 			blackboard.selectedTournament = manager.indexForButtonType(buttonType);
 			manager.menuHud.ShowMenu(MenuTypes.FriendlyTeam);
 		}
+		// A kit still locked on either side holds the match back, as the team menu's AdvanceOnSubMenu says.
 		else if (buttonType == MenuHudButtonTypes.Play) {
+			if (manager.isPlayerLocked || manager.isCpuLocked) return;
 			Play(manager, blackboard);
 		}
 	}
 
 	/// <summary>
-	/// A league or cup is created when none is running (it is dropped when its prize is given);
-	/// a survival run goes on after a won survival match, else a new one starts.
+	/// A league or cup goes on from where it was saved, else one is created (it is dropped when its
+	/// prize is given); a survival run goes on after a won survival match, else a new one starts; a
+	/// team challenge starts from its first match.
 	/// </summary>
 	void Play(MenuManager manager, Blackboard blackboard) {
 		bool survivalGoesOn = blackboard.gameMode == Blackboard.GameMode.Survival && blackboard.userScore > blackboard.cpuScore;
@@ -70,14 +73,18 @@ public class MenuHudInput : MonoBehaviour {
 		if (gameMode == Blackboard.GameMode.Friendly) {
 			manager.CreateFriendly();
 		} else if (gameMode == Blackboard.GameMode.League) {
+			if (CompetitionManager.Instance.CurrentLeague == null) CompetitionManager.Instance.LoadLeague();
 			if (CompetitionManager.Instance.CurrentLeague == null) manager.CreateLeague();
 			manager.GetNewLeagueMatch();
 		} else if (gameMode == Blackboard.GameMode.Tournament) {
+			if (CompetitionManager.Instance.CurrentTournament == null) CompetitionManager.Instance.LoadTournament();
 			if (CompetitionManager.Instance.CurrentTournament == null) manager.CreateTournament();
 			manager.GetNewTournamentMatch();
 		} else if (gameMode == Blackboard.GameMode.Survival) {
 			if (!survivalGoesOn) manager.CreateSurvival();
 			manager.GetNewSurvivalMatch();
+		} else if (gameMode == Blackboard.GameMode.TeamChallenge) {
+			blackboard.challengeMatchesPlayed = 0;
 		}
 
 		Application.LoadLevel("Pre Match Loader Scene");

@@ -34,6 +34,9 @@ public class MessageUnlockClothes : MessageComponentAbstract {
 		if (price <= Singleton<Blackboard>.Instance.coins) {
 			Singleton<Blackboard>.Instance.AddOrSubstractCoinsAnimatingTheLabel (true, false, price);
 			MenuManager.Instance.SetEquipmentUnlocked (MenuManager.Instance.equipmentUnlocking, true);
+			// A side wearing the kit bought is no longer held back by it.
+			if (Singleton<Blackboard>.Instance.clothes == MenuManager.Instance.equipmentUnlocking) MenuManager.Instance.isPlayerLocked = false;
+			if (Singleton<Blackboard>.Instance.enemieClothes == MenuManager.Instance.equipmentUnlocking) MenuManager.Instance.isCpuLocked = false;
 			Singleton<SoundManager>.Instance.playSfx ("FX_Menu_Gems");
 
 			CloseMessage ();

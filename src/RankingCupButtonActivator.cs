@@ -11,10 +11,11 @@ public class RankingCupButtonActivator : MonoBehaviour
 	
 	public void ActivateRankingButtonIfProcceds()
 	{
-		// Shown only in tournament mode once the first group has moved past stage 0; Groups must
-		// have at least one entry.
+		// Shown only in tournament mode once the first group has moved past stage 0; a cup of 8 has
+		// no groups.
 		if (Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.Tournament &&
 			CompetitionManager.Instance.CurrentTournament != null && 
+			CompetitionManager.Instance.CurrentTournament.Groups.Count > 0 &&
 			CompetitionManager.Instance.CurrentTournament.Groups[0].CurrentStage > 0)
 		{
 			RankingCupButton.SetActive(true);

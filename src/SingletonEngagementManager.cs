@@ -112,7 +112,7 @@ public class SingletonEngagementManager : Singleton<SingletonEngagementManager> 
     }
 
     void Start() {
-
+        Init();
     }
 
     public void OnReadyForRecording(bool isReady) {

@@ -15,8 +15,8 @@ public class SingletonInternetManager : Singleton<SingletonInternetManager>
 	public InternetStatus internetStatus = InternetStatus.Offline;
 
 	/// <summary>
-	/// InternetOnline is raised only when the check finds a connection, so never here; the date
-	/// still comes from the device clock, as GetNistOrSystemDateAsync gives it.
+	/// InternetOnline is raised only when the check finds a connection, so never here; the check
+	/// still hands on the device clock's date (InternetOrSystemTimeFetched), which the daily reward awaits.
 	/// </summary>
 	public void CheckInternetConnectionAsync()
 	{

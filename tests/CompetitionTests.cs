@@ -1,5 +1,6 @@
-// Competitions: the league, cup, survival and challenge rules the menu's jobs rest on, through CompetitionManager,
-// League, Tournament, Survival and ChallengeManager as the menu and the match's end call them.
+// Competitions: the league, cup, survival, team challenge and per-team challenges played from the menu through matches
+// and back; then the rules they rest on, through CompetitionManager, League, Tournament and Survival as the menu and
+// the match's end call them.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -51,7 +52,208 @@ public class CompetitionTests : GameTest
         return Enumerable.Range(0, list.Count / 2).Select(k => string.Join("-", new[] { list[2 * k], list[2 * k + 1] }.OrderBy(id => id))).ToArray();
     }
 
+    /// <summary>The match the menu started: the ball goes into the CPU's goal (the user's goals), then into the user's,
+    /// then the clock runs out and the game goes back to the menu.</summary>
+    static void PlayMatch(int user, int cpu)
+    {
+        Player.Wait(7);
+        for (int i = 0; i < user + cpu; i++)
+        {
+            Player.Touch("Ball", i < user ? "Goal Right" : "Goal Left");
+            Player.Wait(5);
+        }
+        Live<GameManager>().timeLeft = 0;
+        Player.Wait(user < cpu ? 20 : 6);
+        Assert.Equal("Menu Scene", Application.loadedLevelName);
+    }
+
+    static string Text(string name) { return Player.Find(name).GetComponent<UILabel>().text; }
+
     static Dictionary<string, int> Stats(Team team) { return Competitions.CurrentLeague.teamDataInTheCurrentLeague[team.ID]; }
+
+    [Fact]
+    public void LeagueChosenInTheMenuIsPlayedStageByStageToItsPrize()
+    {
+        StartGame();
+        Player.Tap("Play Button"); Player.Wait(1);
+        Player.Tap("League Button"); Player.Wait(1);
+        Assert.True(Player.Find("Cup 3/Lock").activeSelf);
+        Player.Tap("Cup 3/Button"); Player.Wait(1);
+        Assert.Equal("League Menu", Live<MenuHud>().currentMenu.name);
+        Player.Tap("Cup 1/Button"); Player.Wait(1);
+        for (int stage = 1; stage <= 3; stage++)
+        {
+            Player.Tap("Play League");
+            PlayMatch(2, 0);
+            Assert.Equal(stage, Competitions.CurrentLeague.CurrentStage);
+            Assert.Contains(Competitions.CurrentLeague.Stages[stage - 1], m => m.Winner == "FCB");
+            Assert.NotNull(DataUtils.Retrieve("league_savename_backup"));
+            Player.Tap("Score Panel/Back Button"); Player.Wait(1);
+            List<Team> table = Competitions.CurrentLeague.GetClasification();
+            Assert.Equal(table.Select(t => t.Name), Enumerable.Range(1, 4).Select(row => Text("Grid/Team " + row + "/Name")));
+            string user = "Grid/Team " + (table.FindIndex(t => t.ID == "FCB") + 1);
+            Assert.Equal(new[] { stage, 3 * stage, 2 * stage, 0 }.Select(n => n.ToString()), new[] { "/Won", "/Points", "/Favor", "/Against" }.Select(column => Text(user + column)));
+            if (stage == 1)
+            {
+                Restart();
+                StartGame();
+                Player.Tap("Play Button"); Player.Wait(1);
+                Player.Tap("League Button"); Player.Wait(1);
+                Player.Tap("Cup 1/Button"); Player.Wait(1);
+            }
+            else
+            {
+                int coins = Blackboard.Instance.coins;
+                Player.Tap("League Table Menu/Back Button"); Player.Wait(3);
+                if (stage == 3) Assert.Equal(coins + 500, Blackboard.Instance.coins);
+            }
+        }
+
+        Assert.Equal(Localization.Get("COMPETITIONCHAMPION"), Text("Prize Menu/Title"));
+        Assert.Null(Competitions.CurrentLeague);
+        Assert.Null(DataUtils.Retrieve("league_savename"));
+        Player.Tap("Prize Menu/Back Button"); Player.Wait(1);
+        Player.Tap("League Button"); Player.Wait(1);
+        Assert.True(Player.Find("Cup 1/Stamp").activeSelf);
+        Assert.Contains("\"won\":true", FileUtils.Load("League", "json"));
+    }
+
+    [Theory]
+    [InlineData("Cup 1", true, new[] { Phase.SemiFinal, Phase.Final, Phase.Ended })]
+    [InlineData("Cup 4", false, new[] { Phase.GroupStage, Phase.GroupStage, Phase.QuarterFinal, Phase.Ended })]
+    public void CupChosenInTheMenuGoesThroughItsRoundsToThePrize(string slot, bool champion, Phase[] phases)
+    {
+        StartGame();
+        Player.Tap("Play Button"); Player.Wait(1);
+        Player.Tap("Tournament Button"); Player.Wait(1);
+        Player.Tap("Tournament Menu/Cups/Scroll View/Grid/" + slot + "/Button"); Player.Wait(1);
+        for (int match = 0; match < phases.Length; match++)
+        {
+            bool knockedOut = !champion && match == phases.Length - 1;
+            Player.Tap("Play Cup");
+            PlayMatch(knockedOut ? 0 : 1, knockedOut ? 1 : 0);
+            Tournament cup = Competitions.CurrentTournament;
+            Assert.Equal(phases[match], cup.CurrentPhase);
+            Assert.Equal(phases.Contains(Phase.GroupStage) ? 4 : 0, cup.Groups.Count);
+            Assert.NotNull(DataUtils.Retrieve("tournament_savename_backup"));
+            Player.Tap("Score Panel/Back Button"); Player.Wait(1);
+            for (string menu; (menu = Live<MenuHud>().currentMenu.name) != "Friendly Team Menu" && menu != "Prize Menu"; Player.Wait(1))
+            {
+                if (menu == "Tournament Table Menu")
+                    foreach (Phase phase in new[] { Phase.QuarterFinal, Phase.SemiFinal, Phase.Final }.Where(p => p <= cup.CurrentPhase))
+                        for (int k = 0; k < cup.GetRound(phase).Count; k++)
+                        {
+                            string at = "Finals/" + (phase == Phase.Final ? "Final" : (phase == Phase.SemiFinal ? "Semi " : "Quarter ") + (k + 1));
+                            Assert.Equal(cup.GetRound(phase)[k].Local.Name, Text(at + "/Team 1/Name"));
+                            Assert.Equal(cup.GetRound(phase)[k].Visitor.Name, Text(at + "/Team 2/Name"));
+                        }
+                Player.Tap(menu + "/Back Button");
+            }
+        }
+
+        Assert.Equal(Localization.Get(champion ? "COMPETITIONCHAMPION" : "LOSE"), Text("Prize Menu/Title"));
+        Assert.Null(Competitions.CurrentTournament);
+        Assert.Null(DataUtils.Retrieve("tournament_savename"));
+        Assert.Equal(champion, MenuManager.Instance.tournamentList[int.Parse(slot.Substring(4)) - 1].won);
+    }
+
+    [Fact]
+    public void CupOf32RunsThroughCodeAndTheMenuShowsItsRoundOf16AfterTheGroups()
+    {
+        Team user = Begin(Blackboard.GameMode.Tournament);
+        RosterOf32();
+        Competitions.CreateTournament(TournamentType.Complete, user);
+        for (int stage = 0; stage < 3; stage++) PlayCup(1, 0);
+        Application.LoadLevel("Menu Scene");
+        Player.Wait(1);
+        Player.Tap("Score Panel/Back Button"); Player.Wait(1);
+
+        Assert.Equal("Tournament Previous League Menu", Live<MenuHud>().currentMenu.name);
+        List<Match> round = Competitions.CurrentTournament.GetRound(Phase.RoundOf16);
+        for (int k = 0; k < 8; k++)
+        {
+            Assert.Equal(round[k].Local.Name, Text("Round Of 16/Match " + (k + 1) + "/Team 1/Name"));
+            Assert.Equal(round[k].Visitor.Name, Text("Round Of 16/Match " + (k + 1) + "/Team 2/Name"));
+            Assert.Equal(round[k].ContainsTeam(user), Player.Find("Round Of 16/Match " + (k + 1) + "/SpriteBackground") != null);
+        }
+    }
+
+    [Fact]
+    public void SurvivalBringsANewRivalAfterEachWinUntilALossAndKeepsTheRecord()
+    {
+        StartGame();
+        Player.Tap("Play Button"); Player.Wait(1);
+        Player.Tap("Survival Button"); Player.Wait(1);
+        Player.Tap("Survival Menu/Play Survival");
+        List<string> rivals = new List<string>();
+        for (int round = 1; round <= 3; round++)
+        {
+            rivals.Add(Blackboard.Instance.cpuPlayerSelectedTeam);
+            PlayMatch(round < 3 ? 1 : 0, round < 3 ? 0 : 1);
+            Assert.Equal(round, Competitions.CurrentSurvival.Round);
+            Assert.Equal(round < 3 ? Localization.Get("NEWRECORD") + "!" : Localization.Get("RECORDROUND") + 2, Text("Score Panel/Survival Record"));
+            Player.Tap("Score Panel/Back Button"); Player.Wait(1);
+            if (round < 3) Player.Tap("Friendly Team Menu/Play Survival");
+        }
+        Assert.Equal(3, rivals.Distinct().Count());
+        Assert.DoesNotContain("FCB", rivals);
+        Assert.Equal("Main Menu", Live<MenuHud>().currentMenu.name);
+        Player.Tap("Survival Button"); Player.Wait(1);
+        Player.Tap("Survival Menu/Play Survival");
+        Assert.Equal(1, Competitions.CurrentSurvival.Round);
+
+        Restart();
+        StartGame();
+        Assert.Equal(Localization.Get("RECORDROUND") + ": 2", Text("Survival Menu/Survival Record"));
+    }
+
+    [Fact]
+    public void TeamChallengeWonTwiceMovesThePlayerToThatClub()
+    {
+        StartGame();
+        Player.Tap("Play Button"); Player.Wait(1);
+        Player.Tap("Editor Button"); Player.Wait(1);
+        Player.Tap("Team Challenge Button"); Player.Wait(1);
+        Player.Tap("Emblem RMA"); Player.Wait(1);
+        Assert.Equal("REAL MADRID", Text("Versus/Opponent Team"));
+        Player.Tap("Play Team Challenge");
+        Player.Wait(7);
+        foreach (string state in new[] { "CHALLENGE_POPUP_DESCRIPTION", "CHALLENGE_COMPLETED" })
+        {
+            Player.Touch("Ball", "Goal Right"); Player.Wait(5);
+            Live<GameManager>().timeLeft = 0;
+            Player.Wait(6);
+            Assert.Equal(Localization.Localize(state), Text("MessageTeamChallengeResult(Clone)/State"));
+            Player.Tap("MessageTeamChallengeResult(Clone)/OK"); Player.Wait(3);
+        }
+
+        Assert.Equal("Menu Scene", Application.loadedLevelName);
+        Assert.Equal(new[] { "1", "0", "1", "0" }, new[] { "Player Score 1", "CPU Score 1", "Player Score 2", "CPU Score 2" }.Select(l => Text("Team Challenge Score Menu/" + l)));
+        Player.Tap("Team Challenge Score Menu/Back Button"); Player.Wait(1);
+        Assert.Equal(Localization.Localize("TEAM_CHALLENGE_WON"), Text("Team Challenge Podium Menu/Result"));
+        Assert.Equal("RMA", EncryptedPlayerPrefs.GetString("Player_Tag"));
+        Assert.Equal("REAL MADRID", EmblemFather.teamNames[EncryptedPlayerPrefs.GetInt("Player_Team_Index")]);
+    }
+
+    [Fact]
+    public void ChallengesAgainstTheBeatenTeamAreCheckedSavedAndShownAfterTheMatch()
+    {
+        StartGame();
+        Player.Tap("Play Button"); Player.Wait(1);
+        Player.Tap("Friendly Button"); Player.Wait(1);
+        Team rival = Competitions.GetTeamWithID(Blackboard.Instance.cpuPlayerSelectedTeam);
+        Player.Tap("Play Friendly");
+        PlayMatch(1, 0);
+
+        // Won 1-0 with no goal against, no power-up and no dash: short of 8 goals and of a five-goal margin.
+        bool[] completed = ChallengeManager.Instance.GetChallengesForTeam(rival).Select(c => c.Completed).ToArray();
+        Assert.Equal(new[] { true, true, false, false, true }, completed.Where((c, i) => i != 4));
+        Assert.Equal(completed, Enumerable.Range(1, 6).Select(i => Player.Find("MessageChallengueUnlocked(Clone)/Tick " + i) != null));
+        Restart();
+        StartGame();
+        Assert.Equal(completed, ChallengeManager.Instance.GetChallengesForTeam(rival).Select(c => c.Completed));
+        Assert.Equal(completed, ChallengeManager.Instance.GetChallengesForTeam(rival).Select(c => c.Showed));
+    }
 
     [Theory]
     [InlineData(4)]
@@ -99,7 +301,7 @@ public class CompetitionTests : GameTest
                 Assert.True(first < 0 || rank[0][first] > rank[1][first], string.Join(",", rank[0]) + " above " + string.Join(",", rank[1]));
             }
         }
-        Assert.Equal(new[] { 1, 1, 1 }, new[] { "Won", "Draw", "Lost" }.Select(k => Stats(user)[k] / 3));
+        Assert.Equal(new[] { 3, 3, 3 }, new[] { "Won", "Draw", "Lost" }.Select(k => Stats(user)[k]));
     }
 
     [Theory]
@@ -203,7 +405,7 @@ public class CompetitionTests : GameTest
     }
 
     [Fact]
-    public void LeagueAndCupReadBackWhatWasSavedAndARetryReadsTheBackup()
+    public void CupReadsBackWhatWasSavedAndARetryOfEitherCompetitionReadsItsBackup()
     {
         Team user = Begin(Blackboard.GameMode.League);
         Competitions.CreateLeague(6, user);
@@ -211,48 +413,28 @@ public class CompetitionTests : GameTest
         Competitions.CurrentLeague.Save("backup");
         string afterOne = Competitions.CurrentLeague.GetStringClasification();
         PlayLeague(0, 0);
-        string afterTwo = Competitions.CurrentLeague.GetStringClasification() + Competitions.CurrentLeague.GetStageInString(1);
+        Competitions.CurrentLeague.LoadBackup();
+        Assert.Equal(1, Competitions.CurrentLeague.CurrentStage);
+        Assert.Equal(afterOne, Competitions.CurrentLeague.GetStringClasification());
+        Assert.Equal(new[] { 1, 0, 1, 0 }, new[] { "Favor", "Against", "Won", "Draw" }.Select(k => Stats(user)[k]));
+
         Blackboard.Instance.gameMode = Blackboard.GameMode.Tournament;
         Competitions.CreateTournament(TournamentType.Medium, user);
         PlayCup(2, 0);
         Competitions.CurrentTournament.Save("backup");
+        string afterFirst = string.Join(";", Competitions.CurrentTournament.Groups.Select(g => g.GetStringClasification() + g.GetStageInString(0)));
         PlayCup(3, 0);
-        string cup = string.Join(";", Competitions.CurrentTournament.Groups.Select(g => g.GetStringClasification() + g.CurrentStage));
-
+        string afterSecond = string.Join(";", Competitions.CurrentTournament.Groups.Select(g => g.GetStringClasification() + g.GetStageInString(1)));
         Restart();
         StartGame();
-        Competitions.LoadLeague();
         Competitions.LoadTournament();
-        League league = Competitions.CurrentLeague;
-        Tournament tournament = Competitions.CurrentTournament;
-        Assert.Equal(user, league.PlayerTeam);
-        Assert.Equal(2, league.CurrentStage);
-        Assert.Equal(afterTwo, league.GetStringClasification() + league.GetStageInString(1));
-        Assert.Equal(3, Stats(user)["Favor"] + Stats(user)["Draw"] + Stats(user)["Won"]);
-        Assert.Equal(user, tournament.PlayerTeam);
-        Assert.Equal(TournamentType.Medium, tournament.Type);
-        Assert.Equal(cup, string.Join(";", tournament.Groups.Select(g => g.GetStringClasification() + g.CurrentStage)));
-
-        league.LoadBackup();
-        tournament.LoadBackup();
-        Assert.Equal(1, Competitions.CurrentLeague.CurrentStage);
-        Assert.Equal(afterOne, Competitions.CurrentLeague.GetStringClasification());
+        Tournament cup = Competitions.CurrentTournament;
+        Assert.Equal(user, cup.PlayerTeam);
+        Assert.Equal(TournamentType.Medium, cup.Type);
+        Assert.All(cup.Groups, g => Assert.Equal(2, g.CurrentStage));
+        Assert.Equal(afterSecond, string.Join(";", cup.Groups.Select(g => g.GetStringClasification() + g.GetStageInString(1))));
+        cup.LoadBackup();
         Assert.All(Competitions.CurrentTournament.Groups, g => Assert.Equal(1, g.CurrentStage));
-        Assert.Equal(Phase.GroupStage, Competitions.CurrentTournament.CurrentPhase);
-    }
-
-    [Fact]
-    public void ChallengesCompletedAgainstATeamAreKeptAcrossARestart()
-    {
-        Team rival = Begin(Blackboard.GameMode.Friendly);
-        List<Challenge> challenges = ChallengeManager.Instance.GetChallengesForTeam(rival);
-        Assert.Equal(Enumerable.Range(0, 6).Select(i => (ChallengeType)i), challenges.Select(c => c.Type));
-        challenges[3].Completed = true;
-        ChallengeManager.Instance.SaveChallengesForTeam(rival, challenges);
-
-        Restart();
-        StartGame();
-        Assert.Equal(new[] { false, false, false, true, false, false }, ChallengeManager.Instance.GetChallengesForTeam(rival).Select(c => c.Completed));
-        Assert.Equal(Competitions.Teams.Count, ChallengeManager.Instance.Challenges.Count);
+        Assert.Equal(afterFirst, string.Join(";", Competitions.CurrentTournament.Groups.Select(g => g.GetStringClasification() + g.GetStageInString(0))));
     }
 }

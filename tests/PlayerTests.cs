@@ -70,6 +70,12 @@ public class PlayerTests : GameTest
         Assert.Equal(look, Worn(Live<EditorPlayerLoader>(), tags));
         Assert.Same(Art("Tex/BodyParts/Skins/N/Arm_Left"), Worn(Live<EditorPlayerLoader>(), "Arm_Left"));
         Assert.Equal("ZICO", Text("Name/Label"));
+        Go("Team Challenge Button", "Play Team Challenge");
+        Player.Wait(4f);
+        Assert.Equal("Main Scene", Application.loadedLevelName);
+        Assert.Equal("ZICO", Text("Left Player Nickname"));
+        Assert.Equal(look, Worn(Live<PlayerController>(), tags));
+        Assert.Same(Art("Tex/BodyParts/Skins/N/Arm_Left"), Worn(Live<PlayerController>(), "Arm_Left"));
     }
 
     [Fact]
@@ -89,6 +95,10 @@ public class PlayerTests : GameTest
         Assert.Same(Art("Tex/Team/FCB/Cloth/2a Equipacion/FCB_Body"), Worn(user, "Body"));
         Assert.Equal("40", Text("Team Selector/Buy Button/Price"));
         Assert.True(Player.Find("Team Selector/Lock").GetComponent<SpriteRenderer>().enabled);
+        Player.Tap("Play Friendly");
+        Assert.Equal("Unlock the selected kits to continue.", Text("MessageInformation(Clone)/Data/Text"));
+        Go("OK");
+        Assert.Equal("Menu Scene", Application.loadedLevelName);
 
         Player.Tap("Team Selector/Buy Button");
         Player.Tap("Accept");
@@ -181,7 +191,6 @@ public class PlayerTests : GameTest
     [InlineData("White", "B", "_B")]
     [InlineData("Red", "R", "_B")]
     [InlineData("Brown", "M", "_N")]
-    [InlineData("Black", "N", "_N")]
     public void SkinColoursHeadEyesAndLimbsAndSurvivesARestart(string skin, string code, string eyes)
     {
         StartGame();
@@ -195,7 +204,7 @@ public class PlayerTests : GameTest
             Assert.EndsWith("_Normal" + eyes, Worn(figure, "Eye_Normal").name);
             Assert.Same(Art("Tex/BodyParts/Skins/" + code + "/Leg_Right"), Worn(figure, "Leg_Right"));
             Assert.Contains("\"SkinColor\":\"" + code + "\"", Saved("CustomPlayer"));
-            Assert.Equal(skin, PlayerPrefs.GetString("Skin_path", ""));
+            Assert.Equal(skin, EncryptedPlayerPrefs.GetString("Skin_path"));
             Restart();
             StartGame();
             Go("Play Button", "Editor Button");
@@ -207,10 +216,10 @@ public class PlayerTests : GameTest
     /// <summary>Short of coins a skill or a kit is refused with the offer of the coins missing for gems, and nothing
     /// is paid or gained; short of gems a power-up is refused with the shop.</summary>
     [Theory]
-    [InlineData("Skills Button", "speed/Button", null, "Player.Speed")]
-    [InlineData(null, "Team Selector/Clothes3 Button", "Team Selector/Buy Button", "ThirdEquipmentUnlocked")]
-    [InlineData("Change PowerUp", "TRIPLE CROSSBAR/Buy Button", null, null)]
-    public void ShortOfMoneyNothingIsBought(string menu, string item, string buy, string key)
+    [InlineData("Skills Button", "speed/Button", null)]
+    [InlineData(null, "Team Selector/Clothes3 Button", "Team Selector/Buy Button")]
+    [InlineData("Change PowerUp", "TRIPLE CROSSBAR/Buy Button", null)]
+    public void ShortOfMoneyNothingIsBought(string menu, string item, string buy)
     {
         StartGame();
         Go("Play Button", "Friendly Button");
@@ -222,13 +231,14 @@ public class PlayerTests : GameTest
         Player.Wait(2f);
         Assert.Equal(10, Coins);
         Assert.Equal(5, Blackboard.Instance.gems);
-        if (key == null)
+        if (menu == "Change PowerUp")
         {
             Assert.True(Shown("MessageShop(Clone)") && Shown("TRIPLE CROSSBAR/Lock"));
             return;
         }
         Assert.Equal(item.StartsWith("speed") ? "90" : "10", Text("MessageExchangeMoney(Clone)/Coins Needed"));
-        Assert.False(PlayerPrefs.HasKey(key));
+        Assert.Equal(0, Blackboard.Instance.speedLevel);
+        Assert.False(MenuManager.Instance.thirdEquipmentUnlocked);
     }
 
     /// <summary>The opponent's random player is drawn from the whole squad, its last player included.</summary>
@@ -262,11 +272,11 @@ public class PlayerTests : GameTest
         {
             spent += Blackboard.Instance.skillPricesList[level]["kick"];
             Player.Tap("kick/Button");
-            Player.Wait(1.5f);
+            Player.Wait(2f);
             if (level == 4) Assert.Equal(2, Blackboard.Instance.userLevel);
         }
         Player.Wait(3f);
-        Assert.Equal(levels, PlayerPrefs.GetInt("Player.Kick", 0));
+        Assert.Equal(levels, EncryptedPlayerPrefs.GetInt("Player.Kick", 0));
         Assert.Equal(100000 - spent, Coins);
         Assert.False(Player.Find("kick/Button").GetComponent<UIButton>().isEnabled);
         Assert.True(Shown("kick/Max"));

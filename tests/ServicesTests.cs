@@ -11,14 +11,14 @@ using Xunit;
 
 public class ServicesTests : GameTest
 {
-    /// <summary>From the main menu: a friendly match, a goal into the goal given, and the final whistle.</summary>
-    static void PlayFriendly(string goal = "Goal Left")
+    /// <summary>From the main menu: a friendly match won by a goal into the CPU's goal (the sides are drawn).</summary>
+    static void PlayFriendly()
     {
         Player.Tap("Friendly Button");
         Player.Wait(1);
         Player.Tap("Play Friendly");
         Player.Wait(8);
-        if (goal != null) Player.Touch("Ball", goal);
+        Player.Touch("Ball", Live<PlayerController>().playerPosition == GameManager.SidePositions.Left ? "Goal Right" : "Goal Left");
         Player.Wait(70);
     }
 
@@ -33,11 +33,24 @@ public class ServicesTests : GameTest
     {
         StartGame();
         OpenMainMenu();
-        Assert.Null(Player.Find("PlayGames Button"));
-        PlayFriendly();
-        Assert.Equal("Menu Scene", Application.loadedLevelName);
+        Assert.Null(Player.Find("PlayGames Button"));   // Play Games' own button is for the RFM_NGUI build only
+        Player.Tap("League Button");
+        Player.Wait(1);
+        Player.Tap("Cup 1/Button");
+        Player.Wait(1);
+        Assert.Null(Player.Find("Ranking League Button"));
+        Player.Tap("Play League");
+        Player.Wait(8);
+        Player.Touch("Ball", Live<PlayerController>().playerPosition == GameManager.SidePositions.Left ? "Goal Right" : "Goal Left");
+        Player.Wait(70);
         Assert.Equal(new Dictionary<string, long> { { "leaderboard_top_scorer", 1 }, { "leaderboard_won_matches", 1 } }, PlayGamesPlatform.Instance.Scores);
         Assert.Equal(100, PlayGamesPlatform.Instance.Achievements["achievement_first_victory"]);
+        Player.Tap("Score Panel/Back Button");
+        Player.Wait(1);
+        Player.Tap("League Table Menu/Back Button");
+        Player.Wait(1);
+        Assert.NotNull(Player.Find("Ranking League Button"));
+        Assert.Null(Player.Find("Ranking Cup Button"));
         Assert.Empty(Engine.errors);
     }
 
@@ -62,7 +75,7 @@ public class ServicesTests : GameTest
             "Design:Navigation:Main", "Progression:GAProgressionStatusStart:Menu:Main:Level_0",
         }, GameAnalytics.Events.Take(4));
         Assert.Contains("Business::99:premiumCurrency:gems1:Shop", GameAnalytics.Events);
-        Assert.Contains("Design:IAP:Gems:gems1:OK", GameAnalytics.Events);
+        Assert.Contains("Design:IAP:ShopMenu:gems1:OK", GameAnalytics.Events);
         Assert.Contains("Design:Navigation:Ad:Video:Shop", GameAnalytics.Events);
         Assert.Equal(new[] {
             "Design:Start_Game", "Progression:GAProgressionStatusStart:Friendly:Friendly:Level_0",
@@ -94,13 +107,17 @@ public class ServicesTests : GameTest
         OpenMainMenu();
         PlayFriendly();
         Assert.Empty(Everyplay.Calls);
+        Assert.Null(Player.Find("Everyplay Button/Share"));
+        Assert.NotNull(Player.Find("Score Panel/Enable Everyplay"));
+        Player.Tap("Back Button");
+        Player.Wait(1);
         Player.Tap("Settings Button");
         Player.Wait(1);
         Player.Tap("Everyplay Checkbox");
         Player.Tap("Back Button");
         Player.Wait(1);
         PlayFriendly();
-        Player.Tap("ScorePanel.ManageEveryplay");
+        Player.Tap("Share");
         Assert.Equal(new[] { "StartRecording", "TakeThumbnail", "StopRecording", "ShowSharingModal" }, Everyplay.Calls);
         Assert.Equal("Winner", Everyplay.Metadata["matchResult"]);
     }
@@ -114,11 +131,17 @@ public class ServicesTests : GameTest
         Player.Wait(1);
         Player.Tap("Play Friendly");
         Player.Wait(8);
-        Assert.NotNull(Player.Find("UI Root/Camera/Panel/TutorialMenus(Clone)/Tutorial"));
+        Assert.NotNull(Player.Find("Camera/Panel/TutorialMenus(Clone)/Tutorial"));
         Player.Tap("TutorialComponent.CloseTutorial");
         Assert.Null(Player.Find("TutorialMenus(Clone)"));
         Player.Wait(70);
-        PlayFriendly(null);
+        Player.Tap("Back Button");
+        Player.Wait(1);
+        Player.Tap("Friendly Button");
+        Player.Wait(1);
+        Player.Tap("Play Friendly");
+        Player.Wait(8);
+        Assert.Equal("Main Scene", Application.loadedLevelName);
         Assert.Empty(Object.FindObjectsOfType<TutorialComponent>());
         Assert.Empty(Engine.errors);
     }

@@ -33,7 +33,7 @@ public class StartTests : GameTest
     }
 
     [Fact]
-    public void SplashFadesInItsPlayButtonThenTheMainMenuShowsTheFirstRunsCoinsAndGems()
+    public void TheSplashShowsTheFirstRunsCoinsAndGemsAndItsPlayButtonLeadsToTheMainMenu()
     {
         StartGame();
         Player.Wait(8);
@@ -111,7 +111,7 @@ public class StartTests : GameTest
     {
         ToSettings();
         Player.Tap("Language Button");
-        Assert.False(Player.Find("French/Button").GetComponent<UIButton>().isEnabled == false);
+        Assert.True(Player.Find("French/Button").GetComponent<UIButton>().isEnabled);
         Assert.False(Player.Find("English/Button").GetComponent<UIButton>().isEnabled);
         Player.Tap("French/Button");
         Assert.Equal("Amical", Localization.Get("Friendly"));
@@ -193,15 +193,18 @@ public class StartTests : GameTest
     /// <summary>Back in the menu after a match with that score, as GameManager returns through the loader scene.</summary>
     static void BackFromMatch(uint user, uint cpu)
     {
+        Assert.Equal("Pre Match Loader Scene", Application.loadedLevelName);
+        Engine.Frame();
         Blackboard.Instance.userScore = user;
         Blackboard.Instance.cpuScore = cpu;
         Blackboard.Instance.sceneToLoad = Blackboard.Scene.Menu;
         Application.LoadLevel("Loader Scene");
         Player.Wait(1);
+        Assert.Equal("Menu Scene", Application.loadedLevelName);
     }
 
     [Fact]
-    public void ALeagueGoesOnUntilItIsDroppedAndASurvivalRunOnlyAfterAWin()
+    public void ALeagueGoesOnWhileItRunsAndASurvivalRunOnlyAfterAWin()
     {
         ToMainMenu();
         Player.Tap("Play League");
@@ -214,9 +217,7 @@ public class StartTests : GameTest
         Player.Tap("Play Next Round");
         Survival run = CompetitionManager.Instance.CurrentSurvival;
         BackFromMatch(2, 1);
-        System.Console.WriteLine("DBG " + Player.Find("Play Next Round") + " " + Application.loadedLevelName + " " + Blackboard.Instance.gameMode + " " + run.Round);
         Player.Tap("Play Next Round");
-        System.Console.WriteLine("DBG " + Application.loadedLevelName + " " + Blackboard.Instance.gameMode + " " + run.Round);
         Assert.Same(run, CompetitionManager.Instance.CurrentSurvival);
         Assert.Equal(2, run.Round);
         BackFromMatch(0, 1);

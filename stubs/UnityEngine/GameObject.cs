@@ -74,10 +74,12 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
+        /// <summary>The first component of the type so named, or of a type derived from it.</summary>
         public Component GetComponent(string type)
         {
             foreach (Component c in components)
-                if (c.GetType().Name == type && !c.destroyed) return c;
+                for (Type t = c.GetType(); t != null && !c.destroyed; t = t.BaseType)
+                    if (t.Name == type) return c;
             return null;
         }
 
