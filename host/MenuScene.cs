@@ -28,9 +28,9 @@ public static partial class Scenes
         manager.teamsScrollViewGrid = teams;
         manager.opponentsScrollViewGrid = opponents;
         manager.survivalScrollViewGrid = survivors;
-        manager.userEmblem = Emblem(teams);
-        manager.opponentEmblem = Emblem(opponents);
-        Emblem(survivors);
+        manager.userEmblem = Emblem(teams, "Users");
+        manager.opponentEmblem = Emblem(opponents, "CPUs");
+        Emblem(survivors, "Users");
 
         hud.splashMenu = Menu(hud, "Splash Menu", typeof(SplashPanel));
         SplashPanel splash = hud.splashMenu.GetComponent<SplashPanel>();
@@ -192,11 +192,15 @@ public static partial class Scenes
         return box;
     }
 
-    /// <summary>The emblem selector's loader of the chosen team's emblem and name (after MenuManager, whose lists it reads).</summary>
-    static GameObject Emblem(GameObject grid)
+    /// <summary>The emblem selector's loader of the chosen team's emblem and name (after MenuManager, whose lists it reads),
+    /// which its previous/next buttons call.</summary>
+    static GameObject Emblem(GameObject grid, string side)
     {
-        EmblemLoader loader = Make("Emblem", grid.transform.parent.parent, typeof(EmblemLoader)).GetComponent<EmblemLoader>();
+        Transform selector = grid.transform.parent.parent;
+        EmblemLoader loader = Make("Emblem", selector, typeof(EmblemLoader)).GetComponent<EmblemLoader>();
         loader.label = Label("Team Name", loader.transform).gameObject;
+        OnClick(selector.Find("Left Button").gameObject, loader, side + "PreviousEmblem");
+        OnClick(selector.Find("Right Button").gameObject, loader, side + "NextEmblem");
         return loader.gameObject;
     }
 
@@ -211,8 +215,8 @@ public static partial class Scenes
     static GameObject EmblemGrid(Transform menu, string name)
     {
         GameObject grid = Grid(menu, name);
-        Make("Left Button", menu.Find(name));
-        Make("Right Button", menu.Find(name));
+        Make("Left Button", menu.Find(name), typeof(UIButton));
+        Make("Right Button", menu.Find(name), typeof(UIButton));
         int count = LitJson.JsonMapper.ToObject(((TextAsset)Resources.Load("Teams-Only")).text).Count;
         for (int i = 0; i < count; i++)
         {

@@ -9,14 +9,20 @@ public class MatchTests : GameTest
     static GameManager Game { get { return Live<GameManager>(); } }
     static GameObject Ball { get { return GameObject.FindWithTag("Ball"); } }
 
-    /// <summary>From the splash: the mode's menu, the choices tapped there, its play button, and the match kicked off.</summary>
-    static void Play(string menu, string play, params string[] choices)
+    /// <summary>From the splash to the main menu's button for the mode.</summary>
+    static void Open(string menu)
     {
         StartGame();
         Player.Tap("Play Button");
         Player.Wait(1);
         Player.Tap(menu);
         Player.Wait(1);
+    }
+
+    /// <summary>The mode's menu, the choices tapped there, its play button, and the match kicked off.</summary>
+    static void Play(string menu, string play, params string[] choices)
+    {
+        Open(menu);
         foreach (string choice in choices) Player.Tap(choice);
         Player.Tap(play);
         Player.Wait(6);
@@ -47,19 +53,15 @@ public class MatchTests : GameTest
     static void TouchBall(Component player)
     {
         Ball.transform.position = player.transform.position + Vector3.right * 0.3f;
-        Engine.Frame();
+        Player.Wait(0.04f);
         Player.Touch(player.name, "Ball");
     }
 
     [Fact]
     public void AFriendlyChosenInTheMenuOpensItsMatchThroughThePreMatchScreen()
     {
-        StartGame();
-        Player.Tap("Play Button");
-        Player.Wait(1);
-        Player.Tap("Friendly Button");
-        Player.Wait(1);
-        Player.Tap("EmblemLoader.CPUsNextEmblem");
+        Open("Friendly Button");
+        Player.Tap("Opponent Emblem Selector/Right Button");
         Player.Tap("Team Selector/Right Button");
         Player.Tap("Play Friendly");
 
@@ -85,17 +87,17 @@ public class MatchTests : GameTest
         PlayerController user = Live<PlayerController>();
         Animator look = user.GetComponent<Animator>();
         Assert.Equal((GameManager.Match.Playing, "60''"), (Game.matchState, Text("Timer")));
-        Player.Press("Right", true);
+        Player.Press("Right", true); Player.Wait(0.04f);
         Assert.Equal(user.speedVelocity, Body(user).velocity.x);
         Assert.Contains("RunForward", look.triggers);
         Player.Press("Right", false);
-        Player.Press("Left", true);
+        Player.Press("Left", true); Player.Wait(0.04f);
         Assert.Equal(-user.speedVelocity, Body(user).velocity.x);
         Player.Press("Left", false);
-        Player.Press("Kick", true);
+        Player.Press("Kick", true); Player.Wait(0.04f);
         Assert.Equal(Animator.StringToHash("Base Layer.Playerstandar_Foot_Shot"), look.GetCurrentAnimatorStateInfo(0).nameHash);
         Player.Press("Kick", false);
-        Player.Press("Jump", true);
+        Player.Press("Jump", true); Player.Wait(0.04f);
         Assert.Equal(user.jumpVelocity, Body(user).velocity.y);
         Assert.Contains("Jump", look.triggers);
         Player.Press("Jump", false);
@@ -162,7 +164,7 @@ public class MatchTests : GameTest
         Assert.Equal((GameManager.PowerUpStates.Ended, GameManager.Match.Playing), (Game.cpuPowerUpState, Game.matchState));
 
         // The user's own: armed by the button, started by the next touch, its grown ball shot and the effect gone.
-        Player.Press("PowerUp", true);
+        Player.Press("PowerUp", true); Player.Wait(0.04f);
         Player.Press("PowerUp", false);
         Assert.Equal(GameManager.PowerUpStates.Ready, Game.userPowerUpState);
         TouchBall(user);
@@ -177,6 +179,7 @@ public class MatchTests : GameTest
         Player.Wait(2.5f);
         Assert.Equal((GameManager.PowerUpStates.Ended, GameManager.Match.Playing), (Game.userPowerUpState, Game.matchState));
         Assert.True(user.powerUpFX == null);
+        Assert.Equal(1f, Ball.transform.localScale.x, 3);
     }
 
     [Theory]

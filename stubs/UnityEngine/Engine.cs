@@ -98,8 +98,10 @@ namespace UnityEngine
             Time.unscaledTime += Time.step;
             foreach (MonoBehaviour mb in Live())
                 if (!mb.started) { mb.started = true; StartBehaviour(mb); }
-            for (fixedTime += Time.deltaTime; fixedTime >= Time.step - 1e-5f; fixedTime -= Time.step)
+            Time.inFixedStep = true;
+            for (fixedTime += Time.step * Time.timeScale; fixedTime >= Time.fixedDeltaTime - 1e-5f; fixedTime -= Time.fixedDeltaTime)
                 CallAll("FixedUpdate");
+            Time.inFixedStep = false;
             CallAll("Update");
             RunInvokes();
             RunRoutines(false);
