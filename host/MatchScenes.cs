@@ -76,6 +76,8 @@ public static partial class Scenes
             Make("Empty", bar, typeof(UISprite));
             Make("Full", bar, typeof(UISprite));
         }
+        GameObject challenge = Make("Challenge Matches", board, typeof(ChallengeMatchesWonLabelUpdater));
+        challenge.GetComponent<ChallengeMatchesWonLabelUpdater>().label = Label("Label", challenge.transform);
 
         Transform controls = Make("Controller Buttons", root.transform, typeof(UIWidget)).transform;
         MatchButton("Left", controls, PlayerInput.ButtonTypes.Left, user);

@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The team challenge pop-ups shown after each challenge match (MessageTeamChallengeResult and
 /// MessageTeamChallengeLost): the result, the matches won and the challenge's state. Once closed, a
-/// pending challenge plays its next match in the same scene; a completed or failed one goes back to
-/// the menu, whose podium shows it.
+/// pending challenge loads its next match; a completed or failed one goes back to the menu, whose
+/// podium shows it.
 /// </summary>
 public class MessageTeamChallengeComponent : MessageComponentAbstract {
 
@@ -23,7 +23,7 @@ public class MessageTeamChallengeComponent : MessageComponentAbstract {
 		base.FinishedAnimations ();
 
 		if (currentMessage.Type == Message.MessageType.TeamChallengeResult && !Singleton<Blackboard>.Instance.teamChallengeWon) {
-			GameManager.Instance.RestartMatch ();
+			Application.LoadLevel ("Pre Match Loader Scene");
 		} else {
 			Application.LoadLevel ("Loader Scene");
 		}

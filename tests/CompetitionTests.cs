@@ -217,9 +217,10 @@ public class CompetitionTests : GameTest
         Player.Tap("Emblem RMA"); Player.Wait(1);
         Assert.Equal("REAL MADRID", Text("Versus/Opponent Team"));
         Player.Tap("Play Team Challenge");
-        Player.Wait(7);
         foreach (string state in new[] { "CHALLENGE_POPUP_DESCRIPTION", "CHALLENGE_COMPLETED" })
         {
+            Player.Wait(7);
+            Assert.Equal(state == "CHALLENGE_COMPLETED" ? "2 / 2" : "1 / 2", Text("Challenge Matches/Label"));
             Player.Touch("Ball", "Goal Right"); Player.Wait(5);
             Live<GameManager>().timeLeft = 0;
             Player.Wait(6);
@@ -305,16 +306,15 @@ public class CompetitionTests : GameTest
     }
 
     [Theory]
-    [InlineData(TournamentType.Light, new[] { Phase.QuarterFinal, Phase.SemiFinal, Phase.Final })]
-    [InlineData(TournamentType.Medium, new[] { Phase.GroupStage, Phase.GroupStage, Phase.GroupStage, Phase.QuarterFinal, Phase.SemiFinal, Phase.Final })]
-    [InlineData(TournamentType.Complete, new[] { Phase.GroupStage, Phase.GroupStage, Phase.GroupStage, Phase.RoundOf16, Phase.QuarterFinal, Phase.SemiFinal, Phase.Final })]
-    public void CupPairsGroupWinnersAndThenRoundWinnersUpToTheFinal(TournamentType type, Phase[] phases)
+    [InlineData(TournamentType.Light, 8, new[] { Phase.QuarterFinal, Phase.SemiFinal, Phase.Final })]
+    [InlineData(TournamentType.Medium, 16, new[] { Phase.GroupStage, Phase.GroupStage, Phase.GroupStage, Phase.QuarterFinal, Phase.SemiFinal, Phase.Final })]
+    [InlineData(TournamentType.Complete, 32, new[] { Phase.GroupStage, Phase.GroupStage, Phase.GroupStage, Phase.RoundOf16, Phase.QuarterFinal, Phase.SemiFinal, Phase.Final })]
+    public void CupPairsGroupWinnersAndThenRoundWinnersUpToTheFinal(TournamentType type, int size, Phase[] phases)
     {
         Team user = Begin(Blackboard.GameMode.Tournament);
-        if (type == TournamentType.Complete) RosterOf32();
+        if (size == 32) RosterOf32();
         Competitions.CreateTournament(type, user);
         Tournament cup = Competitions.CurrentTournament;
-        int size = new Dictionary<TournamentType, int> { { TournamentType.Light, 8 }, { TournamentType.Medium, 16 }, { TournamentType.Complete, 32 } }[type];
         Assert.Equal(size, cup.Teams.Distinct().Count());
         Assert.Contains(user, cup.Teams);
         Assert.Equal(type == TournamentType.Light ? 0 : size / 4, cup.Groups.Count);

@@ -11,15 +11,26 @@ using Xunit;
 
 public class ServicesTests : GameTest
 {
-    /// <summary>From the main menu: a friendly match won by a goal into the CPU's goal (the sides are drawn).</summary>
-    static void PlayFriendly()
+    /// <summary>From the main menu to a friendly match's kick-off.</summary>
+    static void StartFriendly()
     {
         Player.Tap("Friendly Button");
         Player.Wait(1);
         Player.Tap("Play Friendly");
         Player.Wait(8);
+    }
+
+    /// <summary>A goal into the CPU's goal, the one across from the user's side, then the final whistle.</summary>
+    static void WinTheMatch()
+    {
         Player.Touch("Ball", Live<PlayerController>().playerPosition == GameManager.SidePositions.Left ? "Goal Right" : "Goal Left");
         Player.Wait(70);
+    }
+
+    static void PlayFriendly()
+    {
+        StartFriendly();
+        WinTheMatch();
     }
 
     static void OpenMainMenu()
@@ -41,8 +52,7 @@ public class ServicesTests : GameTest
         Assert.Null(Player.Find("Ranking League Button"));
         Player.Tap("Play League");
         Player.Wait(8);
-        Player.Touch("Ball", Live<PlayerController>().playerPosition == GameManager.SidePositions.Left ? "Goal Right" : "Goal Left");
-        Player.Wait(70);
+        WinTheMatch();
         Assert.Equal(new Dictionary<string, long> { { "leaderboard_top_scorer", 1 }, { "leaderboard_won_matches", 1 } }, PlayGamesPlatform.Instance.Scores);
         Assert.Equal(100, PlayGamesPlatform.Instance.Achievements["achievement_first_victory"]);
         Player.Tap("Score Panel/Back Button");
@@ -127,20 +137,14 @@ public class ServicesTests : GameTest
     {
         StartGame();
         OpenMainMenu();
-        Player.Tap("Friendly Button");
-        Player.Wait(1);
-        Player.Tap("Play Friendly");
-        Player.Wait(8);
+        StartFriendly();
         Assert.NotNull(Player.Find("Camera/Panel/TutorialMenus(Clone)/Tutorial"));
         Player.Tap("TutorialComponent.CloseTutorial");
         Assert.Null(Player.Find("TutorialMenus(Clone)"));
-        Player.Wait(70);
+        WinTheMatch();
         Player.Tap("Back Button");
         Player.Wait(1);
-        Player.Tap("Friendly Button");
-        Player.Wait(1);
-        Player.Tap("Play Friendly");
-        Player.Wait(8);
+        StartFriendly();
         Assert.Equal("Main Scene", Application.loadedLevelName);
         Assert.Empty(Object.FindObjectsOfType<TutorialComponent>());
         Assert.Empty(Engine.errors);
@@ -205,7 +209,6 @@ public class ServicesTests : GameTest
         Assert.Equal(23, CompetitionManager.Instance.Teams.Count);
         Player.Tap("Create League");
         Assert.Contains("\"GoalsScored\":\"1\"", File.ReadAllText(Path.Combine(dataPath, "UserStats.json")));
-        File.Delete(Path.Combine(dataPath, "ChallengesInfo.json"));
         ChallengeManager.Instance.Challenges = null;
         Player.Tap("Load League");
         Assert.Equal(6, ChallengeManager.Instance.Challenges["FCB"].Count);
@@ -230,8 +233,8 @@ public class ServicesTests : GameTest
     }
 
     [Theory]
-    [InlineData(true, false)]
-    [InlineData(false, true)]    // the local copy is unreadable and no default is used
+    [InlineData(true, false)]    // nobody signed in
+    [InlineData(false, true)]    // the local copy is unreadable, so the shipped default is not read either
     public void NothingIsReportedWithoutASignedInUserAndAConfig(bool config, bool signedIn)
     {
         if (!config) File.WriteAllText(Path.Combine(dataPath, "SocialGamingSave.json"), "");
@@ -255,14 +258,15 @@ public class ServicesTests : GameTest
     [InlineData(3, -1, "local")]    // -1: nothing can be fetched
     public void TheServerCopyReplacesTheLocalOneWhenItsVersionIsEqualOrHigher(int local, int server, string kept)
     {
-        if (local > 0) File.WriteAllText(Path.Combine(dataPath, "SocialGamingSave.json"), Save(local, "local"));
+        string stored = Path.Combine(dataPath, "SocialGamingSave.json");
+        if (local > 0) File.WriteAllText(stored, Save(local, "local"));
         if (server >= 0) WWW.served["https://socialgaming.example/v2/app/SocialGamingSave.json"] = Save(server, "server");
-        GooglePlayServices social = (GooglePlayServices)SocialGamingFactory.Build();
+        ISocialGaming social = SocialGamingFactory.Build();
         social.LoginToService();
         Engine.Frame();
         social.SubmitToLeaderBoard("wonmatches", 5);
         Assert.Equal(new[] { kept }, PlayGamesPlatform.Instance.Scores.Keys);
-        Assert.Equal(kept == "server", File.Exists(Path.Combine(dataPath, "SocialGamingSave.json")) && File.ReadAllText(Path.Combine(dataPath, "SocialGamingSave.json")).Contains("server"));
+        Assert.Equal(kept == "server", File.Exists(stored) && File.ReadAllText(stored).Contains("server"));
     }
 
     [Theory]

@@ -60,6 +60,7 @@ namespace UnityEngine
             buildDepth = templateDepth = 0;
             pendingScene = null; pendingOperation = null; sceneName = "";
             Time.timeScale = 1f; Time.time = 0f; Time.unscaledTime = 0f; Time.frameCount = 0; fixedTime = 0f; levelLoadTime = 0f;
+            Random.seed = 0;
             PlayerPrefs.Forget();
             Resources.Forget();
             Application.openedURLs.Clear();
