@@ -38,13 +38,6 @@ public class CompetitionTests : GameTest
         return phase;
     }
 
-    /// <summary>The roster holds 23 teams; a cup of 32 needs nine more.</summary>
-    static void RosterOf32()
-    {
-        for (int i = 0; i < 9; i++)
-            Competitions.Teams.Add(new Team { ID = "X" + i, Name = "EXTRA " + i, Quality = 0.1f * i, isValid = true });
-    }
-
     /// <summary>Consecutive teams paired into matches, each pair in a fixed order (the user's match is turned to play at home).</summary>
     static string[] Pairs(IEnumerable<string> ids)
     {
@@ -161,7 +154,6 @@ public class CompetitionTests : GameTest
     public void CupOf32RunsThroughCodeAndTheMenuShowsItsRoundOf16AfterTheGroups()
     {
         Team user = Begin(Blackboard.GameMode.Tournament);
-        RosterOf32();
         Competitions.CreateTournament(TournamentType.Complete, user);
         for (int stage = 0; stage < 3; stage++) PlayCup(1, 0);
         Application.LoadLevel("Menu Scene");
@@ -312,7 +304,6 @@ public class CompetitionTests : GameTest
     public void CupPairsGroupWinnersAndThenRoundWinnersUpToTheFinal(TournamentType type, int size, Phase[] phases)
     {
         Team user = Begin(Blackboard.GameMode.Tournament);
-        if (size == 32) RosterOf32();
         Competitions.CreateTournament(type, user);
         Tournament cup = Competitions.CurrentTournament;
         Assert.Equal(size, cup.Teams.Distinct().Count());
@@ -351,7 +342,6 @@ public class CompetitionTests : GameTest
     public void CupUserKnockedOutEndsTheCupAndTellsWhetherTheGroupsWereCleared(TournamentType type, int groupGoals, bool through)
     {
         Team user = Begin(Blackboard.GameMode.Tournament);
-        if (type == TournamentType.Complete) RosterOf32();
         Competitions.CreateTournament(type, user);
         Tournament cup = Competitions.CurrentTournament;
         for (int stage = 0; stage < 3; stage++) PlayCup(groupGoals, 1 - groupGoals);

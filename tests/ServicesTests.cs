@@ -202,18 +202,25 @@ public class ServicesTests : GameTest
     }
 
     [Fact]
-    public void TheDebugPanelsButtonsLoadTeamsAndMakeAndLoadChallenges()
+    public void TheDebugPanelsButtonsLoadTeamsMakeAndLoadChallengesAndPlayACupAndSurvival()
     {
         StartGame("Scene Online Playground");
         Player.Tap("Load Teams JSON");
-        Assert.Equal(23, CompetitionManager.Instance.Teams.Count);
+        Assert.Equal(32, CompetitionManager.Instance.Teams.Count);
         Player.Tap("Create League");
         Assert.Contains("\"GoalsScored\":\"1\"", File.ReadAllText(Path.Combine(dataPath, "UserStats.json")));
         ChallengeManager.Instance.Challenges = null;
         Player.Tap("Load League");
         Assert.Equal(6, ChallengeManager.Instance.Challenges["FCB"].Count);
-        Player.Tap("Create Tournament");   // the panel's team "SPA" is not among the shipped teams
-        Assert.Null(CompetitionManager.Instance.CurrentTournament);
+        Player.Tap("Create Tournament");
+        Assert.Equal(32, CompetitionManager.Instance.CurrentTournament.Teams.Count);
+        Player.Tap("Simulate Tournament");
+        Player.Tap("Save Tournament");
+        CompetitionManager.Instance.CurrentTournament = null;
+        Player.Tap("Load Tournament");
+        Assert.Equal(1, CompetitionManager.Instance.CurrentTournament.Groups[0].CurrentStage);
+        Player.Tap("Simulate Match");
+        Assert.Equal(1, CompetitionManager.Instance.CurrentSurvival.Round);
     }
 
     [Theory]
