@@ -128,12 +128,10 @@ public class CompetitionManager
 			return false;
 		}
         
-		// True when a stage was played; the league is then saved.
+		// Returns true only when the league has ended, and only then is it saved.
 		leagueEnded = CurrentLeague.Simulate(playerMatch);
-		if(OnLeagueSimulated != null)
-		{
-			OnLeagueSimulated();
-		}
+		// Invoked without a null check, so a handler must be subscribed before this is called.
+		OnLeagueSimulated();
 
         if(leagueEnded)
         {

@@ -18,14 +18,19 @@ public class CompetitionTests : GameTest
         return Competitions.GetTeamWithID("FCB");
     }
 
-    /// <summary>The user's next league match ends with that score, handed on as GameManager.SimulateCompetitionIfNeeded does.</summary>
+    /// <summary>The user's next league match ends with that score, handed on as GameManager.SimulateCompetitionIfNeeded does
+    /// (in the match, whose PlayerController listens to the simulation).</summary>
     static void PlayLeague(int user, int cpu)
     {
+        Competitions.OnLeagueSimulated -= Listener;
+        Competitions.OnLeagueSimulated += Listener;
         Match match = Competitions.CurrentLeague.GetNextMatchForUser();
         match.ScoreLocal = user;
         match.ScoreVisitor = cpu;
         Competitions.SimulateLeague(match);
     }
+
+    static void Listener() { }
 
     /// <summary>The user's next cup match ends with that score; gives the phase it was played in.</summary>
     static Phase PlayCup(int user, int cpu)
