@@ -316,7 +316,7 @@ public class MatchTests : GameTest
         Play(mode + " Button", "Play " + mode, taps);
         if (doubleCoins)
         {
-            GoogleIAB.SucceedNextPurchase(Singleton<SingletonInAppManager>.Instance.GetIAPInfo(IAP.DoubleCoin).ProductID);
+            GoogleIAB.SucceedNextPurchase(Singleton<SingletonInAppManager>.Instance.GetIAPInfo(IAP.DoubleCoin).ProductID, "1,99 €");
             Singleton<SingletonInAppManager>.Instance.Purchase(IAP.DoubleCoin);
             Player.Wait(1f);
         }
