@@ -155,20 +155,22 @@ public static partial class Scenes
         layer.GetComponent<TweenScale>().onFinished.Add(new EventDelegate(layer, "TweenScaleEnded"));
     }
 
-    /// <summary>A button that opens a menu through MenuHudInput.</summary>
+    /// <summary>A button that opens a menu through MenuHudInput; its label shows its name.</summary>
     static GameObject Button(Transform parent, string name, MenuTypes menu)
     {
         GameObject button = Make(name, parent, typeof(MenuHudInput));
+        Label("Label", button.transform).text = name;
         MenuHudInput input = button.GetComponent<MenuHudInput>();
         input.buttonType = MenuHudInput.MenuHudButtonTypes.ShowMenu;
         input.menu = menu;
         return button;
     }
 
-    /// <summary>A button that starts a match of the mode through MenuHudInput.</summary>
+    /// <summary>A button that starts a match of the mode through MenuHudInput; its label shows its name.</summary>
     static GameObject PlayButton(Transform parent, string name, Blackboard.GameMode mode)
     {
         GameObject button = Make(name, parent, typeof(MenuHudInput));
+        Label("Label", button.transform).text = name;
         MenuHudInput input = button.GetComponent<MenuHudInput>();
         input.buttonType = MenuHudInput.MenuHudButtonTypes.Play;
         input.gameMode = mode;
