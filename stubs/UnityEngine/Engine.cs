@@ -164,7 +164,12 @@ namespace UnityEngine
 
         // ---- objects and components
 
-        internal static void Register(GameObject go) { if (!go.isTemplate) objects.Add(go); }
+        internal static void Register(GameObject go)
+        {
+            if (go.isTemplate) return;
+            objects.Add(go);
+            components.Add(go.transform);
+        }
         internal static GameObject[] LiveObjects() { return objects.Where(g => !g.destroyed).ToArray(); }
         internal static Component[] LiveComponents() { return components.Where(c => !c.destroyed).ToArray(); }
 
@@ -226,7 +231,7 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(name);
             go.isPlaceholder = true;
-            if (parent != null && parent.gameObject.isTemplate && !go.isTemplate) { go.isTemplate = true; objects.Remove(go); }
+            if (parent != null && parent.gameObject.isTemplate && !go.isTemplate) { go.isTemplate = true; objects.Remove(go); components.Remove(go.transform); }
             if (parent != null) go.transform.parent = parent;
             return go;
         }

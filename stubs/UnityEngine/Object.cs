@@ -54,9 +54,6 @@ namespace UnityEngine
             List<Object> found = new List<Object>();
             foreach (Component c in Engine.LiveComponents())
                 if (type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy) found.Add(c);
-            if (type.IsAssignableFrom(typeof(Transform)))
-                foreach (GameObject go in Engine.LiveObjects())
-                    if (go.activeInHierarchy) found.Add(go.transform);
             Array result = Array.CreateInstance(type, found.Count);
             for (int i = 0; i < found.Count; i++) result.SetValue(found[i], i);
             return (Object[])result;
