@@ -155,26 +155,29 @@ public static partial class Scenes
         layer.GetComponent<TweenScale>().onFinished.Add(new EventDelegate(layer, "TweenScaleEnded"));
     }
 
-    /// <summary>A button that opens a menu through MenuHudInput; its label shows its name.</summary>
+    /// <summary>A button that opens a menu through MenuHudInput.</summary>
     static GameObject Button(Transform parent, string name, MenuTypes menu)
     {
-        GameObject button = Make(name, parent, typeof(MenuHudInput));
-        Label("Label", button.transform).text = name;
-        MenuHudInput input = button.GetComponent<MenuHudInput>();
-        input.buttonType = MenuHudInput.MenuHudButtonTypes.ShowMenu;
+        MenuHudInput input = HudButton(parent, name, MenuHudInput.MenuHudButtonTypes.ShowMenu);
         input.menu = menu;
-        return button;
+        return input.gameObject;
     }
 
-    /// <summary>A button that starts a match of the mode through MenuHudInput; its label shows its name.</summary>
+    /// <summary>A button that starts a match of the mode through MenuHudInput.</summary>
     static GameObject PlayButton(Transform parent, string name, Blackboard.GameMode mode)
     {
-        GameObject button = Make(name, parent, typeof(MenuHudInput));
-        Label("Label", button.transform).text = name;
-        MenuHudInput input = button.GetComponent<MenuHudInput>();
-        input.buttonType = MenuHudInput.MenuHudButtonTypes.Play;
+        MenuHudInput input = HudButton(parent, name, MenuHudInput.MenuHudButtonTypes.Play);
         input.gameMode = mode;
-        return button;
+        return input.gameObject;
+    }
+
+    /// <summary>A MenuHudInput button of that type; its label shows its name.</summary>
+    static MenuHudInput HudButton(Transform parent, string name, MenuHudInput.MenuHudButtonTypes type)
+    {
+        MenuHudInput input = Make(name, parent, typeof(MenuHudInput)).GetComponent<MenuHudInput>();
+        Label("Label", input.transform).text = name;
+        input.buttonType = type;
+        return input;
     }
 
     /// <summary>An NGUI button whose click calls the target's method, as an EventDelegate wired in the scene.</summary>
