@@ -1,6 +1,8 @@
 // The economy's part of "Menu Scene": the UI camera whose "Panel" holds the pop-ups (with the Blur they turn on), the
 // level bar of the information panel, and the shop menu: its three tabs and their rows of packs ("Gems 1".."Gems 5",
-// "Coins 1".."Coins 5", "Free 1".."Free 5"), each row's "Button" pressing ShopPanel's GemsNPress/CoinsNPress/FreeNPress.
+// "Coins 1".."Coins 5", "Free 1".."Free 5"), each row's "Button" pressing ShopPanel's GemsNPress/CoinsNPress/FreeNPress, a
+// gem pack's price and units filled by IAPTextFiller.
+using RFM.Enums;
 using UnityEngine;
 
 public static partial class Scenes
@@ -35,6 +37,13 @@ public static partial class Scenes
         return go;
     }
 
+    static void Filler(Transform label, IAP iap, IAPParameter parameter)
+    {
+        IAPTextFiller filler = label.gameObject.AddComponent<IAPTextFiller>();
+        filler.iap = iap;
+        filler.parameter = parameter;
+    }
+
     static GameObject Packs(Transform shop, string kind, ShopPanel panel)
     {
         GameObject packs = Make(kind + " Panel", shop);
@@ -50,7 +59,11 @@ public static partial class Scenes
                 continue;
             }
             Label("Button Label", button.transform);
-            if (kind == "Gems") Label("Percentage", row);
+            if (kind != "Gems") continue;
+            Label("Percentage", row);
+            // A gem pack's price and units as the store gives them.
+            Filler(button.transform.Find("Button Label"), IAP.Gems1 + i - 1, IAPParameter.Price);
+            Filler(row.Find("Label"), IAP.Gems1 + i - 1, IAPParameter.Units);
         }
         return packs;
     }

@@ -112,6 +112,13 @@ public static partial class Scenes
         OnClick(Make("Gems Button", retry, typeof(UIButton), typeof(BoxCollider)), manager.GetComponent<GameManager>(), "WasteGemsToRetry");
         hud.countdownSprite = Make("Countdown", retry, typeof(UISprite)).GetComponent<UISprite>();
         hud.retryVideoMenu.SetActive(false);
+
+        // The question to buy gems when there are too few to retry.
+        hud.purchaseYesNo = Make("Purchase Question", root.transform, typeof(UIPanel));
+        hud.purchaseLabel = Label("Label", hud.purchaseYesNo.transform);
+        OnClick(Make("Yes", hud.purchaseYesNo.transform, typeof(UIButton)), hud, "MakePurchase");
+        OnClick(Make("No", hud.purchaseYesNo.transform, typeof(UIButton)), hud, "HidePurchaseYesNo");
+        hud.purchaseYesNo.SetActive(false);
     }
 
     /// <summary>The menu's score panel: the result, the match, goal and total coins it credits, the survival record, and
@@ -154,13 +161,19 @@ public static partial class Scenes
         }
     }
 
-    /// <summary>A power-up effect: its script, the particles it plays, and for TypeA/B the sprite that grows with the ball.</summary>
+    /// <summary>A power-up effect: its script, the particles it plays, and for TypeA/B the sprite that grows with the ball.
+    /// The multiballs (and multishots) burst three decoy balls a second into the shot, each 3 s in play.</summary>
     static void PowerUpPrefab(string name, Type effect)
     {
         Engine.prefabs["Prefabs/PowerUp_" + name] = () =>
         {
             GameObject go = Make("PowerUp_" + name, null, typeof(ParticleSystem), effect);
             if (effect == typeof(PowerUpTypeA) || effect == typeof(PowerUpTypeB)) Make("Sprite", go.transform, typeof(SpriteRenderer));
+            PowerUpFX fx = (PowerUpFX)go.GetComponent(effect);
+            fx.withMultiball = name.Contains("_MB") || name.StartsWith("Multishot");
+            fx.ballsVelocityArray = new[] { new Vector2(6f, 4f), new Vector2(7f, 6f), new Vector2(8f, 8f) };
+            fx.fakeBallsLifetime = 3f;
+            fx.timeWhenTheBurstStarts = 1f;
             return go;
         };
     }
@@ -189,6 +202,12 @@ public static partial class Scenes
             "Particle_Electrocuted_Red", "Particle_Burn", "Particle_Burn_Blue", "ParticleTeleport", "ParticleTeleportRed" })
             Make(particles, player.transform, typeof(ParticleSystem));
         WithTag(MatchAt("Power Up Transform", player.transform, position.x, position.y + 1f), "Power Up Transform");
+        // The animator controller's transitions: the state each trigger leads to, by the names the code compares; the
+        // kick's clip goes back to Idle when played.
+        string[] transitions = { "RunForward", "run", "RunBackwards", "run_Back", "StopRunning", "Idle", "Jump", "Jump", "StopJumping", "Idle", "ReturnToNormal", "Idle" };
+        Animator animator = player.GetComponent<Animator>();
+        for (int i = 0; i < transitions.Length; i += 2) animator.transitions[transitions[i]] = "Base Layer.Playerstandar_" + transitions[i + 1];
+        animator.exits["Base Layer.Playerstandar_Foot_Shot"] = new System.Collections.Generic.KeyValuePair<string, float>("Base Layer.Playerstandar_Idle", 0.3f);
         // Added after the head and foot, so that the player's stats, written to their FootControllers in its Awake, stay.
         player.AddComponent(script);
         if (script == typeof(AI)) { player.GetComponent<AI>().ball = ball; player.GetComponent<AI>().playerPosition = side; }

@@ -13,8 +13,8 @@ public static partial class Scenes
         GameObject root = Make("UI Root", null, typeof(UIRoot), typeof(MenuHud));
         MenuHud hud = root.GetComponent<MenuHud>();
 
-        // The team choice menus are awake from the start, as MenuManager.Awake fills their emblem cards (and so is
-        // added after them); the other menus wake when MenuHud first pushes them.
+        // The team choice menus are awake at load, as MenuManager.Awake fills their emblem cards (and so is added after
+        // them); once the scene is awake only the menus MenuHud pushes stay active. The other menus wake when pushed.
         hud.friendlyTeamMenu = Menu(hud, "Friendly Team Menu", typeof(PlayerSelectionEnabler));
         GameObject teams = EmblemGrid(hud.friendlyTeamMenu.transform, "Team Emblem Selector");
         GameObject opponents = EmblemGrid(hud.friendlyTeamMenu.transform, "Opponent Emblem Selector");
@@ -31,6 +31,25 @@ public static partial class Scenes
         manager.userEmblem = Emblem(teams, "Users");
         manager.opponentEmblem = Emblem(opponents, "CPUs");
         Emblem(survivors, "Users");
+        // The emblem selectors' transitions (after MenuManager, whose event they join). In a friendly, "Next Button"
+        // confirms both teams and shows the player selectors; a confirmed emblem, tapped, goes back to the teams.
+        EmblemTransitions[] transitions = { Transitions(teams), Transitions(opponents) };
+        GameObject next = Make("Next Button", hud.friendlyTeamMenu.transform, typeof(UIButton));
+        Label("Label", next.transform).text = next.name;
+        foreach (EmblemTransitions selector in transitions)
+        {
+            OnClick(OnClick(next, selector, "TweenTransitionPlayForward"), selector, "SendAnalyticsForward");
+            foreach (EmblemTransitions other in transitions) OnClick(selector.transform.Find("Emblem Menu/Emblem").gameObject, other, "TweenTransitionPlayReverse");
+        }
+        PlayerSelectionEnabler versus = hud.friendlyTeamMenu.GetComponent<PlayerSelectionEnabler>();
+        EmblemLoader opponent = manager.opponentEmblem.GetComponent<EmblemLoader>();
+        versus.labelChallengesAgainsTeam = opponent.labelChallengesAgainsTeam = Label("Challenges", hud.friendlyTeamMenu.transform);
+        versus.spriteMedalChallenges = opponent.spriteMedalChallenges = Make("Medal", hud.friendlyTeamMenu.transform, typeof(UISprite)).GetComponent<UISprite>();
+        Engine.sceneLoaded = () =>
+        {
+            foreach (GameObject hidden in new[] { hud.friendlyTeamMenu, hud.survivalMenu, manager.userPlayer.transform.parent.gameObject, manager.opponentPlayer.transform.parent.gameObject })
+                hidden.SetActive(false);
+        };
 
         hud.splashMenu = Menu(hud, "Splash Menu", typeof(SplashPanel));
         SplashPanel splash = hud.splashMenu.GetComponent<SplashPanel>();
@@ -114,6 +133,10 @@ public static partial class Scenes
         information.coins = Label("Coins", information.transform);
         information.gems = Label("Gems", information.transform);
         information.userLevel = Label("Level", information.transform);
+
+        // The developers' debug panel (Test, with the UserStats it counts goals in), pressed through its OnGUI buttons: on
+        // the launch only, as its Start begins a survival run of its own, which would end the player's at every return.
+        if (Time.frameCount == 0) Make("Debug Panel", null, typeof(UserStats), typeof(Test));
 
         PlayerMenus(hud, manager);
         EconomyMenus(hud);
@@ -207,6 +230,16 @@ public static partial class Scenes
         OnClick(selector.Find("Left Button").gameObject, loader, side + "PreviousEmblem");
         OnClick(selector.Find("Right Button").gameObject, loader, side + "NextEmblem");
         return loader.gameObject;
+    }
+
+    /// <summary>An emblem selector's transition between browsing and a confirmed team: its tweens and its emblem's button,
+    /// enabled once confirmed.</summary>
+    static EmblemTransitions Transitions(GameObject grid)
+    {
+        GameObject selector = grid.transform.parent.parent.gameObject;
+        foreach (UITweener tween in new UITweener[] { selector.AddComponent<TweenPosition>(), selector.AddComponent<TweenScale>() }) tween.enabled = false;
+        Make("Emblem", Make("Emblem Menu", selector.transform).transform, typeof(UIButton)).GetComponent<UIButton>().enabled = false;
+        return selector.AddComponent<EmblemTransitions>();
     }
 
     /// <summary>A scroll view (a clipped UIPanel) under an object of that name, holding a grid.</summary>

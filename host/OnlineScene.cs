@@ -1,7 +1,6 @@
 // "Scene Online Playground": the developers' online test scene, opened when the matchmaker finds a match (the
 // MultiplayerManager comes along, kept across scenes). The cube the other player moves, the ball and the online HUD
-// run their own code; there is no online service, so nothing arrives. The debug panel (Test, with the UserStats it
-// counts goals in) is pressed here through its OnGUI buttons.
+// run their own code; there is no online service, so nothing arrives.
 using UnityEngine;
 
 public static partial class Scenes
@@ -12,6 +11,5 @@ public static partial class Scenes
         Make("Ball", null, typeof(Rigidbody2D)).tag = "Ball";
         Make("Cube", null, typeof(OnlinePlayground), typeof(OnlineComponent)).tag = "Player";
         Make("Online GUI", null, typeof(OnlineGUIManager));
-        Make("Debug Panel", null, typeof(UserStats), typeof(Test));
     }
 }

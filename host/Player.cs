@@ -31,7 +31,7 @@ public static class Player
         if (hash <= 0 || !int.TryParse(name.Substring(hash + 1), out nth)) nth = 1;
         else name = name.Substring(0, hash);
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-            if (!t.gameObject.isPlaceholder && (t.name == name || Path(t).EndsWith("/" + name)) && --nth == 0) return t.gameObject;
+            if (!t.gameObject.isPlaceholder && ("/" + Path(t)).EndsWith("/" + name) && --nth == 0) return t.gameObject;
         return null;
     }
 
@@ -40,12 +40,14 @@ public static class Player
         return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
     }
 
-    /// <summary>Press and release: OnPress(true), OnPress(false), OnClick, as NGUI's UICamera sends them.
-    /// "Type.Method" calls that public handler on the live component; else an OnGUI button with that label.</summary>
+    /// <summary>Press and release: OnPress(true), OnPress(false), OnClick, as NGUI's UICamera sends them; an object whose
+    /// collider is disabled takes no tap. "Type.Method" calls that public handler on the live component; else an OnGUI
+    /// button with that label.</summary>
     public static void Tap(string name)
     {
         GameObject go = Find(name);
-        if (go != null)
+        if (go != null && !Touchable(go)) Console.Error.WriteLine("not touchable now (its collider is off): " + name);
+        else if (go != null)
         {
             UICamera.currentTouch = new UICamera.MouseOrTouch { current = go };
             go.SendMessage("OnPress", true);
@@ -55,6 +57,14 @@ public static class Player
         else if (!CallHandler(name))
             GUI.pressedLabel = name;
         Engine.Frame();
+        if (GUI.pressedLabel == name) { GUI.pressedLabel = null; Console.Error.WriteLine("no active object " + name); }
+    }
+
+    static bool Touchable(GameObject go)
+    {
+        Collider collider = go.GetComponent<Collider>();
+        Collider2D collider2D = go.GetComponent<Collider2D>();
+        return (collider == null || collider.enabled) && (collider2D == null || collider2D.enabled);
     }
 
     static bool CallHandler(string name)
@@ -64,7 +74,15 @@ public static class Player
         string type = name.Substring(0, dot), method = name.Substring(dot + 1);
         Component target = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == type);
         if (target == null) return false;
-        target.GetType().GetMethod(method, Type.EmptyTypes).Invoke(target, null);
+        System.Reflection.MethodInfo handler = target.GetType().GetMethod(method, Type.EmptyTypes);
+        if (handler == null) Console.Error.WriteLine(type + " has no public method " + method + " without parameters");
+        else
+            try { handler.Invoke(target, null); }
+            catch (System.Reflection.TargetInvocationException e)
+            {
+                Engine.errors.Add(e.InnerException);   // as Unity, the error is logged and the game goes on
+                Console.Error.WriteLine(e.InnerException);
+            }
         return true;
     }
 
@@ -95,6 +113,15 @@ public static class Player
         GameObject first = Find(a), second = Find(b);
         if (first == null || second == null) { Console.Error.WriteLine("no active object " + (first == null ? a : b)); return; }
         Engine.Contact(first, second, "Enter");
+        Engine.Frame();
+    }
+
+    /// <summary>Puts the object where the physics engine would have moved it (its z stays).</summary>
+    public static void Place(string name, float x, float y)
+    {
+        GameObject go = Find(name);
+        if (go == null) { Console.Error.WriteLine("no active object " + name); return; }
+        go.transform.position = new Vector3(x, y, go.transform.position.z);
         Engine.Frame();
     }
 

@@ -1,8 +1,9 @@
 // The services' part of the table. In "Menu Scene": the more-apps menu (its scroll view, two app tiles and the main
 // menu's button to it), the Play Games button, the atlas choice, the blurred screenshot's texture, the ranking
-// buttons of the pre-match menu, the score panel's video sharing button, the settings' Everyplay enabler and the
-// Arabic entry's fixed texts. The tutorial overlay prefabs (phone and tablet), whose TutorialComponent part is closed
-// through TutorialComponent.CloseTutorial, as its close button's EventDelegate would.
+// buttons of the pre-match menu (opening the league table and the cup's ranking tables), the score panel's video
+// sharing button, the settings' Everyplay enabler and the Arabic entry's fixed texts. The tutorial overlay prefabs
+// (phone and tablet), whose TutorialComponent part is closed through TutorialComponent.CloseTutorial, as its close
+// button's EventDelegate would.
 using UnityEngine;
 
 public static partial class Scenes
@@ -23,8 +24,14 @@ public static partial class Scenes
         }
         Button(hud.moreAppsMenu.transform, "Back Button", MenuTypes.Back);
 
-        hud.friendlyTeamMenu.AddComponent<RankingButtonActivator>().RankingLeagueButton = Make("Ranking League Button", hud.friendlyTeamMenu.transform, typeof(UIButton));
-        hud.friendlyTeamMenu.AddComponent<RankingCupButtonActivator>().RankingCupButton = Make("Ranking Cup Button", hud.friendlyTeamMenu.transform, typeof(UIButton));
+        hud.friendlyTeamMenu.AddComponent<RankingButtonActivator>().RankingLeagueButton = Button(hud.friendlyTeamMenu.transform, "Ranking League Button", MenuTypes.LeagueTable);
+        hud.friendlyTeamMenu.AddComponent<RankingCupButtonActivator>().RankingCupButton = Button(hud.friendlyTeamMenu.transform, "Ranking Cup Button", MenuTypes.CupTable);
+        // The ranking tables trade their back button for the one of the rankings when opened from there.
+        foreach (GameObject table in new[] { hud.leagueTableMenu, hud.rankingCupGroupsMenu, hud.rankingCupPlayoffMenu })
+        {
+            Button(table.transform, "Back Button 4ranking", MenuTypes.Back).SetActive(false);
+            if (table.transform.Find("Back Button") == null) Button(table.transform, "Back Button", MenuTypes.Back);
+        }
 
         ScorePanel score = hud.scoreMenu.GetComponent<ScorePanel>();
         score.everyplayButton = Make("Everyplay Button", hud.scoreMenu.transform);

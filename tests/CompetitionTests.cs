@@ -201,6 +201,8 @@ public class CompetitionTests : GameTest
 
         Restart();
         StartGame();
+        Player.Tap("Play Button"); Player.Wait(1);
+        Player.Tap("Survival Button"); Player.Wait(1);
         Assert.Equal(Localization.Get("RECORDROUND") + ": 2", Text("Survival Menu/Survival Record"));
     }
 

@@ -23,7 +23,7 @@ public class MatchTests : GameTest
     static void Play(string menu, string play, params string[] choices)
     {
         Open(menu);
-        foreach (string choice in choices) Player.Tap(choice);
+        foreach (string choice in choices) { Player.Tap(choice); Player.Wait(1); }
         Player.Tap(play);
         Player.Wait(6);
     }
@@ -41,18 +41,19 @@ public class MatchTests : GameTest
         while (Game.timeLeft == clock) Engine.Frame();
     }
 
-    /// <summary>Puts the players side by side at that distance, the user's (left) player on the right when crossed.</summary>
+    /// <summary>Puts the players side by side at that distance, the user's (left) player on the right when crossed, as
+    /// the physics engine would have moved them.</summary>
     static void Place(float distance, bool crossed)
     {
         float user = crossed ? distance / 2 : -distance / 2;
-        Live<PlayerController>().transform.position = new Vector3(user, -1f, 0f);
-        Live<AI>().transform.position = new Vector3(-user, -1f, 0f);
+        Player.Place("Player User", user, -1f);
+        Player.Place("Player CPU", -user, -1f);
     }
 
     /// <summary>The ball beside the player (as the physics engine would bring it), then their contact.</summary>
     static void TouchBall(Component player)
     {
-        Ball.transform.position = player.transform.position + Vector3.right * 0.3f;
+        Player.Place("Ball", player.transform.position.x + 0.3f, player.transform.position.y);
         Player.Wait(0.04f);
         Player.Touch(player.name, "Ball");
     }
@@ -62,6 +63,7 @@ public class MatchTests : GameTest
     {
         Open("Friendly Button");
         Player.Tap("Opponent Emblem Selector/Right Button");
+        Player.Tap("Next Button");
         Player.Tap("Team Selector/Right Button");
         Player.Tap("Play Friendly");
 
@@ -90,7 +92,8 @@ public class MatchTests : GameTest
         Player.Press("Right", true); Player.Wait(0.04f);
         Assert.Equal(user.speedVelocity, Body(user).velocity.x);
         Assert.Contains("RunForward", look.triggers);
-        Player.Press("Right", false);
+        Player.Press("Right", false); Player.Wait(0.04f);
+        Assert.Equal(0f, Body(user).velocity.x);
         Player.Press("Left", true); Player.Wait(0.04f);
         Assert.Equal(-user.speedVelocity, Body(user).velocity.x);
         Player.Press("Left", false);
@@ -182,10 +185,8 @@ public class MatchTests : GameTest
         Assert.Equal(1f, Ball.transform.localScale.x, 3);
     }
 
-    [Theory]
-    [InlineData(10)]
-    [InlineData(1)]
-    public void TheMatchPausesResumesIsRetriedAfterALossAndLeftAsA0to10Loss(int gems)
+    [Fact]
+    public void TheMatchPausesResumesIsRetriedAfterALossAndLeftAsA0to10Loss()
     {
         Play("Survival Button", "Play Survival");
         Player.Tap("Pause Button/Pause Button");
@@ -200,18 +201,9 @@ public class MatchTests : GameTest
         Assert.Equal((GameManager.Game.Running, 1f), (Game.gameState, Time.timeScale));
         Assert.Null(Player.Find("Pause Menu"));
 
-        Player.Touch("Ball", "Goal Left");
-        Player.Wait(64f);
-        Assert.Equal(GameManager.Game.InjuryVideoPopup, Game.gameState);
-        Assert.NotNull(Player.Find("Retry Video Menu"));
-        Blackboard.Instance.gems = gems;
+        LoseToTheRetryQuestion(10);
         Player.Tap("Gems Button");
-        if (gems < 2)
-        {
-            Assert.True(Live<GameHud>().purchaseYesNo.activeSelf);
-            Player.Tap("Video Button");
-        }
-        Assert.Equal(gems < 2 ? gems : gems - 2, Blackboard.Instance.gems);
+        Assert.Equal(8, Blackboard.Instance.gems);
         Player.Wait(4f);
         Assert.Equal((GameManager.Game.Running, GameManager.Match.Playing, 0u, 0u), (Game.gameState, Game.matchState, Game.userScore, Game.cpuScore));
         Assert.Equal(new[] { "0", "0" }, new[] { Text("Left Player Score"), Text("Right Player Score") });
@@ -225,6 +217,38 @@ public class MatchTests : GameTest
         Assert.Equal("Menu Scene", Application.loadedLevelName);
         Assert.Equal((0u, 10u), (Blackboard.Instance.userScore, Blackboard.Instance.cpuScore));
         Assert.Equal("10", Text("Scoreboard/Opponent"));
+    }
+
+    /// <summary>A goal against and the whistle: the retry question, with that many gems.</summary>
+    static void LoseToTheRetryQuestion(int gems)
+    {
+        Player.Touch("Ball", "Goal Left");
+        Game.timeLeft = 0;
+        Player.Wait(5f);
+        Assert.Equal(GameManager.Game.InjuryVideoPopup, Game.gameState);
+        Assert.NotNull(Player.Find("Retry Video Menu"));
+        Blackboard.Instance.gems = gems;
+    }
+
+    [Fact]
+    public void ShortOfGemsToRetryTheOfferOfAPackIsDeclinedOrBoughtAndTheRetryPaid()
+    {
+        Play("Survival Button", "Play Survival");
+        LoseToTheRetryQuestion(1);
+        Player.Tap("Gems Button");
+        Assert.NotNull(Player.Find("Purchase Question"));
+        Player.Tap("No");
+        Assert.Null(Player.Find("Purchase Question"));
+        Player.Tap("Gems Button");
+        IAPCurrency pack = (IAPCurrency)Singleton<SingletonInAppManager>.Instance.GetIAPInfo(Singleton<SingletonInAppManager>.Instance.SuggestedIAP);
+        GoogleIAB.SucceedNextPurchase(pack.ProductID);
+        Player.Tap("Yes");
+        Player.Wait(1f);
+        Assert.Null(Player.Find("Purchase Question"));
+        Assert.Equal(1 + pack.TotalUnits, Blackboard.Instance.gems);
+        Player.Tap("Gems Button");
+        Player.Wait(4f);
+        Assert.Equal((GameManager.Game.Running, 1 + pack.TotalUnits - 2), (Game.gameState, Blackboard.Instance.gems));
     }
 
     // ---- the rules the match rests on

@@ -82,7 +82,7 @@ public class PlayerTests : GameTest
     public void PlayersAndKitsAreBrowsedALockedKitIsBoughtWithCoinsAndTheMatchWearsIt()
     {
         StartGame();
-        Go("Play Button", "Friendly Button");
+        Go("Play Button", "Friendly Button", "Next Button");
         PlayerLoader user = Side("Team Selector");
         Player.Tap("Team Selector/Right Button");
         Assert.Equal("FCB 9", Text("Team Selector/Player Name"));
@@ -115,7 +115,7 @@ public class PlayerTests : GameTest
 
         Restart();
         StartGame();
-        Go("Play Button", "Friendly Button");
+        Go("Play Button", "Friendly Button", "Next Button");
         Assert.Same(Art("Tex/Team/FCB/Cloth/2a Equipacion/FCB_Body"), Worn(Side("Team Selector"), "Body"));
         Player.Tap("Team Selector/Clothes2 Button");
         Assert.False(Shown("Team Selector/Buy Button"));
@@ -139,6 +139,7 @@ public class PlayerTests : GameTest
         Go("Play Button", "Friendly Button", "Skills Button");
         Assert.Equal("150", Text("speed/Price"));
         Assert.Equal(1 / 15f, Player.Find("speed/Slider").GetComponent<UISlider>().value, 3);
+        Player.Wait(1.5f);   // the play button takes taps 2 s after the menu opens
         Player.Tap("Player Configuration Menu/Play Button");
         Player.Wait(5f);
         Assert.Equal(2.3667f, Live<PlayerController>().speedVelocity);
@@ -148,7 +149,7 @@ public class PlayerTests : GameTest
     public void ALockedPowerUpIsBoughtChosenAndTheMatchStartsWithIt()
     {
         StartGame();
-        Go("Play Button", "Friendly Button", "Change PowerUp");
+        Go("Play Button", "Friendly Button", "Next Button", "Change PowerUp");
         Assert.True(Shown("PYRO BLAST/Selected") && !Shown("PYRO BLAST/Lock"));
         Assert.True(Shown("TRIPLE CROSSBAR/Lock") && Text("TRIPLE CROSSBAR/Buy Button/Price") == "10");
         Player.Tap("TRIPLE CROSSBAR/Buy Button");
@@ -156,10 +157,14 @@ public class PlayerTests : GameTest
         Assert.Equal(0, Blackboard.Instance.gems);
         Assert.True(Shown("TRIPLE CROSSBAR/Selected") && !Shown("TRIPLE CROSSBAR/Lock") && !Shown("PYRO BLAST/Selected"));
         Assert.StartsWith("[false,false,true", Saved("LockedPowerUps"));
+        Player.Tap("PYRO BLAST/Use Button");
+        Player.Wait(1f);
+        Assert.True(Shown("PYRO BLAST/Selected") && !Shown("TRIPLE CROSSBAR/Selected"));
+        Player.Tap("TRIPLE CROSSBAR/Use Button");
 
         Restart();
         StartGame();
-        Go("Play Button", "Friendly Button");
+        Go("Play Button", "Friendly Button", "Next Button");
         Player.Tap("Play Friendly");
         Assert.Equal("Crossbar3_Stroked", Player.Find("Left PowerUp").GetComponent<UITexture>().mainTexture.name);
     }
@@ -222,7 +227,7 @@ public class PlayerTests : GameTest
     public void ShortOfMoneyNothingIsBought(string menu, string item, string buy)
     {
         StartGame();
-        Go("Play Button", "Friendly Button");
+        Go("Play Button", "Friendly Button", "Next Button");
         if (menu != null) Go(menu);
         Coins = 10;
         Blackboard.Instance.gems = 5;
@@ -246,7 +251,7 @@ public class PlayerTests : GameTest
     public void ARandomOpponentCanBeAnyPlayerOfTheSquad()
     {
         StartGame();
-        Go("Play Button", "Friendly Button");
+        Go("Play Button", "Friendly Button", "Next Button");
         HashSet<string> drawn = new HashSet<string>();
         for (int i = 0; i < 40; i++)
         {

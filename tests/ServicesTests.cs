@@ -204,7 +204,7 @@ public class ServicesTests : GameTest
     [Fact]
     public void TheDebugPanelsButtonsLoadTeamsMakeAndLoadChallengesAndPlayACupAndSurvival()
     {
-        StartGame("Scene Online Playground");
+        StartGame();
         Player.Tap("Load Teams JSON");
         Assert.Equal(32, CompetitionManager.Instance.Teams.Count);
         Player.Tap("Create League");
@@ -221,6 +221,7 @@ public class ServicesTests : GameTest
         Assert.Equal(1, CompetitionManager.Instance.CurrentTournament.Groups[0].CurrentStage);
         Player.Tap("Simulate Match");
         Assert.Equal(1, CompetitionManager.Instance.CurrentSurvival.Round);
+        Assert.Empty(Engine.errors);
     }
 
     [Theory]

@@ -204,25 +204,16 @@ public class StartTests : GameTest
     }
 
     [Fact]
-    public void ALeagueGoesOnWhileItRunsAndASurvivalRunOnlyAfterAWin()
+    public void ALeagueGoesOnWhileItRuns()
     {
         ToMainMenu();
+        Player.Tap("League Button"); Player.Wait(1);
+        Player.Tap("Cup 1/Button"); Player.Wait(1);
         Player.Tap("Play League");
         League first = CompetitionManager.Instance.CurrentLeague;
         BackFromMatch(1, 0);
         Player.Tap("Play League");
         Assert.Same(first, CompetitionManager.Instance.CurrentLeague);
-
-        BackFromMatch(1, 0);
-        Player.Tap("Play Next Round");
-        Survival run = CompetitionManager.Instance.CurrentSurvival;
-        BackFromMatch(2, 1);
-        Player.Tap("Play Next Round");
-        Assert.Same(run, CompetitionManager.Instance.CurrentSurvival);
-        Assert.Equal(2, run.Round);
-        BackFromMatch(0, 1);
-        Player.Tap("Play Next Round");
-        Assert.NotSame(run, CompetitionManager.Instance.CurrentSurvival);
-        Assert.Equal(1, CompetitionManager.Instance.CurrentSurvival.Round);
+        Assert.Equal("Pre Match Loader Scene", Application.loadedLevelName);
     }
 }

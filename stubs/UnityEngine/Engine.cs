@@ -18,6 +18,9 @@ namespace UnityEngine
         /// <summary>Exceptions thrown by the scripts' callbacks (Unity logs them and goes on).</summary>
         public static readonly List<Exception> errors = new List<Exception>();
         public static string sceneName { get; private set; } = "";
+        /// <summary>Set by a scene's builder: runs once the scene's objects are awake, before their Start (Unity's
+        /// sceneLoaded).</summary>
+        public static Action sceneLoaded;
 
         internal static float levelLoadTime;
         static readonly List<GameObject> objects = new List<GameObject>();
@@ -58,7 +61,7 @@ namespace UnityEngine
             objects.Clear(); components.Clear(); pending.Clear(); invokers.Clear(); routines.Clear();
             destroyQueue.Clear(); delayedDestroys.Clear(); templates.Clear(); errors.Clear();
             buildDepth = templateDepth = 0;
-            pendingScene = null; pendingOperation = null; sceneName = "";
+            pendingScene = null; pendingOperation = null; sceneName = ""; sceneLoaded = null;
             Time.timeScale = 1f; Time.time = 0f; Time.unscaledTime = 0f; Time.frameCount = 0; fixedTime = 0f; levelLoadTime = 0f;
             Random.seed = 0;
             PlayerPrefs.Forget();
@@ -77,6 +80,9 @@ namespace UnityEngine
             if (!scenes.TryGetValue(name, out builder)) { Console.Error.WriteLine("[engine] no scene named " + name); return; }
             BeginBuild();
             try { builder(); } finally { EndBuild(true); }
+            Action loaded = sceneLoaded;
+            sceneLoaded = null;
+            if (loaded != null) loaded();
         }
 
         internal static void RequestScene(string name, AsyncOperation operation)
@@ -334,28 +340,38 @@ namespace UnityEngine
         static void Remap(Component c, Dictionary<Object, Object> map)
         {
             for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
-            {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (f.IsInitOnly) continue;
-                    object value = f.GetValue(c);
-                    if (value is Object o) { if (map.TryGetValue(o, out Object mapped)) f.SetValue(c, mapped); }
-                    else if (value is Array array)
-                    {
-                        Array copy = (Array)array.Clone();
-                        for (int i = 0; i < copy.Length; i++)
-                            if (copy.GetValue(i) is Object e && map.TryGetValue(e, out Object m)) copy.SetValue(m, i);
-                        f.SetValue(c, copy);
-                    }
-                    else if (value is IList list && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>))
-                    {
-                        IList copy = (IList)Activator.CreateInstance(value.GetType());
-                        foreach (object e in list) copy.Add(e is Object eo && map.TryGetValue(eo, out Object m) ? m : e);
-                        f.SetValue(c, copy);
-                    }
-                }
-            }
+                    if (!f.IsInitOnly) f.SetValue(c, Mapped(f.GetValue(c), map));
         }
+
+        /// <summary>A copied field's value pointed at the copy, as Unity's Instantiate does: an object of the copied
+        /// hierarchy, the elements of an array or list, and the references inside a plain serializable object (the
+        /// target of an NGUI EventDelegate).</summary>
+        static object Mapped(object value, Dictionary<Object, Object> map)
+        {
+            if (value is Object o) return map.TryGetValue(o, out Object mapped) ? mapped : o;
+            if (value is Array array)
+            {
+                Array copy = (Array)array.Clone();
+                for (int i = 0; i < copy.Length; i++) copy.SetValue(Mapped(copy.GetValue(i), map), i);
+                return copy;
+            }
+            if (value is IList list && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>))
+            {
+                IList copy = (IList)Activator.CreateInstance(value.GetType());
+                foreach (object e in list) copy.Add(Mapped(e, map));
+                return copy;
+            }
+            if (value == null || !value.GetType().IsSerializable || value.GetType().Assembly == typeof(object).Assembly) return value;
+            object clone = null;
+            for (Type t = value.GetType(); t != null && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (f.GetValue(value) is Object field && map.TryGetValue(field, out Object mapped))
+                        f.SetValue(clone = clone ?? MemberwiseClone.Invoke(value, null), mapped);
+            return clone ?? value;
+        }
+
+        static readonly MethodInfo MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
         // ---- destruction
 

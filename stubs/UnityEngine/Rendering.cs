@@ -77,11 +77,16 @@ namespace UnityEngine
         public int nameHash { get; }
     }
 
-    /// <summary>No state machine: the state is the one last played; triggers are kept in a set.</summary>
+    /// <summary>The state is the one last played, or the one the controller's transitions (scene content, which the host
+    /// gives) lead to: a trigger's, or a state's own once its clip has played; triggers are kept in a set.</summary>
     public class Animator : Behaviour
     {
         int state;
+        float entered;
         public readonly HashSet<string> triggers = new HashSet<string>();
+        public readonly Dictionary<string, string> transitions = new Dictionary<string, string>();
+        /// <summary>By state name: the state it goes on to and the length of its clip.</summary>
+        public readonly Dictionary<string, KeyValuePair<string, float>> exits = new Dictionary<string, KeyValuePair<string, float>>();
 
         /// <summary>A stable hash of the name (FNV-1a).</summary>
         public static int StringToHash(string name)
@@ -91,10 +96,21 @@ namespace UnityEngine
             return (int)h;
         }
 
-        public void Play(string stateName) { state = StringToHash(stateName); }
-        public void Play(int stateNameHash) { state = stateNameHash; }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(state); }
-        public void SetTrigger(string name) { triggers.Add(name); }
+        public void Play(string stateName) { Play(StringToHash(stateName)); }
+        public void Play(int stateNameHash) { state = stateNameHash; entered = Time.time; }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            foreach (var exit in exits)
+                if (StringToHash(exit.Key) == state && Time.time - entered >= exit.Value.Value) Play(exit.Value.Key);
+            return new AnimatorStateInfo(state);
+        }
+        public void SetTrigger(string name)
+        {
+            triggers.Add(name);
+            string next;
+            if (transitions.TryGetValue(name, out next)) Play(next);
+        }
         public void ResetTrigger(string name) { triggers.Remove(name); }
         public void StopPlayback() { }
     }

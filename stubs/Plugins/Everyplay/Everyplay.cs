@@ -1,4 +1,5 @@
-// Stands in for the Everyplay SDK (screen recording and sharing): recording is supported, its state and calls are kept; nothing is uploaded.
+// Stands in for the Everyplay SDK (screen recording and sharing): recording is supported, its state and calls are kept; a shared
+// video is reported uploaded (nothing leaves the machine).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -21,6 +22,8 @@ public static class Everyplay
     static ReadyForRecordingDelegate readyForRecording;
 
     static bool setUp, recording, paused;
+
+    static int videoId;
 
     static Texture2D thumbnailTarget;
 
@@ -115,10 +118,15 @@ public static class Everyplay
         Metadata[key] = value;
     }
 
-    /// <summary>The sharing screen opens and is closed without an upload.</summary>
+    /// <summary>The sharing screen opens and the user shares: on the next frame the upload starts, progresses to 1 and
+    /// completes, and the screen is closed.</summary>
     public static void ShowSharingModal()
     {
         Calls.Add("ShowSharingModal");
+        int video = ++videoId;
+        NativeMessages.Send(() => { if (UploadDidStart != null) UploadDidStart(video); });
+        NativeMessages.Send(() => { if (UploadDidProgress != null) UploadDidProgress(video, 1f); });
+        NativeMessages.Send(() => { if (UploadDidComplete != null) UploadDidComplete(video); });
         NativeMessages.Send(() => { if (WasClosed != null) WasClosed(); });
     }
 }

@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using UnityEngine;
 
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
