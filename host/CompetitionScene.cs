@@ -1,11 +1,12 @@
 // The competitions' part of "Menu Scene": the league and cup menus with their nine slots ("Cup 1".."Cup 9", each a
-// CupPrefab whose "Button" chooses that slot; the main menu's League Button refreshes the league slots through
-// LeaguePanel.LeagueInitializer), the league table (ClasificationPanel over TeamDataPrefab rows), the cup table
-// (TournamentFinalsPanel's bracket), the previous league with the round of 16 drawn from it (RoundOf16Panel), the prize
-// (its slide-in ends in ViewDidAppear), the play button of the next survival round on the team menu a won survival
-// match goes back to, and the team challenge: the clubs' emblems (Prefabs/EditorEmblems, one ChallengeTeamSelector
-// each), the versus cards, the two scores and the podium. Its prefabs: CupPrefab, TeamDataPrefab, EditorEmblems and the
-// two team challenge result pop-ups, closed through their "OK" button.
+// CupPrefab whose "Button" chooses that slot; the main menu's League and Tournament Buttons refresh the slots through
+// LeaguePanel.LeagueInitializer and TournamentPanel.TournamentInitializer), the league table (ClasificationPanel over
+// TeamDataPrefab rows), the cup table (TournamentFinalsPanel's bracket), the previous league with the round of 16
+// drawn from it (RoundOf16Panel), the prize (its slide-in ends in ViewDidAppear), the play button of the next survival
+// round on the team menu a won survival match goes back to, and the team challenge: the clubs' emblems
+// (Prefabs/EditorEmblems, one ChallengeTeamSelector each), the versus cards, the two scores and the podium. Its
+// prefabs: CupPrefab, TeamDataPrefab, EditorEmblems and the two team challenge result pop-ups, closed through their
+// "OK" button.
 using UnityEngine;
 
 public static partial class Scenes
@@ -19,9 +20,12 @@ public static partial class Scenes
         OnClick(leagueButton.AddComponent<UIButton>().gameObject, manager.leaguePanel, "LeagueInitializer");
         Button(hud.leagueMenu.transform, "Back Button", MenuTypes.Back);
 
+        manager.tournamentPanel = hud.tournamentMenu.AddComponent<TournamentPanel>();
         manager.tournamentCupScrollViewGrid = Grid(hud.tournamentMenu.transform, "Cups");
         manager.tournamentCupScrollViewGrid.AddComponent<UIGrid>().cellWidth = 300;
         Slots(manager.tournamentCupScrollViewGrid.transform, MenuHudInput.MenuHudButtonTypes.Tournament1);
+        GameObject tournamentButton = hud.mainMenu.transform.Find("Menu Buttons/Tournament Button").gameObject;
+        OnClick(tournamentButton.AddComponent<UIButton>().gameObject, manager.tournamentPanel, "TournamentInitializer");
         Button(hud.tournamentMenu.transform, "Back Button", MenuTypes.Back);
 
         hud.leagueTableMenu.AddComponent<ClasificationPanel>();

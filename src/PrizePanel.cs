@@ -200,6 +200,7 @@ public class PrizePanel : MonoBehaviour
 					}
 					championArc.SetActive (true);
 					MarkCurrentCompetitionAsWon (Competition.Tournament);
+					UnlockNextTournament ();
 					backgroundWin.SetActive (true);
 					backgroundLose.SetActive (false);
 					Singleton<SingletonAnalyticsManager>.Instance.DesignCupWin();

@@ -119,9 +119,11 @@ public class CompetitionTests : GameTest
     [Theory]
     [InlineData("Cup 1", true, new[] { Phase.SemiFinal, Phase.Final, Phase.Ended })]
     [InlineData("Cup 4", false, new[] { Phase.GroupStage, Phase.GroupStage, Phase.QuarterFinal, Phase.Ended })]
-    public void CupChosenInTheMenuGoesThroughItsRoundsToThePrize(string slot, bool champion, Phase[] phases)
+    public void CupChosenInTheMenuGoesThroughItsRoundsToThePrizeAndAWinOpensTheNextCup(string slot, bool champion, Phase[] phases)
     {
+        int cupIndex = int.Parse(slot.Substring(4)) - 1;
         StartGame();
+        MenuManager.Instance.tournamentList[cupIndex].locked = false;
         Player.Tap("Play Button"); Player.Wait(1);
         Player.Tap("Tournament Button"); Player.Wait(1);
         Player.Tap("Tournament Menu/Cups/Scroll View/Grid/" + slot + "/Button"); Player.Wait(1);
@@ -152,7 +154,12 @@ public class CompetitionTests : GameTest
         Assert.Equal(Localization.Get(champion ? "COMPETITIONCHAMPION" : "LOSE"), Text("Prize Menu/Title"));
         Assert.Null(Competitions.CurrentTournament);
         Assert.Null(DataUtils.Retrieve("tournament_savename"));
-        Assert.Equal(champion, MenuManager.Instance.tournamentList[int.Parse(slot.Substring(4)) - 1].won);
+        Assert.Equal(champion, MenuManager.Instance.tournamentList[cupIndex].won);
+        Player.Tap("Prize Menu/Back Button"); Player.Wait(1);
+        Player.Tap("Tournament Button"); Player.Wait(1);
+        string next = "Tournament Menu/Cups/Scroll View/Grid/Cup " + (cupIndex + 2);
+        Assert.Equal(Localization.Get(MenuManager.Instance.tournamentList[cupIndex + 1].name), Text(next + "/Button/Label"));
+        Assert.Equal(!champion, Player.Find(next + "/Lock") != null);
     }
 
     [Fact]
