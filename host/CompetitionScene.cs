@@ -1,12 +1,12 @@
 // The competitions' part of "Menu Scene": the league and cup menus with their nine slots ("Cup 1".."Cup 9", each a
 // CupPrefab whose "Button" chooses that slot; the main menu's League and Tournament Buttons refresh the slots through
 // LeaguePanel.LeagueInitializer and TournamentPanel.TournamentInitializer), the league table (ClasificationPanel over
-// TeamDataPrefab rows), the cup table (TournamentFinalsPanel's bracket), the previous league with the round of 16
-// drawn from it (RoundOf16Panel), the prize (its slide-in ends in ViewDidAppear), the play button of the next survival
-// round on the team menu a won survival match goes back to, and the team challenge: the clubs' emblems
-// (Prefabs/EditorEmblems, one ChallengeTeamSelector each), the versus cards, the two scores and the podium. Its
-// prefabs: CupPrefab, TeamDataPrefab, EditorEmblems and the two team challenge result pop-ups, closed through their
-// "OK" button.
+// TeamDataPrefab rows), the cup table (TournamentFinalsPanel's bracket), the previous league: its group tables ("Group
+// 1".."Group 8", four TeamDataPrefab rows each, TournamentPreviousLeaguePanel) and the round of 16 drawn from them
+// (RoundOf16Panel), the prize (its slide-in ends in ViewDidAppear), the play button of the next survival round on the
+// team menu a won survival match goes back to, and the team challenge: the clubs' emblems (Prefabs/EditorEmblems, one
+// ChallengeTeamSelector each), the versus cards, the two scores and the podium. Its prefabs: CupPrefab,
+// TeamDataPrefab, EditorEmblems and the two team challenge result pop-ups, closed through their "OK" button.
 using UnityEngine;
 
 public static partial class Scenes
@@ -36,6 +36,16 @@ public static partial class Scenes
         Bracket(Make("Finals", hud.tournamentTableMenu.transform, typeof(TournamentFinalsPanel)).transform);
         Button(hud.tournamentTableMenu.transform, "Back Button", MenuTypes.Back);
         hud.tournamentPreviousLeagueMenu.AddComponent<TournamentPreviousLeaguePanel>();
+        for (int g = 1; g <= 8; g++)
+        {
+            Transform group = Make("Group " + g, hud.tournamentPreviousLeagueMenu.transform).transform;
+            for (int i = 1; i <= 4; i++)
+            {
+                GameObject row = TeamDataPrefab();
+                row.name = "Team " + i;
+                row.transform.parent = group;
+            }
+        }
         Transform roundOf16 = Make("Round Of 16", hud.tournamentPreviousLeagueMenu.transform, typeof(RoundOf16Panel)).transform;
         for (int i = 1; i <= 8; i++) Slot(roundOf16, "Match " + i);
         Button(hud.tournamentPreviousLeagueMenu.transform, "Back Button", MenuTypes.Back);

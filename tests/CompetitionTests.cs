@@ -163,6 +163,29 @@ public class CompetitionTests : GameTest
     }
 
     [Fact]
+    public void CupGroupTablesShowEachGroupsStandingsAfterAPlayedStage()
+    {
+        Team user = Begin(Blackboard.GameMode.Tournament);
+        Competitions.CreateTournament(TournamentType.Medium, user);
+        PlayCup(2, 0);
+        Application.LoadLevel("Menu Scene");
+        Player.Wait(1);
+        Player.Tap("Score Panel/Back Button"); Player.Wait(1);
+
+        Assert.Equal("Tournament Previous League Menu", Live<MenuHud>().currentMenu.name);
+        for (int g = 0; g < 4; g++)
+        {
+            League group = Competitions.CurrentTournament.Groups[g];
+            List<Team> table = group.GetClasificationOfGroup(g);
+            Assert.Equal(table.Select(t => t.Name), Enumerable.Range(1, 4).Select(row => Text("Group " + (g + 1) + "/Team " + row + "/Name")));
+            Assert.Equal(table.Select(t => group.Clasification[t.Name].ToString()), Enumerable.Range(1, 4).Select(row => Text("Group " + (g + 1) + "/Team " + row + "/Points")));
+            int userRow = table.IndexOf(user) + 1;
+            if (userRow > 0)
+                Assert.Equal(new[] { "1", "1", "2", "0" }, new[] { "Played", "Won", "Favor", "Against" }.Select(column => Text("Group " + (g + 1) + "/Team " + userRow + "/" + column)));
+        }
+    }
+
+    [Fact]
     public void CupOf32RunsThroughCodeAndTheMenuShowsItsRoundOf16AfterTheGroups()
     {
         Team user = Begin(Blackboard.GameMode.Tournament);
