@@ -163,6 +163,20 @@ public class CompetitionTests : GameTest
     }
 
     [Fact]
+    public void LastCupChosenInTheMenuDrawsAllThirtyTwoTeams()
+    {
+        StartGame();
+        MenuManager.Instance.tournamentList[8].locked = false;
+        Player.Tap("Play Button"); Player.Wait(1);
+        Player.Tap("Tournament Button"); Player.Wait(1);
+        Assert.Equal("32 " + Localization.Get("teams"), Text("Cup 9/Label Matches"));
+        Player.Tap("Tournament Menu/Cups/Scroll View/Grid/Cup 9/Button"); Player.Wait(1);
+        Player.Tap("Play Cup");
+        Assert.Equal(TournamentType.Complete, Competitions.CurrentTournament.Type);
+        Assert.Equal(32, Competitions.CurrentTournament.Teams.Distinct().Count());
+    }
+
+    [Fact]
     public void CupGroupTablesShowEachGroupsStandingsAfterAPlayedStage()
     {
         Team user = Begin(Blackboard.GameMode.Tournament);
