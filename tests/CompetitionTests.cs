@@ -119,9 +119,11 @@ public class CompetitionTests : GameTest
     [Theory]
     [InlineData("Cup 1", true, new[] { Phase.SemiFinal, Phase.Final, Phase.Ended })]
     [InlineData("Cup 4", false, new[] { Phase.GroupStage, Phase.GroupStage, Phase.QuarterFinal, Phase.Ended })]
-    public void CupChosenInTheMenuGoesThroughItsRoundsToThePrize(string slot, bool champion, Phase[] phases)
+    public void CupChosenInTheMenuGoesThroughItsRoundsToThePrizeAndAWinOpensTheNextCup(string slot, bool champion, Phase[] phases)
     {
+        int cupIndex = int.Parse(slot.Substring(4)) - 1;
         StartGame();
+        MenuManager.Instance.tournamentList[cupIndex].locked = false;
         Player.Tap("Play Button"); Player.Wait(1);
         Player.Tap("Tournament Button"); Player.Wait(1);
         Player.Tap("Tournament Menu/Cups/Scroll View/Grid/" + slot + "/Button"); Player.Wait(1);
@@ -152,7 +154,49 @@ public class CompetitionTests : GameTest
         Assert.Equal(Localization.Get(champion ? "COMPETITIONCHAMPION" : "LOSE"), Text("Prize Menu/Title"));
         Assert.Null(Competitions.CurrentTournament);
         Assert.Null(DataUtils.Retrieve("tournament_savename"));
-        Assert.Equal(champion, MenuManager.Instance.tournamentList[int.Parse(slot.Substring(4)) - 1].won);
+        Assert.Equal(champion, MenuManager.Instance.tournamentList[cupIndex].won);
+        Player.Tap("Prize Menu/Back Button"); Player.Wait(1);
+        Player.Tap("Tournament Button"); Player.Wait(1);
+        string next = "Tournament Menu/Cups/Scroll View/Grid/Cup " + (cupIndex + 2);
+        Assert.Equal(Localization.Get(MenuManager.Instance.tournamentList[cupIndex + 1].name), Text(next + "/Button/Label"));
+        Assert.Equal(!champion, Player.Find(next + "/Lock") != null);
+    }
+
+    [Fact]
+    public void LastCupChosenInTheMenuDrawsAllThirtyTwoTeams()
+    {
+        StartGame();
+        MenuManager.Instance.tournamentList[8].locked = false;
+        Player.Tap("Play Button"); Player.Wait(1);
+        Player.Tap("Tournament Button"); Player.Wait(1);
+        Assert.Equal("32 " + Localization.Get("teams"), Text("Cup 9/Label Matches"));
+        Player.Tap("Tournament Menu/Cups/Scroll View/Grid/Cup 9/Button"); Player.Wait(1);
+        Player.Tap("Play Cup");
+        Assert.Equal(TournamentType.Complete, Competitions.CurrentTournament.Type);
+        Assert.Equal(32, Competitions.CurrentTournament.Teams.Distinct().Count());
+    }
+
+    [Fact]
+    public void CupGroupTablesShowEachGroupsStandingsAfterAPlayedStage()
+    {
+        Team user = Begin(Blackboard.GameMode.Tournament);
+        Competitions.CreateTournament(TournamentType.Medium, user);
+        PlayCup(2, 0);
+        Application.LoadLevel("Menu Scene");
+        Player.Wait(1);
+        Player.Tap("Score Panel/Back Button"); Player.Wait(1);
+
+        Assert.Equal("Tournament Previous League Menu", Live<MenuHud>().currentMenu.name);
+        for (int g = 0; g < 4; g++)
+        {
+            League group = Competitions.CurrentTournament.Groups[g];
+            List<Team> table = group.GetClasificationOfGroup(g);
+            Assert.Equal(table.Select(t => t.Name), Enumerable.Range(1, 4).Select(row => Text("Group " + (g + 1) + "/Team " + row + "/Name")));
+            Assert.Equal(table.Select(t => group.Clasification[t.Name].ToString()), Enumerable.Range(1, 4).Select(row => Text("Group " + (g + 1) + "/Team " + row + "/Points")));
+            int userRow = table.IndexOf(user) + 1;
+            if (userRow > 0)
+                Assert.Equal(new[] { "1", "1", "2", "0" }, new[] { "Played", "Won", "Favor", "Against" }.Select(column => Text("Group " + (g + 1) + "/Team " + userRow + "/" + column)));
+        }
     }
 
     [Fact]
