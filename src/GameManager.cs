@@ -1387,9 +1387,7 @@ public class GameManager : MonoBehaviour
                     }
                     break;
                 case ChallengeType.Type3_MoreThanXGoals:
-                    // userScore >= 7 is a fixed threshold. Only the goal-difference challenge
-                    // reads its target from challenge.Goals.
-                    if (userScore >= 7) {
+                    if (userScore >= challenge.Goals) {
                         challenge.Completed = true;
                     }
                     break;

@@ -253,6 +253,21 @@ public class CompetitionTests : GameTest
         Assert.Equal(completed, ChallengeManager.Instance.GetChallengesForTeam(rival).Select(c => c.Showed));
     }
 
+    [Fact]
+    public void SevenGoalsDoNotCompleteTheEightGoalChallenge()
+    {
+        StartGame();
+        Player.Tap("Play Button"); Player.Wait(1);
+        Player.Tap("Friendly Button"); Player.Wait(1);
+        Team rival = Competitions.GetTeamWithID(Blackboard.Instance.cpuPlayerSelectedTeam);
+        Player.Tap("Play Friendly");
+        PlayMatch(7, 0);
+
+        // Won 7-0: the five-goal margin is completed, the 8 goals are not.
+        List<Challenge> challenges = ChallengeManager.Instance.GetChallengesForTeam(rival);
+        Assert.Equal((true, false), (challenges[3].Completed, challenges[2].Completed));
+    }
+
     [Theory]
     [InlineData(4)]
     [InlineData(6)]
