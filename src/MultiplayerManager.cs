@@ -206,11 +206,21 @@ public class MultiplayerManager
 
     //Callback when one cube position is right
     public void Right(string name)
-    {}
+    {
+        if (OnCubeMoveRight != null)
+        {
+            OnCubeMoveRight();
+        }
+    }
 
     //Callback when one cube position is left
     public void Left(string name)
-    {}
+    {
+        if (OnCubeMoveLeft != null)
+        {
+            OnCubeMoveLeft();
+        }
+    }
 
     //Destroys the MultiplayerManager object
     private void Destroy()

@@ -187,7 +187,7 @@ public class ServicesTests : GameTest
     }
 
     [Fact]
-    public void AFoundMatchOpensTheOnlinePlaygroundWhereNothingArrives()
+    public void AFoundMatchOpensTheOnlinePlaygroundWhereTheCubeMovesOnTheOtherPlayersMove()
     {
         StartGame();
         MultiplayerManager multiplayer = MultiplayerManager.Instance;   // the matchmaking service's calls:
@@ -197,8 +197,11 @@ public class ServicesTests : GameTest
         Player.Wait(1);
         Assert.Equal("Scene Online Playground", Application.loadedLevelName);
         Assert.Null(Player.Find("Cube").GetComponent<OnlineComponent>());   // an offline game drops it
-        multiplayer.receivedData("hello");
-        Assert.Equal(Vector3.zero, Player.Find("Cube").transform.position);
+        multiplayer.Right("rival");
+        Assert.Equal(Vector3.right, Player.Find("Cube").transform.position);
+        multiplayer.Left("rival");
+        multiplayer.Left("rival");
+        Assert.Equal(Vector3.left, Player.Find("Cube").transform.position);
     }
 
     [Fact]
