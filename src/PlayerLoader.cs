@@ -1849,7 +1849,9 @@ public class PlayerLoader : MonoBehaviour {
 		}
 			
 		if(isEnabled){
+			CancelInvoke("BuyButtonDisablerDelayer");
 			buyButton.SetActive(true);
+			buyButton.GetComponent<TweenScale>().PlayForward();
 		}else{
 			// Hides the button after its shrink tween ends. OnDestroy cancels this Invoke if the
 			// object goes first.
@@ -1860,7 +1862,8 @@ public class PlayerLoader : MonoBehaviour {
 	}
 		
 	/// <summary>
-	/// Invoked by name from BuyButtonLoader and cancelled by name in OnDestroy.
+	/// Invoked by name from BuyButtonLoader; cancelled by name when the button is shown again and in
+	/// OnDestroy.
 	/// </summary>
 	void BuyButtonDisablerDelayer () {
 		buyButton.SetActive(false);

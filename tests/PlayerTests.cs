@@ -122,6 +122,17 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
+    public void TheBuyButtonStaysWhileTheKitShownAgainWithinItsShrinkIsLocked()
+    {
+        StartGame();
+        Go("Play Button", "Friendly Button", "Team Selector/Clothes2 Button");
+        Player.Tap("Team Selector/Clothes1 Button");
+        Player.Tap("Team Selector/Clothes2 Button");
+        Player.Wait(2f);
+        Assert.True(Shown("Team Selector/Buy Button"));
+    }
+
+    [Fact]
     public void AnUpgradedSkillIsPaidKeptAndPlayedWith()
     {
         StartGame();
