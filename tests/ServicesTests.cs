@@ -97,10 +97,9 @@ public class ServicesTests : GameTest
     }
 
     [Fact]
-    public void GoingToTheBackgroundSchedulesTheAlertsAndComingBackCancelsThem()
+    public void GoingToTheBackgroundSchedulesTheAlertsTheShippedConfigurationAsksForAndComingBackCancelsThem()
     {
         StartGame();
-        LoadServerData.Instance.serverDataSave = new ServerDataSave { scheduleLocalAlerts = true };   // as the server's config says
         Engine.ApplicationPause(true);
         Assert.Equal(new long[] { 86400, 604800, 604800, 1209600 }, EtceteraAndroid.scheduledNotifications.Select(n => n.secondsFromNow));
         Assert.All(EtceteraAndroid.scheduledNotifications, n => Assert.StartsWith("Player, ", n.subtitle));
@@ -280,12 +279,12 @@ public class ServicesTests : GameTest
     }
 
     [Theory]
-    [InlineData(false, true)]    // the server's config asks for no alerts
+    [InlineData(false, true)]    // the stored server config asks for no alerts
     [InlineData(true, false)]    // the player switched alerts off in the settings
     public void NoAlertsAreScheduledUnlessTheServerAsksAndThePlayerAllows(bool serverSchedules, bool alertsOn)
     {
+        if (!serverSchedules) File.WriteAllText(Path.Combine(dataPath, "ServerDataSave.json"), "{\"scheduleLocalAlerts\":false}");
         StartGame();
-        LoadServerData.Instance.serverDataSave = new ServerDataSave { scheduleLocalAlerts = serverSchedules };
         if (!alertsOn)
         {
             OpenMainMenu();
