@@ -182,6 +182,43 @@ public class MatchTests : GameTest
         Assert.Equal(1f, Ball.transform.localScale.x, 3);
     }
 
+    [Fact]
+    public void TheTeleportHeadsShotTeleportsThePlayerItReaches()
+    {
+        string next = "EmblemLoader.CPUsNextEmblem";
+        Friendly(next, next);
+        PlayerController user = Live<PlayerController>();
+        AI cpu = Live<AI>();
+        BallController ball = Ball.GetComponent<BallController>();
+        Player.Wait(31f);
+        TouchBall(cpu);
+        Assert.Equal("PowerUp_MediumHeadTele(Clone)", cpu.powerUpFX.name);
+        Player.Wait(2.2f);
+        Assert.Equal((GameManager.PowerUpStates.Executing, BallController.BallState.Teleport), (Game.cpuPowerUpState, ball.ballState));
+        TouchBall(user);
+        Assert.Equal((PlayerController.PlayerStates.Teleported, false), (user.playerState, user.gameObject.activeSelf));
+        Player.Wait(2.5f);
+        Assert.Equal((PlayerController.PlayerStates.OnGround, true), (user.playerState, user.gameObject.activeSelf));
+        Assert.Equal((GameManager.PowerUpStates.Ended, BallController.BallState.Normal), (Game.cpuPowerUpState, ball.ballState));
+        Assert.True(cpu.powerUpFX == null);
+    }
+
+    [Fact]
+    public void TheMultiKickFiresTheBallWhenItIsLetGoAndEnds()
+    {
+        string next = "EmblemLoader.CPUsNextEmblem";
+        Friendly(next, next, next, next, next, next);
+        AI cpu = Live<AI>();
+        Player.Wait(31f);
+        TouchBall(cpu);
+        Assert.Equal("PowerUp_MultiKick(Clone)", cpu.powerUpFX.name);
+        Player.Wait(2.2f);
+        Assert.Equal((GameManager.PowerUpStates.Executing, -17.5f), (Game.cpuPowerUpState, Body(Ball.transform).velocity.x));
+        Player.Wait(1.5f);
+        Assert.Equal((GameManager.PowerUpStates.Ended, GameManager.Match.Playing), (Game.cpuPowerUpState, Game.matchState));
+        Assert.True(cpu.powerUpFX == null);
+    }
+
     [Theory]
     [InlineData(10)]
     [InlineData(1)]
