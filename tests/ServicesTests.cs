@@ -97,10 +97,9 @@ public class ServicesTests : GameTest
     }
 
     [Fact]
-    public void GoingToTheBackgroundSchedulesTheAlertsAndComingBackCancelsThem()
+    public void GoingToTheBackgroundSchedulesTheAlertsTheShippedConfigurationAsksForAndComingBackCancelsThem()
     {
         StartGame();
-        LoadServerData.Instance.serverDataSave = new ServerDataSave { scheduleLocalAlerts = true };   // as the server's config says
         Engine.ApplicationPause(true);
         Assert.Equal(new long[] { 86400, 604800, 604800, 1209600 }, EtceteraAndroid.scheduledNotifications.Select(n => n.secondsFromNow));
         Assert.All(EtceteraAndroid.scheduledNotifications, n => Assert.StartsWith("Player, ", n.subtitle));
@@ -187,7 +186,7 @@ public class ServicesTests : GameTest
     }
 
     [Fact]
-    public void AFoundMatchOpensTheOnlinePlaygroundWhereNothingArrives()
+    public void AFoundMatchOpensTheOnlinePlaygroundWhereTheCubeMovesOnTheOtherPlayersMove()
     {
         StartGame();
         MultiplayerManager multiplayer = MultiplayerManager.Instance;   // the matchmaking service's calls:
@@ -197,8 +196,11 @@ public class ServicesTests : GameTest
         Player.Wait(1);
         Assert.Equal("Scene Online Playground", Application.loadedLevelName);
         Assert.Null(Player.Find("Cube").GetComponent<OnlineComponent>());   // an offline game drops it
-        multiplayer.receivedData("hello");
-        Assert.Equal(Vector3.zero, Player.Find("Cube").transform.position);
+        multiplayer.Right("rival");
+        Assert.Equal(Vector3.right, Player.Find("Cube").transform.position);
+        multiplayer.Left("rival");
+        multiplayer.Left("rival");
+        Assert.Equal(Vector3.left, Player.Find("Cube").transform.position);
     }
 
     [Fact]
@@ -278,12 +280,12 @@ public class ServicesTests : GameTest
     }
 
     [Theory]
-    [InlineData(false, true)]    // the server's config asks for no alerts
+    [InlineData(false, true)]    // the stored server config asks for no alerts
     [InlineData(true, false)]    // the player switched alerts off in the settings
     public void NoAlertsAreScheduledUnlessTheServerAsksAndThePlayerAllows(bool serverSchedules, bool alertsOn)
     {
+        if (!serverSchedules) File.WriteAllText(Path.Combine(dataPath, "ServerDataSave.json"), "{\"scheduleLocalAlerts\":false}");
         StartGame();
-        LoadServerData.Instance.serverDataSave = new ServerDataSave { scheduleLocalAlerts = serverSchedules };
         if (!alertsOn)
         {
             OpenMainMenu();
