@@ -3,10 +3,11 @@
 // LeaguePanel.LeagueInitializer and TournamentPanel.TournamentInitializer), the league table (ClasificationPanel over
 // TeamDataPrefab rows), the cup table (TournamentFinalsPanel's bracket), the previous league: its group tables ("Group
 // 1".."Group 8", four TeamDataPrefab rows each, TournamentPreviousLeaguePanel) and the round of 16 drawn from them
-// (RoundOf16Panel), the prize (its slide-in ends in ViewDidAppear), the play button of the next survival round on the
-// team menu a won survival match goes back to, and the team challenge: the clubs' emblems (Prefabs/EditorEmblems, one
-// ChallengeTeamSelector each), the versus cards, the two scores and the podium. Its prefabs: CupPrefab,
-// TeamDataPrefab, EditorEmblems and the two team challenge result pop-ups, closed through their "OK" button.
+// (RoundOf16Panel), the cup's ranking tables (the same group tables and bracket), the prize (its slide-in ends in
+// ViewDidAppear), the play button of the next survival round on the team menu a won survival match goes back to, and
+// the team challenge: the clubs' emblems (Prefabs/EditorEmblems, one ChallengeTeamSelector each), the versus cards,
+// the two scores and the podium. Its prefabs: CupPrefab, TeamDataPrefab, EditorEmblems and the two team challenge
+// result pop-ups, closed through their "OK" button.
 using UnityEngine;
 
 public static partial class Scenes
@@ -35,10 +36,27 @@ public static partial class Scenes
         hud.tournamentTableMenu.AddComponent<TournamentTablePanel>();
         Bracket(Make("Finals", hud.tournamentTableMenu.transform, typeof(TournamentFinalsPanel)).transform);
         Button(hud.tournamentTableMenu.transform, "Back Button", MenuTypes.Back);
-        hud.tournamentPreviousLeagueMenu.AddComponent<TournamentPreviousLeaguePanel>();
+        GroupTables(hud.tournamentPreviousLeagueMenu);
+        Transform roundOf16 = Make("Round Of 16", hud.tournamentPreviousLeagueMenu.transform, typeof(RoundOf16Panel)).transform;
+        for (int i = 1; i <= 8; i++) Slot(roundOf16, "Match " + i);
+        Button(hud.tournamentPreviousLeagueMenu.transform, "Back Button", MenuTypes.Back);
+
+        // The cup's rankings, opened from the team menu: its group tables, or past the groups its bracket.
+        GroupTables(hud.rankingCupGroupsMenu);
+        Bracket(Make("Finals", hud.rankingCupPlayoffMenu.transform, typeof(TournamentFinalsPanel)).transform);
+
+        PlayButton(hud.friendlyTeamMenu.transform, "Play Survival", Blackboard.GameMode.Survival);
+        PrizeMenu(hud.prizeMenu);
+        TeamChallengeMenus(hud);
+    }
+
+    /// <summary>A cup's group tables, "Group 1".."Group 8" of four rows each, which TournamentPreviousLeaguePanel fills.</summary>
+    static void GroupTables(GameObject menu)
+    {
+        menu.AddComponent<TournamentPreviousLeaguePanel>();
         for (int g = 1; g <= 8; g++)
         {
-            Transform group = Make("Group " + g, hud.tournamentPreviousLeagueMenu.transform).transform;
+            Transform group = Make("Group " + g, menu.transform).transform;
             for (int i = 1; i <= 4; i++)
             {
                 GameObject row = TeamDataPrefab();
@@ -46,13 +64,6 @@ public static partial class Scenes
                 row.transform.parent = group;
             }
         }
-        Transform roundOf16 = Make("Round Of 16", hud.tournamentPreviousLeagueMenu.transform, typeof(RoundOf16Panel)).transform;
-        for (int i = 1; i <= 8; i++) Slot(roundOf16, "Match " + i);
-        Button(hud.tournamentPreviousLeagueMenu.transform, "Back Button", MenuTypes.Back);
-
-        PlayButton(hud.friendlyTeamMenu.transform, "Play Survival", Blackboard.GameMode.Survival);
-        PrizeMenu(hud.prizeMenu);
-        TeamChallengeMenus(hud);
     }
 
     /// <summary>The nine slots of a league or cup menu, the first choosing the slot of that button type.</summary>

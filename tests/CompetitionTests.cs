@@ -197,6 +197,13 @@ public class CompetitionTests : GameTest
             if (userRow > 0)
                 Assert.Equal(new[] { "1", "1", "2", "0" }, new[] { "Played", "Won", "Favor", "Against" }.Select(column => Text("Group " + (g + 1) + "/Team " + userRow + "/" + column)));
         }
+
+        // The same tables are the cup's ranking, opened from the team menu.
+        Player.Tap("Back Button"); Player.Wait(1);
+        Player.Tap("Ranking Cup Button"); Player.Wait(1);
+        Assert.Equal(Competitions.CurrentTournament.Groups[0].GetClasificationOfGroup(0)[0].Name, Text("Ranking Cup Groups Menu/Group 1/Team 1/Name"));
+        Player.Tap("Back Button 4ranking"); Player.Wait(1);
+        Assert.Equal("Friendly Team Menu", Live<MenuHud>().currentMenu.name);
     }
 
     [Fact]

@@ -108,11 +108,17 @@ public class ServicesTests : GameTest
     }
 
     [Fact]
-    public void TheHelpDeskShowsItsFaqAndAMatchIsRecordedWhenVideoSharingIsOn()
+    public void TheHelpDeskShowsItsFaq()
     {
         StartGame();
         Player.Tap("SingletonEngagementManager.HelpshiftShowFAQs");
         Assert.Equal(new[] { "install", "showFAQs" }, Helpshift.HelpshiftSdk.Calls);
+    }
+
+    [Fact]
+    public void AMatchIsRecordedWhenVideoSharingIsOnAndItsSharingIsRewarded()
+    {
+        StartGame();
         OpenMainMenu();
         PlayFriendly();
         Assert.Empty(Everyplay.Calls);
@@ -129,6 +135,11 @@ public class ServicesTests : GameTest
         Player.Tap("Share");
         Assert.Equal(new[] { "StartRecording", "TakeThumbnail", "StopRecording", "ShowSharingModal" }, Everyplay.Calls);
         Assert.Equal("Winner", Everyplay.Metadata["matchResult"]);
+        int gems = Blackboard.Instance.gems;
+        Player.Wait(1);
+        Player.Tap("MessageGemWon(Clone)/Collect");
+        Player.Wait(2);
+        Assert.Equal(gems + 1, Blackboard.Instance.gems);
     }
 
     [Fact]
