@@ -641,7 +641,7 @@ public class AI : MonoBehaviour
     }
 
     /// <summary>
-    /// Looks up the aiValues tables by level, using the level as a string key. Outside FreePlay the
+    /// Looks up the aiValues tables by level, using the level as a string key. Outside a friendly the
     /// level is moved up one and capped at 9. For example, level 9 in League becomes 10, then 9.
     /// </summary>
     public void AdjustTheCPUAIToTheLevel(int level)
@@ -711,7 +711,7 @@ public class AI : MonoBehaviour
 
         Team selectedTeam = CompetitionManager.Instance.GetTeamWithID(Singleton<Blackboard>.Instance.cpuPlayerSelectedTeam);
 
-        // FreePlay uses the user's level as the key, without the +1 that AdjustTheCPUAIToTheLevel
+        // A friendly uses the user's level as the key, without the +1 that AdjustTheCPUAIToTheLevel
         // applies.
         if (Singleton<Blackboard>.Instance.gameMode == Blackboard.GameMode.Friendly)
         {

@@ -1857,11 +1857,11 @@ public class MenuManager : MonoBehaviour
             EncryptedPlayerPrefs.DeleteKey("Candidate2ForTournament");
         }
 
-		// The match count selects the size: 8 is Simple, 16 Medium, 32 Complete; any other count
+		// The match count selects the size: 8 is Light, 16 Medium, 32 Complete; any other count
 		// creates no tournament.
 		if (tournamentList[Blackboard.Instance.selectedTournament].matches == 8)
 		{
-			//simple
+			//light
 			CompetitionManager.Instance.CreateTournament(TournamentType.Light, CompetitionManager.Instance.GetTeamWithID(selectedTeam));
 		}
 		else if (tournamentList[Blackboard.Instance.selectedTournament].matches == 16)

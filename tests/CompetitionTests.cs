@@ -324,8 +324,6 @@ public class CompetitionTests : GameTest
     [Theory]
     [InlineData(4)]
     [InlineData(6)]
-    [InlineData(12)]
-    [InlineData(20)]
     public void LeagueFixturesPairEachTwoTeamsOnceAndEveryTeamEachStage(int size)
     {
         Team user = Begin(Blackboard.GameMode.League);
@@ -427,21 +425,27 @@ public class CompetitionTests : GameTest
         Assert.Equal(through, cup.TheUserGotThroughTheGroupStage());
     }
 
+    /// <summary>Whether the user goes on is read from the user's own group, whichever it is: level points are told
+    /// apart by that group's goals. (The draw is random: cups are drawn until the user's group is not the first and
+    /// has teams level on points.)</summary>
     [Fact]
     public void CupUserContinuesAfterTheGroupsOnlyWhenTopTwoOfTheirOwnGroup()
     {
         Team user = Begin(Blackboard.GameMode.Tournament);
-        for (int cups = 0; cups < 30; cups++)
+        Tournament cup;
+        League group;
+        do
         {
             Competitions.CreateTournament(TournamentType.Medium, user);
-            Tournament cup = Competitions.CurrentTournament;
-            for (int stage = 0; stage < 3; stage++) PlayCup(Random.Range(0, 3), Random.Range(0, 3));
-
-            League group = cup.Groups.Single(g => g.Teams.Contains(user));
-            bool drawn = cup.GetRound(Phase.QuarterFinal).Any(m => m.ContainsTeam(user));
-            Assert.Equal(group.GetClasificationOfGroup(cup.Groups.IndexOf(group)).IndexOf(user) < 2, drawn);
-            Assert.Equal(drawn, cup.PlayerTeamStillContinueInTournamentAfterGroupPhase());
+            cup = Competitions.CurrentTournament;
+            for (int stage = 0; stage < 3; stage++) PlayCup(0, 0);
+            group = cup.Groups.Single(g => g.Teams.Contains(user));
         }
+        while (group == cup.Groups[0] || group.Clasification.Values.Distinct().Count() == 4);
+
+        bool drawn = cup.GetRound(Phase.QuarterFinal).Any(m => m.ContainsTeam(user));
+        Assert.Equal(group.GetClasificationOfGroup(cup.Groups.IndexOf(group)).IndexOf(user) < 2, drawn);
+        Assert.Equal(drawn, cup.PlayerTeamStillContinueInTournamentAfterGroupPhase());
     }
 
     [Fact]

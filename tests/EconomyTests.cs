@@ -6,8 +6,6 @@ using Xunit;
 
 public class EconomyTests : GameTest
 {
-    const string Gems1 = "com.peltara.headsoccerlaliga.gems1_v3";
-
     /// <summary>Takes the day's reward (100 coins on a first start) once its button takes taps.</summary>
     static void TakeTheDaysReward()
     {
@@ -31,7 +29,7 @@ public class EconomyTests : GameTest
     [Fact]
     public void ShopSellsCoinsForGemsAndOffersAStorePackForAShortfall()
     {
-        GoogleIAB.SucceedNextPurchase(Gems1, "0,99 €");
+        GoogleIAB.SucceedNextPurchase(ProductID(IAP.Gems1), "0,99 €");
         StartGame();
         OpenShop();
         Assert.Equal("20", Text("Gems 1/Label"));

@@ -65,5 +65,13 @@ public abstract class GameTest : IDisposable
 
     protected static T Live<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 
+    /// <summary>The store's id of an in-app item, from the game's own table, which is filled when the Blackboard is
+    /// first made (the game does so as it starts; a test may ask before, to have the store list a price for it).</summary>
+    protected static string ProductID(IAP iap)
+    {
+        Assert.NotNull(Blackboard.Instance);
+        return Singleton<SingletonInAppManager>.Instance.GetIAPInfo(iap).ProductID;
+    }
+
     public void Dispose() { Engine.Reset(); }
 }

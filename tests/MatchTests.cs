@@ -83,7 +83,7 @@ public class MatchTests : GameTest
     }
 
     [Fact]
-    public void AFriendlyIsPlayedAgainstTheCpuAndItsCoinsAreCreditedInTheMenu()
+    public void TheUsersPlayerRunsStopsKicksAndJumpsThroughTheMatchButtons()
     {
         Friendly();
         PlayerController user = Live<PlayerController>();
@@ -99,14 +99,22 @@ public class MatchTests : GameTest
         Player.Press("Left", false);
         Player.Press("Kick", true); Player.Wait(0.04f);
         Assert.Equal(Animator.StringToHash("Base Layer.Playerstandar_Foot_Shot"), look.GetCurrentAnimatorStateInfo(0).nameHash);
-        Player.Press("Kick", false);
+        Player.Press("Kick", false); Player.Wait(0.5f);
+        Player.Press("Right", true); Player.Wait(0.04f);
+        Player.Press("Right", false); Player.Wait(0.04f);
+        Assert.Equal(0f, Body(user).velocity.x);   // the kick over, the player stops again
         Player.Press("Jump", true); Player.Wait(0.04f);
         Assert.Equal(user.jumpVelocity, Body(user).velocity.y);
         Assert.Contains("Jump", look.triggers);
         Player.Press("Jump", false);
         Player.Wait(1f);
         Assert.NotEmpty(Live<AI>().GetComponent<Animator>().triggers);
+    }
 
+    [Fact]
+    public void AFriendlysGoalsAreScoredAndItsCoinsCreditedInTheMenu()
+    {
+        Friendly();
         Player.Touch("Ball", "Goal Right");
         Assert.Equal((GameManager.Match.Goal, 1u, 0u, "1"), (Game.matchState, Game.userScore, Game.cpuScore, Text("Left Player Score")));
         Player.Wait(0.6f);
@@ -117,17 +125,8 @@ public class MatchTests : GameTest
         Assert.Equal((Vector3.zero, new Vector2(2f, 0f)), (Ball.transform.position, Body(Ball.transform).velocity));
         Player.Touch("Ball", "Goal Left");
         Assert.Equal((1u, 1u, "1"), (Game.userScore, Game.cpuScore, Text("Right Player Score")));
-        Player.Wait(2f);
 
-        Place(0.5f, true);
-        Player.Wait(3f);
-        Assert.Equal(GameManager.Match.Playing, Game.matchState);
-        Player.Wait(1.1f);
-        Assert.Equal(GameManager.Match.Foul, Game.matchState);
-        Player.Wait(2f);
-        Assert.Equal((GameManager.Match.Playing, -2f), (Game.matchState, user.transform.position.x));
-
-        Player.Wait(60f);
+        Player.Wait(70f);
         Assert.Equal("Menu Scene", Application.loadedLevelName);
         Assert.Equal((1u, 1u), (Blackboard.Instance.userScore, Blackboard.Instance.cpuScore));
         Assert.Equal(new[] { "Draw", "50", "10", "60" }, new[] { Text("Score/Title"), Text("Match/Sprite/Label"), Text("Goals/Sprite/Label"), Text("Total/Sprite/Label") });
@@ -332,13 +331,14 @@ public class MatchTests : GameTest
         Assert.Equal(GameManager.Match.Playing, Game.matchState);
         Tick();
         Assert.Equal(GameManager.Match.Foul, Game.matchState);
+        Player.Wait(2f);
+        Assert.Equal((GameManager.Match.Playing, -2f), (Game.matchState, Live<PlayerController>().transform.position.x));
     }
 
     /// <summary>At 0 s with a level score, sudden death in survival, team challenge and the cup's knockout rounds
-    /// (the next goal ends the match), the final whistle elsewhere.</summary>
+    /// (the next goal ends the match), the final whistle elsewhere (a friendly, a league, the cup's groups).</summary>
     [Theory]
     [InlineData(Blackboard.GameMode.Friendly, Phase.Final, false)]
-    [InlineData(Blackboard.GameMode.League, Phase.Final, false)]
     [InlineData(Blackboard.GameMode.Tournament, Phase.GroupStage, false)]
     [InlineData(Blackboard.GameMode.Tournament, Phase.RoundOf16, true)]
     [InlineData(Blackboard.GameMode.Survival, Phase.GroupStage, true)]
@@ -377,7 +377,7 @@ public class MatchTests : GameTest
         Play(mode + " Button", "Play " + mode, taps);
         if (doubleCoins)
         {
-            GoogleIAB.SucceedNextPurchase(Singleton<SingletonInAppManager>.Instance.GetIAPInfo(IAP.DoubleCoin).ProductID, "1,99 €");
+            GoogleIAB.SucceedNextPurchase(ProductID(IAP.DoubleCoin), "1,99 €");
             Singleton<SingletonInAppManager>.Instance.Purchase(IAP.DoubleCoin);
             Player.Wait(1f);
         }

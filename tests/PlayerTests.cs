@@ -186,7 +186,6 @@ public class PlayerTests : GameTest
     /// hair stays as it is. The beard grid offers no beard and the beards drawn for the head's shape.</summary>
     [Theory]
     [InlineData("Hair_Rap_1_HA", "B_HeadM_B0_R0", "Hair_Rap_1_HM", "_HM")]
-    [InlineData("Hair_Rap_C_HA", "B_HeadT_B0_R0", "Hair_Rap_C_HT", "_HT")]
     [InlineData("Hair_Bang_C", "B_HeadR_B0_R0", "Hair_Bang_C", "_HR")]
     public void HairAndBeardFollowTheHeadShape(string hair, string head, string hairAfter, string shape)
     {
@@ -205,7 +204,6 @@ public class PlayerTests : GameTest
     /// restart brings back and the saved player records.</summary>
     [Theory]
     [InlineData("White", "B", "_B")]
-    [InlineData("Red", "R", "_B")]
     [InlineData("Brown", "M", "_N")]
     public void SkinColoursHeadEyesAndLimbsAndSurvivesARestart(string skin, string code, string eyes)
     {

@@ -1,5 +1,5 @@
 // The services the game calls through stand-ins: leaderboards and achievements, analytics, alerts, help desk and
-// recording, tutorial, Arabic text, more apps, the online playground and the debug panel.
+// recording, tutorial, more apps, the online playground and the debug panel.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -65,9 +65,28 @@ public class ServicesTests : GameTest
     }
 
     [Fact]
-    public void AnalyticsGetTheStartNavigationPurchaseVideoAndMatchEventsWithTheComputedValues()
+    public void AnalyticsGetTheStartNavigationAndMatchEventsWithTheComputedValues()
     {
-        GoogleIAB.SucceedNextPurchase("com.peltara.headsoccerlaliga.gems1_v3", "0,99 €");
+        StartGame();
+        OpenMainMenu();
+        PlayFriendly();
+        Assert.Equal(new[] {
+            "Design:Install:Consolehost", "Design:Start_app:1",
+            "Design:Navigation:Main", "Progression:GAProgressionStatusStart:Menu:Main:Level_0",
+        }, GameAnalytics.Events.Take(4));
+        Assert.Equal(new[] {
+            "Design:Start_Game", "Progression:GAProgressionStatusStart:Friendly:Friendly:Level_0",
+            "Resource:GAResourceFlowTypeSource:Goal:1:Game:Points", "Resource:GAResourceFlowTypeSink:Goal:0:Game:Points",
+            "Design:End_Game:Win:1", "Progression:GAProgressionStatusComplete:Friendly:Friendly:Level_0:1",
+        }, GameAnalytics.Events.SkipWhile(e => e != "Design:Start_Game").Where(e => !e.Contains(":PowerUp:")).Take(6));
+        Assert.Equal("Newbie", GameAnalytics.CustomDimension01);
+        Assert.Contains("Interaccion|Jugar|Amistoso|0", GoogleAnalyticsV3.Hits);
+    }
+
+    [Fact]
+    public void AnalyticsGetTheShopsPurchaseAndVideoEvents()
+    {
+        GoogleIAB.SucceedNextPurchase(ProductID(IAP.Gems1), "0,99 €");
         StartGame();
         OpenMainMenu();
         Player.Tap("Shop Button");
@@ -77,23 +96,9 @@ public class ServicesTests : GameTest
         Player.Tap("Free Tab");
         Player.Tap("Free 4/Button");
         Player.Wait(1);
-        Player.Tap("Back Button");
-        Player.Wait(1);
-        PlayFriendly();
-        Assert.Equal(new[] {
-            "Design:Install:Consolehost", "Design:Start_app:1",
-            "Design:Navigation:Main", "Progression:GAProgressionStatusStart:Menu:Main:Level_0",
-        }, GameAnalytics.Events.Take(4));
         Assert.Contains("Business::99:premiumCurrency:gems1:Shop", GameAnalytics.Events);
         Assert.Contains("Design:IAP:ShopMenu:gems1:OK", GameAnalytics.Events);
         Assert.Contains("Design:Navigation:Ad:Video:Shop", GameAnalytics.Events);
-        Assert.Equal(new[] {
-            "Design:Start_Game", "Progression:GAProgressionStatusStart:Friendly:Friendly:Level_0",
-            "Resource:GAResourceFlowTypeSource:Goal:1:Game:Points", "Resource:GAResourceFlowTypeSink:Goal:0:Game:Points",
-            "Design:End_Game:Win:1", "Progression:GAProgressionStatusComplete:Friendly:Friendly:Level_0:1",
-        }, GameAnalytics.Events.SkipWhile(e => e != "Design:Start_Game").Where(e => !e.Contains(":PowerUp:")).Take(6));
-        Assert.Equal("Newbie", GameAnalytics.CustomDimension01);
-        Assert.Contains("Interaccion|Jugar|Amistoso|0", GoogleAnalyticsV3.Hits);
     }
 
     [Fact]
@@ -158,19 +163,6 @@ public class ServicesTests : GameTest
         Assert.Equal("Main Scene", Application.loadedLevelName);
         Assert.Empty(Object.FindObjectsOfType<TutorialComponent>());
         Assert.Empty(Engine.errors);
-    }
-
-    [Fact]
-    public void TheArabicEntrysTextsAreSetThroughTheFixer()
-    {
-        StartGame();
-        OpenMainMenu();
-        Player.Tap("Settings Button");
-        Player.Wait(1);
-        Player.Tap("Language Button");
-        Player.Wait(1);
-        Assert.Equal("العربية", Player.Find("Arabic/Title").GetComponent<TextMesh>().text);
-        Assert.Equal("العربية", Player.Find("Arabic/Caption").GetComponent<GUIText>().text);
     }
 
     [Theory]

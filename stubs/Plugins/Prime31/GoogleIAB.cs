@@ -26,10 +26,11 @@ public class GoogleIAB
         GoogleIABManager.BillingSupported();
     }
 
-    /// <summary>Answers with what is owned (nothing unless a test paid) and no catalogue (no prices) beyond what a test listed.</summary>
+    /// <summary>Answers a frame later with what is owned (nothing unless a test paid) and no catalogue (no prices) beyond
+    /// what a test listed.</summary>
     public static void queryInventory(string[] skus)
     {
-        GoogleIABManager.InventoryQueried(new List<GooglePurchase>(owned), new List<GoogleSkuInfo>(listed));
+        NativeMessages.Send(() => GoogleIABManager.InventoryQueried(new List<GooglePurchase>(owned), new List<GoogleSkuInfo>(listed)));
     }
 
     public static void purchaseProduct(string sku)
