@@ -1,4 +1,5 @@
-// Stands in for Prime31's Etcetera for Android (local notifications): scheduled notifications are kept in a list.
+// Stands in for Prime31's Etcetera for Android (local notifications): scheduled notifications are kept in a list and
+// logged.
 using System.Collections.Generic;
 
 public class EtceteraAndroid
@@ -29,6 +30,7 @@ public class EtceteraAndroid
         int id = requestCode != -1 ? requestCode : ++lastId;
         scheduledNotifications.RemoveAll(n => n.id == id);
         scheduledNotifications.Add(new Notification { id = id, secondsFromNow = secondsFromNow, title = title, subtitle = subtitle, tickerText = tickerText, extraData = extraData });
+        UnityEngine.Debug.Log("[notification] in " + secondsFromNow + " s: " + title + " - " + subtitle);
         return id;
     }
 
