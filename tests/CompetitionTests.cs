@@ -286,15 +286,22 @@ public class CompetitionTests : GameTest
         Assert.Equal("REAL MADRID", EmblemFather.teamNames[EncryptedPlayerPrefs.GetInt("Player_Team_Index")]);
     }
 
-    [Fact]
-    public void ChallengesAgainstTheBeatenTeamAreCheckedSavedAndShownAfterTheMatch()
+    /// <summary>A friendly from the menu with that score; gives the rival.</summary>
+    static Team PlayFriendly(int user, int cpu)
     {
         StartGame();
         Player.Tap("Play Button"); Player.Wait(1);
         Player.Tap("Friendly Button"); Player.Wait(1);
         Team rival = Competitions.GetTeamWithID(Blackboard.Instance.cpuPlayerSelectedTeam);
         Player.Tap("Play Friendly");
-        PlayMatch(1, 0);
+        PlayMatch(user, cpu);
+        return rival;
+    }
+
+    [Fact]
+    public void ChallengesAgainstTheBeatenTeamAreCheckedSavedAndShownAfterTheMatch()
+    {
+        Team rival = PlayFriendly(1, 0);
 
         // Won 1-0 with no goal against, no power-up and no dash: short of 8 goals and of a five-goal margin.
         bool[] completed = ChallengeManager.Instance.GetChallengesForTeam(rival).Select(c => c.Completed).ToArray();
@@ -309,12 +316,7 @@ public class CompetitionTests : GameTest
     [Fact]
     public void SevenGoalsDoNotCompleteTheEightGoalChallenge()
     {
-        StartGame();
-        Player.Tap("Play Button"); Player.Wait(1);
-        Player.Tap("Friendly Button"); Player.Wait(1);
-        Team rival = Competitions.GetTeamWithID(Blackboard.Instance.cpuPlayerSelectedTeam);
-        Player.Tap("Play Friendly");
-        PlayMatch(7, 0);
+        Team rival = PlayFriendly(7, 0);
 
         // Won 7-0: the five-goal margin is completed, the 8 goals are not.
         List<Challenge> challenges = ChallengeManager.Instance.GetChallengesForTeam(rival);
