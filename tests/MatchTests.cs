@@ -64,6 +64,7 @@ public class MatchTests : GameTest
         Open("Friendly Button");
         Player.Tap("Opponent Emblem Selector/Right Button");
         Player.Tap("Next Button");
+        Assert.Equal("ATH 7", Text("Opponent Selector/Player Name"));   // the player shown follows the team chosen
         Player.Tap("Team Selector/Right Button");
         Player.Tap("Play Friendly");
 
