@@ -37,17 +37,24 @@ public static partial class Scenes
         Bracket(Make("Finals", hud.tournamentTableMenu.transform, typeof(TournamentFinalsPanel)).transform);
         Button(hud.tournamentTableMenu.transform, "Back Button", MenuTypes.Back);
         GroupTables(hud.tournamentPreviousLeagueMenu);
-        Transform roundOf16 = Make("Round Of 16", hud.tournamentPreviousLeagueMenu.transform, typeof(RoundOf16Panel)).transform;
-        for (int i = 1; i <= 8; i++) Slot(roundOf16, "Match " + i);
+        RoundOf16(hud.tournamentPreviousLeagueMenu);
         Button(hud.tournamentPreviousLeagueMenu.transform, "Back Button", MenuTypes.Back);
 
-        // The cup's rankings, opened from the team menu: its group tables, or past the groups its bracket.
+        // The cup's rankings, opened from the team menu: its group tables, or past the groups its round of 16 and bracket.
         GroupTables(hud.rankingCupGroupsMenu);
+        RoundOf16(hud.rankingCupPlayoffMenu);
         Bracket(Make("Finals", hud.rankingCupPlayoffMenu.transform, typeof(TournamentFinalsPanel)).transform);
 
         PlayButton(hud.friendlyTeamMenu.transform, "Play Survival", Blackboard.GameMode.Survival);
         PrizeMenu(hud.prizeMenu);
         TeamChallengeMenus(hud);
+    }
+
+    /// <summary>A cup of 32's round of 16: "Match 1".."Match 8", which RoundOf16Panel fills.</summary>
+    static void RoundOf16(GameObject menu)
+    {
+        Transform round = Make("Round Of 16", menu.transform, typeof(RoundOf16Panel)).transform;
+        for (int i = 1; i <= 8; i++) Slot(round, "Match " + i);
     }
 
     /// <summary>A cup's group tables, "Group 1".."Group 8" of four rows each, which TournamentPreviousLeaguePanel fills.</summary>

@@ -1,7 +1,8 @@
 // "Pre Match Loader Scene" and "Main Scene": the objects that carry the match's scripts, the buttons the match is
 // played through (Left, Right, Jump, Kick, PowerUp, Pause Button, Exit Button, Resume Button, Video Button, Gems
-// Button), the tweens whose ends drive the goal, foul, sudden death, pause and retry sequences; and the match's
-// prefabs (power-ups, cages, the power-up lines). Layers: the user's player on 10, the CPU's on 9, as FootController.
+// Button, the retry pop-up's Exit Button), the tweens whose ends drive the goal, foul, sudden death, pause and retry
+// sequences; and the match's prefabs (power-ups, cages, the power-up lines). Layers: the user's player on 10, the
+// CPU's on 9, as FootController.
 using System;
 using UnityEngine;
 
@@ -50,6 +51,9 @@ public static partial class Scenes
         GameObject cpu = MatchPlayer("Player CPU", "Enemy", 9, new Vector3(2f, -1f, 0f), typeof(AI), ball);
         GoalAt("Goal Left", -5f, GoalController.GoalSides.Right, ball);
         GoalAt("Goal Right", 5f, GoalController.GoalSides.Left, ball);
+        // Where a teleported player comes back: over its own goal.
+        MatchAt("OverTheLeftGoalTransform", null, -5f, 2f);
+        MatchAt("OverTheRightGoalTransform", null, 5f, 2f);
         GameObject limits = Make("Limits");
         foreach (GameObject player in new[] { user, cpu })
         {
@@ -110,6 +114,8 @@ public static partial class Scenes
         hud.videoButton = MatchMenuButton("Video Button", retry, MenuInput.MenuButtonTypes.WatchVideo);
         hud.videoNGUIButton = hud.videoButton.GetComponent<UIButton>();
         OnClick(Make("Gems Button", retry, typeof(UIButton), typeof(BoxCollider)), manager.GetComponent<GameManager>(), "WasteGemsToRetry");
+        hud.exitButton = MatchMenuButton("Exit Button", retry, MenuInput.MenuButtonTypes.NoWatchVideo);
+        hud.retyVideoExitCollider = hud.exitButton.GetComponent<BoxCollider>();
         hud.countdownSprite = Make("Countdown", retry, typeof(UISprite)).GetComponent<UISprite>();
         hud.retryVideoMenu.SetActive(false);
 

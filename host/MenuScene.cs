@@ -60,9 +60,10 @@ public static partial class Scenes
         hud.mainMenu = Menu(hud, "Main Menu", typeof(MenuLayer));
         MenuLayer layer = hud.mainMenu.GetComponent<MenuLayer>();
         layer.menuButtons = Make("Menu Buttons", hud.mainMenu.transform);
-        Button(layer.menuButtons.transform, "Friendly Button", MenuTypes.FriendlyTeam);
+        // The Friendly and Survival buttons set their mode as they open its menu (the league and cup slots set theirs).
+        Button(layer.menuButtons.transform, "Friendly Button", MenuTypes.FriendlyTeam).GetComponent<MenuHudInput>().gameMode = Blackboard.GameMode.Friendly;
         Button(layer.menuButtons.transform, "League Button", MenuTypes.League);
-        Button(layer.menuButtons.transform, "Survival Button", MenuTypes.Survival);
+        Button(layer.menuButtons.transform, "Survival Button", MenuTypes.Survival).GetComponent<MenuHudInput>().gameMode = Blackboard.GameMode.Survival;
         Button(layer.menuButtons.transform, "Tournament Button", MenuTypes.Tournament);
         Button(layer.menuButtons.transform, "Editor Button", MenuTypes.PlayerEditor);
         Button(hud.mainMenu.transform, "Settings Button", MenuTypes.Settings);

@@ -23,16 +23,27 @@ public static class Player
         return words.ToArray();
     }
 
-    /// <summary>The active object with that name, or whose path from the root ends with that path; "NAME#N" the N-th
-    /// of them (say the third cell of a grid of clones).</summary>
+    /// <summary>The active object on screen with that name, or whose path from the root ends with that path; "NAME#N"
+    /// the N-th of them (say the third cell of a grid of clones).</summary>
     public static GameObject Find(string name)
     {
         int hash = name.LastIndexOf('#'), nth;
         if (hash <= 0 || !int.TryParse(name.Substring(hash + 1), out nth)) nth = 1;
         else name = name.Substring(0, hash);
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-            if (!t.gameObject.isPlaceholder && ("/" + Path(t)).EndsWith("/" + name) && --nth == 0) return t.gameObject;
+            if (!t.gameObject.isPlaceholder && ("/" + Path(t)).EndsWith("/" + name) && OnScreen(t) && --nth == 0) return t.gameObject;
         return null;
+    }
+
+    /// <summary>Whether the object is on screen: not inside a menu that MenuHud keeps active, off screen, under the top of
+    /// its stack (the information panel, the pop-ups and the match are not in the stack).</summary>
+    static bool OnScreen(Transform t)
+    {
+        MenuHud hud = UnityEngine.Object.FindObjectOfType<MenuHud>();
+        if (hud == null || hud.menuStack == null || hud.menuStack.Count == 0) return true;
+        for (; t != null; t = t.parent)
+            if (t.gameObject != hud.menuStack.Peek() && hud.menuStack.Contains(t.gameObject)) return false;
+        return true;
     }
 
     public static string Path(Transform t)
@@ -127,12 +138,12 @@ public static class Player
 
     public static void Wait(float seconds) { Engine.Run(seconds); }
 
-    /// <summary>The screen as text: the scene, then each active label's path and text.</summary>
+    /// <summary>The screen as text: the scene, then each active label's path and text, of what is on screen.</summary>
     public static string Show()
     {
         StringBuilder screen = new StringBuilder("scene: " + Application.loadedLevelName + "\n");
         foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
-            if (!label.gameObject.isPlaceholder && label.enabled && !string.IsNullOrEmpty(label.text))
+            if (!label.gameObject.isPlaceholder && label.enabled && !string.IsNullOrEmpty(label.text) && OnScreen(label.transform))
                 screen.Append(Path(label.transform)).Append(": ").Append(label.text.Replace("\n", " ")).Append('\n');
         return screen.ToString();
     }

@@ -4,7 +4,8 @@ public class EmblemFather : MonoBehaviour
 {
 	/// <summary>
 	/// All four tables are indexed by team index, so the same position across them refers to the
-	/// same club. They must stay the same length (23) and in the same order.
+	/// same club. They must stay the same length (32: the 23 clubs, then the nine national teams)
+	/// and in the same order.
 	/// </summary>
 	public static string[] stadiumNames = new string[]
 	{
@@ -31,7 +32,17 @@ public class EmblemFather : MonoBehaviour
 		"Nuevo Arcangel",
 		"El Molinón",
 		"Benito Villamarín",
-		"Gran Canaria"		
+		"Gran Canaria",
+
+		"Estadio Nacional",
+		"Maracana",
+		"Monumental",
+		"Olympiastadion",
+		"Stade de France",
+		"Stadio Olimpico",
+		"Wembley",
+		"Estadio da Luz",
+		"Johan Cruijff ArenA"
 	};
 
 	public static string[] teamNames = new string[]
@@ -58,7 +69,17 @@ public class EmblemFather : MonoBehaviour
 		"CORDOBA CF",
 		"SPORTING GIJON",
 		"REAL BETIS",
-		"UD LAS PALMAS"
+		"UD LAS PALMAS",
+
+		"SPAIN",
+		"BRAZIL",
+		"ARGENTINA",
+		"GERMANY",
+		"FRANCE",
+		"ITALY",
+		"ENGLAND",
+		"PORTUGAL",
+		"NETHERLANDS"
 	};
 
 	public static string[] teamPowerups = new string[]
@@ -85,11 +106,22 @@ public class EmblemFather : MonoBehaviour
 		"MediumHeadPoison",
 		"Multishot",
 		"MediumHeadPoison",
-		"PoisonYellow"
+		"PoisonYellow",
+
+		"MediumHeadFire",
+		"Multishot",
+		"Ice",
+		"BackFoot",
+		"Bubble",
+		"MassiveThunder",
+		"ScissorKickThunder",
+		"Crossbar_Bubble",
+		"Poison"
 	};
 
 	/// <summary>
-	/// Ratings fall in pairs from 1.0 down to 0.2, and the last five clubs share 0.2.
+	/// Ratings fall in pairs from 1.0 down to 0.2, and the last five clubs share 0.2; the national
+	/// teams are 0.5.
 	/// </summary>
 	public static float[] teamRatings = new float[]
 	{
@@ -115,7 +147,17 @@ public class EmblemFather : MonoBehaviour
 		0.2f,
 		0.2f,
 		0.2f,
-		0.2f
+		0.2f,
+
+		0.5f,
+		0.5f,
+		0.5f,
+		0.5f,
+		0.5f,
+		0.5f,
+		0.5f,
+		0.5f,
+		0.5f
 	};
 
 	public static event System.Action<string, int> OnEmblemSelected;

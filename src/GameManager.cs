@@ -980,11 +980,13 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Dismisses the "Watch video" popup by simply calling the whachVideoDialog() method again.
+    /// Dismisses the "Watch video" popup: the countdown stops and the popup hides as when it runs out,
+    /// so the match ends.
     /// </summary>
     public void DismissWatchVideo()
     {
-        gameHud.DidWatchVideo();
+        inCountdown = false;
+        gameHud.HideRetryVideoPopup();
     }
 
     /// <summary>

@@ -2,7 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// A menu button: ShowMenu opens its menu (Back included), LeagueN and TournamentN choose that
-/// slot and go on to the team choice, Play starts a match of its game mode.
+/// slot and go on to the team choice, Play starts a match of its game mode. A button that opens a
+/// mode's menu (a ShowMenu with a game mode, the slots) sets that mode first, so the team menu is
+/// set up for it.
 /// </summary>
 public class MenuHudInput : MonoBehaviour {
 
@@ -32,24 +34,30 @@ public class MenuHudInput : MonoBehaviour {
 
 	public MenuHudButtonTypes buttonType;
 	public MenuTypes menu;
-	public Blackboard.GameMode gameMode;
+	public Blackboard.GameMode gameMode = Blackboard.GameMode.None;
+
+	/// <summary>The mode of the match Play last started.</summary>
+	static Blackboard.GameMode playedMode = Blackboard.GameMode.None;
 
 	void OnClick() {
 		MenuManager manager = MenuManager.Instance;
 		Blackboard blackboard = Singleton<Blackboard>.Instance;
 
 		if (buttonType == MenuHudButtonTypes.ShowMenu) {
+			if (gameMode != Blackboard.GameMode.None) SetGameMode(manager, blackboard, gameMode);
 			manager.menuHud.ShowMenu(menu);
 		}
 		// A locked slot is refused: nothing is chosen and the menu stays.
 		else if (buttonType >= MenuHudButtonTypes.League1 && buttonType <= MenuHudButtonTypes.League9) {
 			if (manager.isLeagueLocked(buttonType)) return;
 			blackboard.selectedLeague = manager.indexForButtonType(buttonType);
+			SetGameMode(manager, blackboard, Blackboard.GameMode.League);
 			manager.menuHud.ShowMenu(MenuTypes.FriendlyTeam);
 		}
 		else if (buttonType >= MenuHudButtonTypes.Tournament1 && buttonType <= MenuHudButtonTypes.Tournament9) {
 			if (manager.isTournamentLocked(buttonType)) return;
 			blackboard.selectedTournament = manager.indexForButtonType(buttonType);
+			SetGameMode(manager, blackboard, Blackboard.GameMode.Tournament);
 			manager.menuHud.ShowMenu(MenuTypes.FriendlyTeam);
 		}
 		// A kit still locked on either side holds the match back, as the team menu's AdvanceOnSubMenu says.
@@ -65,10 +73,10 @@ public class MenuHudInput : MonoBehaviour {
 	/// team challenge starts from its first match.
 	/// </summary>
 	void Play(MenuManager manager, Blackboard blackboard) {
-		bool survivalGoesOn = blackboard.gameMode == Blackboard.GameMode.Survival && blackboard.userScore > blackboard.cpuScore;
+		bool survivalGoesOn = playedMode == Blackboard.GameMode.Survival && blackboard.userScore > blackboard.cpuScore;
 
-		blackboard.gameMode = gameMode;
-		manager.GameModeChanged();
+		SetGameMode(manager, blackboard, gameMode);
+		playedMode = gameMode;
 
 		if (gameMode == Blackboard.GameMode.Friendly) {
 			manager.CreateFriendly();
@@ -88,5 +96,10 @@ public class MenuHudInput : MonoBehaviour {
 		}
 
 		Application.LoadLevel("Pre Match Loader Scene");
+	}
+
+	static void SetGameMode(MenuManager manager, Blackboard blackboard, Blackboard.GameMode mode) {
+		blackboard.gameMode = mode;
+		manager.GameModeChanged();
 	}
 }

@@ -162,18 +162,43 @@ public class CompetitionTests : GameTest
         Assert.Equal(!champion, Player.Find(next + "/Lock") != null);
     }
 
-    [Fact]
-    public void LastCupChosenInTheMenuDrawsAllThirtyTwoTeams()
+    /// <summary>The cups' menu, with the last cup (of 32) unlocked.</summary>
+    static void OpenTheCupsWithTheLastUnlocked()
     {
         StartGame();
         MenuManager.Instance.tournamentList[8].locked = false;
         Player.Tap("Play Button"); Player.Wait(1);
         Player.Tap("Tournament Button"); Player.Wait(1);
+    }
+
+    [Fact]
+    public void LastCupChosenInTheMenuDrawsAllThirtyTwoTeams()
+    {
+        OpenTheCupsWithTheLastUnlocked();
         Assert.Equal("32 " + Localization.Get("teams"), Text("Cup 9/Label Matches"));
         Player.Tap("Tournament Menu/Cups/Scroll View/Grid/Cup 9/Button"); Player.Wait(1);
         Player.Tap("Play Cup");
         Assert.Equal(TournamentType.Complete, Competitions.CurrentTournament.Type);
         Assert.Equal(32, Competitions.CurrentTournament.Teams.Distinct().Count());
+    }
+
+    /// <summary>The draw is random: the cup of 32 is drawn until the user's first rival is one of the national teams (the
+    /// teams not valid for the smaller competitions).</summary>
+    [Fact]
+    public void ACupMatchAgainstANationalTeamIsPlayed()
+    {
+        OpenTheCupsWithTheLastUnlocked();
+        Player.Tap("Tournament Menu/Cups/Scroll View/Grid/Cup 9/Button"); Player.Wait(1);
+        Team user = Competitions.GetTeamWithID(Blackboard.Instance.userPlayerSelectedTeam);
+        do Competitions.CreateTournament(TournamentType.Complete, user);
+        while (Competitions.CurrentTournament.GetNextMatchForUser().Visitor.isValid);
+        Match match = Competitions.CurrentTournament.GetNextMatchForUser();
+
+        Player.Tap("Play Cup");
+        Assert.Equal(match.Visitor.ID, Blackboard.Instance.cpuPlayerSelectedTeam);
+        PlayMatch(1, 0);
+        Assert.Equal(user.ID, match.Winner);
+        Assert.Empty(Engine.errors);
     }
 
     [Fact]
@@ -224,6 +249,11 @@ public class CompetitionTests : GameTest
             Assert.Equal(round[k].Visitor.Name, Text("Round Of 16/Match " + (k + 1) + "/Team 2/Name"));
             Assert.Equal(round[k].ContainsTeam(user), Player.Find("Round Of 16/Match " + (k + 1) + "/SpriteBackground") != null);
         }
+
+        // The same round is the cup's ranking, opened from the team menu.
+        Player.Tap("Tournament Previous League Menu/Back Button"); Player.Wait(1);
+        Player.Tap("Ranking Cup Button"); Player.Wait(1);
+        Assert.Equal(round[7].Visitor.Name, Text("Ranking Cup Playoff Menu/Round Of 16/Match 8/Team 2/Name"));
     }
 
     [Fact]
@@ -255,6 +285,26 @@ public class CompetitionTests : GameTest
         Player.Tap("Play Button"); Player.Wait(1);
         Player.Tap("Survival Button"); Player.Wait(1);
         Assert.Equal(Localization.Get("RECORDROUND") + ": 2", Text("Survival Menu/Survival Record"));
+    }
+
+    [Fact]
+    public void AWonFriendlyAfterAWonSurvivalRoundLeavesTheSurvivalButtonToStartANewRun()
+    {
+        StartGame();
+        Player.Tap("Play Button"); Player.Wait(1);
+        foreach (string mode in new[] { "Survival", "Friendly" })
+        {
+            Player.Tap(mode + " Button"); Player.Wait(1);
+            Player.Tap("Play " + mode);
+            PlayMatch(1, 0);
+            Player.Tap("Score Panel/Back Button"); Player.Wait(1);
+            Player.Tap("Friendly Team Menu/Back Button"); Player.Wait(1);
+        }
+        Survival run = Competitions.CurrentSurvival;
+        Player.Tap("Survival Button"); Player.Wait(1);
+        Player.Tap("Survival Menu/Play Survival");
+        Assert.NotSame(run, Competitions.CurrentSurvival);
+        Assert.Equal(1, Competitions.CurrentSurvival.Round);
     }
 
     [Fact]

@@ -84,6 +84,18 @@ public class MatchTests : GameTest
     }
 
     [Fact]
+    public void TheFirstFriendlysTeamMenuIsSetUpForItAndAConfirmedEmblemGoesBack()
+    {
+        Open("Friendly Button");
+        Assert.Equal((Localization.Get("Friendly"), "BACK"), (Text("Title/Label"), Text("Back Label")));
+        Player.Tap("Next Button");
+        Assert.NotNull(Player.Find("Team Selector"));
+        Player.Tap("Team Emblem Selector/Emblem Menu/Emblem");
+        Assert.Null(Player.Find("Team Selector"));
+        Assert.NotNull(Player.Find("Team Emblem Selector/Right Button"));
+    }
+
+    [Fact]
     public void TheUsersPlayerRunsStopsKicksAndJumpsThroughTheMatchButtons()
     {
         Friendly();
@@ -201,7 +213,9 @@ public class MatchTests : GameTest
         TouchBall(user);
         Assert.Equal((PlayerController.PlayerStates.Teleported, false), (user.playerState, user.gameObject.activeSelf));
         Player.Wait(2.5f);
-        Assert.Equal((PlayerController.PlayerStates.OnGround, true), (user.playerState, user.gameObject.activeSelf));
+        // Back over its own goal, in the air.
+        Assert.Equal((PlayerController.PlayerStates.Jumping, true), (user.playerState, user.gameObject.activeSelf));
+        Assert.Equal(Player.Find("OverTheLeftGoalTransform").transform.position, user.transform.position);
         Assert.Equal((GameManager.PowerUpStates.Ended, BallController.BallState.Normal), (Game.cpuPowerUpState, ball.ballState));
         Assert.True(cpu.powerUpFX == null);
     }
@@ -254,6 +268,20 @@ public class MatchTests : GameTest
         Assert.Equal("Menu Scene", Application.loadedLevelName);
         Assert.Equal((0u, 10u), (Blackboard.Instance.userScore, Blackboard.Instance.cpuScore));
         Assert.Equal("10", Text("Scoreboard/Opponent"));
+    }
+
+    [Fact]
+    public void ShortOfGemsTheRetryQuestionAnsweredNoAndThenTheExitLeadToTheScorePanel()
+    {
+        Play("Survival Button", "Play Survival");
+        LoseToTheRetryQuestion(1);
+        Player.Tap("Gems Button");
+        Player.Tap("No");
+        Player.Tap("Retry Video Menu/Exit Button");
+        Player.Wait(5f);
+        Assert.Equal("Menu Scene", Application.loadedLevelName);
+        Assert.Equal("Score Panel", Live<MenuHud>().currentMenu.name);
+        Assert.Equal("1", Text("Scoreboard/Opponent"));
     }
 
     /// <summary>A goal against and the whistle: the retry question, with that many gems.</summary>

@@ -129,7 +129,9 @@ public class ServicesTests : GameTest
         Assert.Empty(Everyplay.Calls);
         Assert.Null(Player.Find("Everyplay Button/Share"));
         Assert.NotNull(Player.Find("Score Panel/Enable Everyplay"));
-        Player.Tap("Back Button");
+        Player.Tap("Score Panel/Back Button");
+        Player.Wait(1);
+        Player.Tap("Friendly Team Menu/Back Button");
         Player.Wait(1);
         Player.Tap("Settings Button");
         Player.Wait(1);

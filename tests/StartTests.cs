@@ -212,6 +212,9 @@ public class StartTests : GameTest
         Player.Tap("Play League");
         League first = CompetitionManager.Instance.CurrentLeague;
         BackFromMatch(1, 0);
+        Player.Tap("Score Panel/Back Button"); Player.Wait(1);
+        Assert.Equal("League Table Menu", Live<MenuHud>().currentMenu.name);
+        Player.Tap("League Table Menu/Back Button"); Player.Wait(1);
         Player.Tap("Play League");
         Assert.Same(first, CompetitionManager.Instance.CurrentLeague);
         Assert.Equal("Pre Match Loader Scene", Application.loadedLevelName);
