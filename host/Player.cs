@@ -30,19 +30,27 @@ public static class Player
         int hash = name.LastIndexOf('#'), nth;
         if (hash <= 0 || !int.TryParse(name.Substring(hash + 1), out nth)) nth = 1;
         else name = name.Substring(0, hash);
+        HashSet<GameObject> covered = CoveredMenus();
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-            if (!t.gameObject.isPlaceholder && ("/" + Path(t)).EndsWith("/" + name) && OnScreen(t) && --nth == 0) return t.gameObject;
+            if (!t.gameObject.isPlaceholder && ("/" + Path(t)).EndsWith("/" + name) && OnScreen(t, covered) && --nth == 0) return t.gameObject;
         return null;
     }
 
-    /// <summary>Whether the object is on screen: not inside a menu that MenuHud keeps active, off screen, under the top of
-    /// its stack (the information panel, the pop-ups and the match are not in the stack).</summary>
-    static bool OnScreen(Transform t)
+    /// <summary>The menus MenuHud keeps active, off screen, under the top of its stack (the information panel, the pop-ups
+    /// and the match are not in the stack).</summary>
+    static HashSet<GameObject> CoveredMenus()
     {
         MenuHud hud = UnityEngine.Object.FindObjectOfType<MenuHud>();
-        if (hud == null || hud.menuStack == null || hud.menuStack.Count == 0) return true;
+        HashSet<GameObject> covered = new HashSet<GameObject>();
+        if (hud != null && hud.menuStack != null) covered.UnionWith(hud.menuStack.Cast<GameObject>().Skip(1));
+        return covered;
+    }
+
+    /// <summary>Whether the object is on screen: inside none of the covered menus.</summary>
+    static bool OnScreen(Transform t, HashSet<GameObject> covered)
+    {
         for (; t != null; t = t.parent)
-            if (t.gameObject != hud.menuStack.Peek() && hud.menuStack.Contains(t.gameObject)) return false;
+            if (covered.Contains(t.gameObject)) return false;
         return true;
     }
 
@@ -142,8 +150,9 @@ public static class Player
     public static string Show()
     {
         StringBuilder screen = new StringBuilder("scene: " + Application.loadedLevelName + "\n");
+        HashSet<GameObject> covered = CoveredMenus();
         foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
-            if (!label.gameObject.isPlaceholder && label.enabled && !string.IsNullOrEmpty(label.text) && OnScreen(label.transform))
+            if (!label.gameObject.isPlaceholder && label.enabled && !string.IsNullOrEmpty(label.text) && OnScreen(label.transform, covered))
                 screen.Append(Path(label.transform)).Append(": ").Append(label.text.Replace("\n", " ")).Append('\n');
         return screen.ToString();
     }
