@@ -144,7 +144,7 @@ public static partial class Scenes
         Button(menu.transform, "Back Button", MenuTypes.Back);
     }
 
-    /// <summary>The team challenge: the clubs' emblems (first menu), the versus cards (second menu), the two scores and the podium.</summary>
+    /// <summary>The team challenge: the clubs' emblems (first menu), the versus cards with Play (second menu), the two scores and the podium.</summary>
     static void TeamChallengeMenus(MenuHud hud)
     {
         Transform menu = hud.teamChallengeMenu.transform;
@@ -158,6 +158,7 @@ public static partial class Scenes
         Transform versus = controller.secondMenu.transform;
         cards.playerLabel = Label("Player Team", versus);
         cards.oponentLabel = Label("Opponent Team", versus);
+        PlayButton(versus, "Play Team Challenge", Blackboard.GameMode.TeamChallenge);
         Button(menu, "Back Button", MenuTypes.Back);
 
         TeamChallengeScoreMenuController scores = hud.teamChallengeScoreMenu.AddComponent<TeamChallengeScoreMenuController>();
@@ -185,7 +186,8 @@ public static partial class Scenes
         Engine.prefabs["Prefabs/EditorEmblems"] = () =>
         {
             GameObject emblems = Make("EditorEmblems");
-            foreach (string team in MenuManager.Instance.teamsIdList)
+            // The valid teams only, as the game's own team choices skip the others.
+            foreach (string team in MenuManager.Instance.teamsIdList.FindAll(id => CompetitionManager.Instance.GetTeamWithID(id).isValid))
             {
                 GameObject emblem = Make("Emblem " + team, emblems.transform, typeof(UITexture), typeof(BoxCollider), typeof(ChallengeTeamSelector));
                 emblem.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("Teams/" + team + "_Emblem");

@@ -60,8 +60,12 @@ public static partial class Scenes
         hud.mainMenu = Menu(hud, "Main Menu", typeof(MenuLayer));
         MenuLayer layer = hud.mainMenu.GetComponent<MenuLayer>();
         layer.menuButtons = Make("Menu Buttons", hud.mainMenu.transform);
-        // The Friendly and Survival buttons set their mode as they open its menu (the league and cup slots set theirs).
-        Button(layer.menuButtons.transform, "Friendly Button", MenuTypes.FriendlyTeam).GetComponent<MenuHudInput>().gameMode = Blackboard.GameMode.Friendly;
+        // The Friendly and Survival buttons set their mode as they open its menu (the league and cup slots set theirs);
+        // Friendly also returns both emblem selectors to the team choice.
+        GameObject friendly = Button(layer.menuButtons.transform, "Friendly Button", MenuTypes.FriendlyTeam);
+        friendly.GetComponent<MenuHudInput>().gameMode = Blackboard.GameMode.Friendly;
+        friendly.AddComponent<UIButton>();
+        foreach (EmblemTransitions selector in transitions) OnClick(friendly, selector, "TweenTransitionPlayReverse");
         Button(layer.menuButtons.transform, "League Button", MenuTypes.League);
         Button(layer.menuButtons.transform, "Survival Button", MenuTypes.Survival).GetComponent<MenuHudInput>().gameMode = Blackboard.GameMode.Survival;
         Button(layer.menuButtons.transform, "Tournament Button", MenuTypes.Tournament);
@@ -125,7 +129,6 @@ public static partial class Scenes
         hud.rankingCupPlayoffMenu = Menu(hud, "Ranking Cup Playoff Menu");
         hud.playerEditorMenu = Menu(hud, "Editor Menu");
         hud.teamChallengeMenu = Menu(hud, "Team Challenge Menu");
-        PlayButton(hud.teamChallengeMenu.transform, "Play Team Challenge", Blackboard.GameMode.TeamChallenge);
         hud.teamChallengeScoreMenu = Menu(hud, "Team Challenge Score Menu");
         hud.teamChallengePodiumMenu = Menu(hud, "Team Challenge Podium Menu");
         hud.moreAppsMenu = Menu(hud, "More Apps Menu");

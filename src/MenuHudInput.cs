@@ -2,9 +2,10 @@ using UnityEngine;
 
 /// <summary>
 /// A menu button: ShowMenu opens its menu (Back included), LeagueN and TournamentN choose that
-/// slot and go on to the team choice, Play starts a match of its game mode. A button that opens a
-/// mode's menu (a ShowMenu with a game mode, the slots) sets that mode first, so the team menu is
-/// set up for it.
+/// slot and go on to the team choice, Play starts a match of its game mode. The slot of the league
+/// or cup in progress (saved with its index) goes on with it; another slot gives it up, so that
+/// slot's own starts at Play. A button that opens a mode's menu (a ShowMenu with a game mode, the
+/// slots) sets that mode first, so the team menu is set up for it.
 /// </summary>
 public class MenuHudInput : MonoBehaviour {
 
@@ -50,13 +51,19 @@ public class MenuHudInput : MonoBehaviour {
 		// A locked slot is refused: nothing is chosen and the menu stays.
 		else if (buttonType >= MenuHudButtonTypes.League1 && buttonType <= MenuHudButtonTypes.League9) {
 			if (manager.isLeagueLocked(buttonType)) return;
-			blackboard.selectedLeague = manager.indexForButtonType(buttonType);
+			int league = manager.indexForButtonType(buttonType);
+			if (CompetitionManager.Instance.CurrentLeague == null) CompetitionManager.Instance.LoadLeague();
+			if (CompetitionManager.Instance.CurrentLeague != null && league != blackboard.selectedLeague) CompetitionManager.Instance.DeleteLeague();
+			blackboard.selectedLeague = league;
 			SetGameMode(manager, blackboard, Blackboard.GameMode.League);
 			manager.menuHud.ShowMenu(MenuTypes.FriendlyTeam);
 		}
 		else if (buttonType >= MenuHudButtonTypes.Tournament1 && buttonType <= MenuHudButtonTypes.Tournament9) {
 			if (manager.isTournamentLocked(buttonType)) return;
-			blackboard.selectedTournament = manager.indexForButtonType(buttonType);
+			int cup = manager.indexForButtonType(buttonType);
+			if (CompetitionManager.Instance.CurrentTournament == null) CompetitionManager.Instance.LoadTournament();
+			if (CompetitionManager.Instance.CurrentTournament != null && cup != blackboard.selectedTournament) CompetitionManager.Instance.DeleteTournament();
+			blackboard.selectedTournament = cup;
 			SetGameMode(manager, blackboard, Blackboard.GameMode.Tournament);
 			manager.menuHud.ShowMenu(MenuTypes.FriendlyTeam);
 		}
@@ -68,7 +75,7 @@ public class MenuHudInput : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A league or cup goes on from where it was saved, else one is created (it is dropped when its
+	/// A league or cup goes on from where its slot loaded it, else one is created (it is dropped when its
 	/// prize is given); a survival run goes on after a won survival match, else a new one starts; a
 	/// team challenge starts from its first match.
 	/// </summary>
@@ -81,11 +88,9 @@ public class MenuHudInput : MonoBehaviour {
 		if (gameMode == Blackboard.GameMode.Friendly) {
 			manager.CreateFriendly();
 		} else if (gameMode == Blackboard.GameMode.League) {
-			if (CompetitionManager.Instance.CurrentLeague == null) CompetitionManager.Instance.LoadLeague();
 			if (CompetitionManager.Instance.CurrentLeague == null) manager.CreateLeague();
 			manager.GetNewLeagueMatch();
 		} else if (gameMode == Blackboard.GameMode.Tournament) {
-			if (CompetitionManager.Instance.CurrentTournament == null) CompetitionManager.Instance.LoadTournament();
 			if (CompetitionManager.Instance.CurrentTournament == null) manager.CreateTournament();
 			manager.GetNewTournamentMatch();
 		} else if (gameMode == Blackboard.GameMode.Survival) {

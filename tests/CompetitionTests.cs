@@ -162,11 +162,11 @@ public class CompetitionTests : GameTest
         Assert.Equal(!champion, Player.Find(next + "/Lock") != null);
     }
 
-    /// <summary>The cups' menu, with the last cup (of 32) unlocked.</summary>
-    static void OpenTheCupsWithTheLastUnlocked()
+    /// <summary>The cups' menu, with the cup of that index unlocked (the last, 8, is the cup of 32).</summary>
+    static void OpenTheCupsWithUnlocked(int cup)
     {
         StartGame();
-        MenuManager.Instance.tournamentList[8].locked = false;
+        MenuManager.Instance.tournamentList[cup].locked = false;
         Player.Tap("Play Button"); Player.Wait(1);
         Player.Tap("Tournament Button"); Player.Wait(1);
     }
@@ -174,7 +174,7 @@ public class CompetitionTests : GameTest
     [Fact]
     public void LastCupChosenInTheMenuDrawsAllThirtyTwoTeams()
     {
-        OpenTheCupsWithTheLastUnlocked();
+        OpenTheCupsWithUnlocked(8);
         Assert.Equal("32 " + Localization.Get("teams"), Text("Cup 9/Label Matches"));
         Player.Tap("Tournament Menu/Cups/Scroll View/Grid/Cup 9/Button"); Player.Wait(1);
         Player.Tap("Play Cup");
@@ -187,7 +187,7 @@ public class CompetitionTests : GameTest
     [Fact]
     public void ACupMatchAgainstANationalTeamIsPlayed()
     {
-        OpenTheCupsWithTheLastUnlocked();
+        OpenTheCupsWithUnlocked(8);
         Player.Tap("Tournament Menu/Cups/Scroll View/Grid/Cup 9/Button"); Player.Wait(1);
         Team user = Competitions.GetTeamWithID(Blackboard.Instance.userPlayerSelectedTeam);
         do Competitions.CreateTournament(TournamentType.Complete, user);
@@ -199,6 +199,25 @@ public class CompetitionTests : GameTest
         PlayMatch(1, 0);
         Assert.Equal(user.ID, match.Winner);
         Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
+    public void TheSlotOfTheCupInProgressGoesOnWithItAndAnotherSlotStartsItsOwnCup()
+    {
+        OpenTheCupsWithUnlocked(1);
+        Player.Tap("Tournament Menu/Cups/Scroll View/Grid/Cup 2/Button"); Player.Wait(1);
+        Player.Tap("Play Cup");
+        PlayMatch(1, 0);
+
+        Restart();
+        OpenTheCupsWithUnlocked(1);
+        Player.Tap("Tournament Menu/Cups/Scroll View/Grid/Cup 2/Button"); Player.Wait(1);
+        Assert.Equal(Phase.SemiFinal, Competitions.CurrentTournament.CurrentPhase);
+        Player.Tap("Friendly Team Menu/Back Button"); Player.Wait(1);
+        Player.Tap("Tournament Button"); Player.Wait(1);
+        Player.Tap("Tournament Menu/Cups/Scroll View/Grid/Cup 1/Button"); Player.Wait(1);
+        Player.Tap("Play Cup");
+        Assert.Equal((0, Phase.QuarterFinal), (Blackboard.Instance.selectedTournament, Competitions.CurrentTournament.CurrentPhase));
     }
 
     [Fact]
@@ -314,6 +333,8 @@ public class CompetitionTests : GameTest
         Player.Tap("Play Button"); Player.Wait(1);
         Player.Tap("Editor Button"); Player.Wait(1);
         Player.Tap("Team Challenge Button"); Player.Wait(1);
+        Assert.Null(Player.Find("Play Team Challenge"));
+        Assert.Null(Player.Find("Emblem SPA"));
         Player.Tap("Emblem RMA"); Player.Wait(1);
         Assert.Equal("REAL MADRID", Text("Versus/Opponent Team"));
         Player.Tap("Play Team Challenge");

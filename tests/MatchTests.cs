@@ -96,6 +96,20 @@ public class MatchTests : GameTest
     }
 
     [Fact]
+    public void TheFriendlyTeamMenuOpenedAgainIsBackToTheTeamChoice()
+    {
+        Open("Friendly Button");
+        Player.Tap("Next Button");
+        Player.Tap("Friendly Team Menu/Back Button"); Player.Wait(1);
+        Player.Tap("Friendly Button"); Player.Wait(1);
+        Assert.Null(Player.Find("Team Selector"));
+        Assert.NotNull(Player.Find("Team Emblem Selector/Right Button"));
+        Player.Tap("Team Emblem Selector/Right Button");
+        Player.Tap("Next Button");
+        Assert.Equal("RMA 7", Text("Team Selector/Player Name"));
+    }
+
+    [Fact]
     public void TheUsersPlayerRunsStopsKicksAndJumpsThroughTheMatchButtons()
     {
         Friendly();

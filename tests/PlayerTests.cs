@@ -70,7 +70,7 @@ public class PlayerTests : GameTest
         Assert.Equal(look, Worn(Live<EditorPlayerLoader>(), tags));
         Assert.Same(Art("Tex/BodyParts/Skins/N/Arm_Left"), Worn(Live<EditorPlayerLoader>(), "Arm_Left"));
         Assert.Equal("ZICO", Text("Name/Label"));
-        Go("Team Challenge Button", "Play Team Challenge");
+        Go("Team Challenge Button", "Emblem RMA", "Play Team Challenge");
         Player.Wait(4f);
         Assert.Equal("Main Scene", Application.loadedLevelName);
         Assert.Equal("ZICO", Text("Left Player Nickname"));

@@ -158,19 +158,19 @@ public class StartTests : GameTest
     }
 
     [Theory]
-    [InlineData(Blackboard.GameMode.Friendly, "Friendly Button", null, "Play Friendly")]
+    [InlineData(Blackboard.GameMode.Friendly, "Friendly Button", "Play Friendly")]
     [InlineData(Blackboard.GameMode.League, "League Button", "League Menu/Cups/Scroll View/Grid/Cup 1/Button", "Play League")]
     [InlineData(Blackboard.GameMode.Tournament, "Tournament Button", "Tournament Menu/Cups/Scroll View/Grid/Cup 1/Button", "Play Cup")]
-    [InlineData(Blackboard.GameMode.Survival, "Survival Button", null, "Play Survival")]
-    [InlineData(Blackboard.GameMode.TeamChallenge, "Editor Button", "Team Challenge Button", "Play Team Challenge")]
-    public void EachModesPlayButtonStartsItsMatchInThePreMatchLoader(Blackboard.GameMode mode, string menu, string next, string play)
+    [InlineData(Blackboard.GameMode.Survival, "Survival Button", "Play Survival")]
+    [InlineData(Blackboard.GameMode.TeamChallenge, "Editor Button", "Team Challenge Button", "Emblem RMA", "Play Team Challenge")]
+    public void EachModesPlayButtonStartsItsMatchInThePreMatchLoader(Blackboard.GameMode mode, params string[] buttons)
     {
         ToMainMenu();
-        Player.Tap(menu);
-        Player.Wait(1);
-        if (next != null) { Player.Tap(next); Player.Wait(1); }
-        Player.Tap(play);
-        Player.Wait(0.1f);
+        foreach (string button in buttons)
+        {
+            Player.Tap(button);
+            Player.Wait(1);
+        }
         Assert.Equal("Pre Match Loader Scene", Application.loadedLevelName);
         Assert.Equal(mode, Blackboard.Instance.gameMode);
         Assert.Equal(mode == Blackboard.GameMode.League, Blackboard.Instance.currentLeagueMatch != null);
