@@ -159,7 +159,10 @@ public static partial class Scenes
         cards.playerLabel = Label("Player Team", versus);
         cards.oponentLabel = Label("Opponent Team", versus);
         PlayButton(versus, "Play Team Challenge", Blackboard.GameMode.TeamChallenge);
-        Button(menu, "Back Button", MenuTypes.Back);
+        // Back also brings the club list back, so another club can be picked next time.
+        GameObject back = Button(menu, "Back Button", MenuTypes.Back);
+        back.AddComponent<UIButton>();
+        OnClick(back, controller, "BackButtonPressed");
 
         TeamChallengeScoreMenuController scores = hud.teamChallengeScoreMenu.AddComponent<TeamChallengeScoreMenuController>();
         Transform score = hud.teamChallengeScoreMenu.transform;

@@ -4,8 +4,10 @@ using UnityEngine;
 /// A menu button: ShowMenu opens its menu (Back included), LeagueN and TournamentN choose that
 /// slot and go on to the team choice, Play starts a match of its game mode. The slot of the league
 /// or cup in progress (saved with its index) goes on with it; another slot gives it up, so that
-/// slot's own starts at Play. A button that opens a mode's menu (a ShowMenu with a game mode, the
-/// slots) sets that mode first, so the team menu is set up for it.
+/// slot's own starts at Play. One that ended before its prize was shown (the app closed after its
+/// last match) shows that prize, under its own saved index, at any slot's tap; the prize panel
+/// then drops it. A button that opens a mode's menu (a ShowMenu with a game mode, the slots) sets
+/// that mode first, so the team menu is set up for it.
 /// </summary>
 public class MenuHudInput : MonoBehaviour {
 
@@ -53,7 +55,13 @@ public class MenuHudInput : MonoBehaviour {
 			if (manager.isLeagueLocked(buttonType)) return;
 			int league = manager.indexForButtonType(buttonType);
 			if (CompetitionManager.Instance.CurrentLeague == null) CompetitionManager.Instance.LoadLeague();
-			if (CompetitionManager.Instance.CurrentLeague != null && league != blackboard.selectedLeague) CompetitionManager.Instance.DeleteLeague();
+			League current = CompetitionManager.Instance.CurrentLeague;
+			if (current != null && current.CurrentStage == current.Stages.Count) {
+				SetGameMode(manager, blackboard, Blackboard.GameMode.League);
+				manager.menuHud.ShowMenu(MenuTypes.Prize);
+				return;
+			}
+			if (current != null && league != blackboard.selectedLeague) CompetitionManager.Instance.DeleteLeague();
 			blackboard.selectedLeague = league;
 			SetGameMode(manager, blackboard, Blackboard.GameMode.League);
 			manager.menuHud.ShowMenu(MenuTypes.FriendlyTeam);
@@ -62,7 +70,13 @@ public class MenuHudInput : MonoBehaviour {
 			if (manager.isTournamentLocked(buttonType)) return;
 			int cup = manager.indexForButtonType(buttonType);
 			if (CompetitionManager.Instance.CurrentTournament == null) CompetitionManager.Instance.LoadTournament();
-			if (CompetitionManager.Instance.CurrentTournament != null && cup != blackboard.selectedTournament) CompetitionManager.Instance.DeleteTournament();
+			Tournament current = CompetitionManager.Instance.CurrentTournament;
+			if (current != null && current.CurrentPhase == Phase.Ended) {
+				SetGameMode(manager, blackboard, Blackboard.GameMode.Tournament);
+				manager.menuHud.ShowMenu(MenuTypes.Prize);
+				return;
+			}
+			if (current != null && cup != blackboard.selectedTournament) CompetitionManager.Instance.DeleteTournament();
 			blackboard.selectedTournament = cup;
 			SetGameMode(manager, blackboard, Blackboard.GameMode.Tournament);
 			manager.menuHud.ShowMenu(MenuTypes.FriendlyTeam);

@@ -220,6 +220,33 @@ public class CompetitionTests : GameTest
         Assert.Equal((0, Phase.QuarterFinal), (Blackboard.Instance.selectedTournament, Competitions.CurrentTournament.CurrentPhase));
     }
 
+    /// <summary>The app closed on the score panel of a cup's final: at the next start the slot shows the prize.</summary>
+    [Fact]
+    public void ACupEndedBeforeItsPrizeWasShownShowsItAtItsSlotAndTheSlotThenStartsANewCup()
+    {
+        OpenTheCupsWithUnlocked(0);
+        Player.Tap("Tournament Menu/Cups/Scroll View/Grid/Cup 1/Button"); Player.Wait(1);
+        MenuManager.Instance.CreateTournament();
+        PlayCup(1, 0);
+        PlayCup(1, 0);
+        Player.Tap("Play Cup");
+        PlayMatch(1, 0);
+        Assert.Equal(Phase.Ended, Competitions.CurrentTournament.CurrentPhase);
+
+        Restart();
+        OpenTheCupsWithUnlocked(0);
+        int coins = Blackboard.Instance.coins;
+        Player.Tap("Tournament Menu/Cups/Scroll View/Grid/Cup 1/Button"); Player.Wait(3);
+        Assert.Equal(Localization.Get("COMPETITIONCHAMPION"), Text("Prize Menu/Title"));
+        Assert.Equal(coins + 750, Blackboard.Instance.coins);
+        Assert.True(MenuManager.Instance.tournamentList[0].won);
+        Player.Tap("Prize Menu/Back Button"); Player.Wait(1);
+        Player.Tap("Tournament Button"); Player.Wait(1);
+        Player.Tap("Tournament Menu/Cups/Scroll View/Grid/Cup 1/Button"); Player.Wait(1);
+        Player.Tap("Play Cup");
+        Assert.Equal(("Pre Match Loader Scene", Phase.QuarterFinal), (Application.loadedLevelName, Competitions.CurrentTournament.CurrentPhase));
+    }
+
     [Fact]
     public void CupGroupTablesShowEachGroupsStandingsAfterAPlayedStage()
     {
@@ -335,6 +362,10 @@ public class CompetitionTests : GameTest
         Player.Tap("Team Challenge Button"); Player.Wait(1);
         Assert.Null(Player.Find("Play Team Challenge"));
         Assert.Null(Player.Find("Emblem SPA"));
+        Player.Tap("Emblem VAL"); Player.Wait(1);
+        Player.Tap("Team Challenge Menu/Back Button"); Player.Wait(1);
+        Player.Tap("Team Challenge Button"); Player.Wait(1);
+        Assert.Null(Player.Find("Play Team Challenge"));
         Player.Tap("Emblem RMA"); Player.Wait(1);
         Assert.Equal("REAL MADRID", Text("Versus/Opponent Team"));
         Player.Tap("Play Team Challenge");
