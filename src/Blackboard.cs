@@ -1711,7 +1711,7 @@ public class Blackboard : Singleton<Blackboard>
 
 	public const float BestTimeWaiting = 0.1f;
 	public const string WatchVideoToRetryTournament = "Watch.Video.To.Retry.Tournament";
-	public const string WatchVideoToRetryLeague = "Watch.Video.To.Retry.Tournament";
+	public const string WatchVideoToRetryLeague = "Watch.Video.To.Retry.League";
 	public const string TriesTournament = "Tries.Tournament";
 	public const string TriesLeague = "Tries.League";
 	public const float WorstTimeWaiting = 0.6f;	
