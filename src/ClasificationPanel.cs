@@ -7,6 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class ClasificationPanel : MonoBehaviour
 {
+    private Dictionary<UIWidget, Color> defaultTextColors = new Dictionary<UIWidget, Color>();
     void Start()
     {
         CompetitionManager.Instance.OnLeagueSimulated += UpdateLeagueTable;
@@ -64,6 +65,8 @@ public class ClasificationPanel : MonoBehaviour
                 teamInfoPanel.FindChild("SpriteBackground").GetComponent<UITexture>().color = Color.white;
             }
 
+            RestoreTextColors(teamInfoPanel);
+
             if ( CompetitionManager.Instance.CurrentLeague.PlayerTeam.Name == clasification[i].Name )
             {
                 // Text on the player's row turns white for contrast against the dark blue
@@ -87,6 +90,19 @@ public class ClasificationPanel : MonoBehaviour
         Singleton<SingletonAnalyticsManager>.Instance.RankingLeague(playerPosition);
 
         Debug.LogWarning("Current Team Index: " + playerPosition);
+    }
+
+    private void RestoreTextColors(Transform row)
+    {
+        string[] names = { "Name", "Position", "Points", "Played", "Favor", "Against", "Lost", "Draw", "Won" };
+        foreach (string n in names)
+        {
+            UIWidget widget = row.FindChild(n).GetComponent<UIWidget>();
+            if (!defaultTextColors.ContainsKey(widget))
+                defaultTextColors[widget] = widget.color;
+            else
+                widget.color = defaultTextColors[widget];
+        }
     }
 
     void OnDestroy()
