@@ -120,10 +120,9 @@ public class EditorPlayerLoader : PlayerEditorFather
                 // SkinChange must run before the prefs writes below, because it rewrites
                 // headSelected and eyesSelected to match the new skin.
                 SkinChange(path);
-                headSelected = path;
-                // The full skin-variant head path is stored, not the headSelected rewritten by
-                // SkinChange, so the saved head and the displayed head can differ in their shape
-                // part.
+                path = headSelected;
+                // The headSelected rewritten by SkinChange is stored, so the saved head keeps the
+                // shape part of the displayed head.
                 EncryptedPlayerPrefs.SetString(pathsKeys.Head_path.ToString(), path);
                 EncryptedPlayerPrefs.SetString(pathsKeys.Skin_path.ToString(), skinColorSelected.ToString());
                 // Eyes are saved here because EyesSkinChange may have swapped their
