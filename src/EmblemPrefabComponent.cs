@@ -112,8 +112,8 @@ public class EmblemPrefabComponent : MonoBehaviour {
 		// Load textures
 		string idPlayer = "Players/" + TeamID + "_Team";
 		playerTexture.mainTexture = ( Texture )Resources.Load( idPlayer, typeof( Texture ) );
-		// Reached even when team is null, where this line throws.
-		labelCountry.GetComponent<UILabel>().text = team.Name.ToUpper();
+		// Left blank when team is null.
+		labelCountry.GetComponent<UILabel>().text = team != null ? team.Name.ToUpper() : "";
 		string id = "Teams/" + TeamID + "_emblem";
 		emblemTexture.mainTexture = ( Texture )Resources.Load( id, typeof( Texture ) );
 		
