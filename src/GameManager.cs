@@ -188,11 +188,15 @@ public class GameManager : MonoBehaviour
 
 	void OnEnable()
 	{
+        SingletonVideoAdsManager.Instance.SingletonManagerStateChanged -= VideoAdsStateChanged;
         SingletonVideoAdsManager.Instance.SingletonManagerStateChanged += VideoAdsStateChanged;
 	}
 
 	void OnDisable()
 	{
+        if (SingletonVideoAdsManager.IsInstanceValid) {
+            SingletonVideoAdsManager.Instance.SingletonManagerStateChanged -= VideoAdsStateChanged;
+        }
 	}
 
     public void InitTeamChallenge() 
