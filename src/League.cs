@@ -265,6 +265,10 @@ public class League
         string sResult = "Round #" + RoundCounter.ToString() + " ";
         for (int x = 0; x < B_Side.Length; x++)
         {
+            if (A_Side[x] > Teams.Count || B_Side[x] > Teams.Count)
+            {
+                continue;
+            }
             sResult += (string.Format("Team {0} - Team {1};", A_Side[x], B_Side[x]));
             Match match = new Match();
             match.Local = Teams[A_Side[x] - 1];
@@ -600,6 +604,10 @@ public class League
     public void LoadBackup()
     {
         var backup = DataUtils.Retrieve("league_savename_backup");
+        if (string.IsNullOrEmpty(backup))
+        {
+            return;
+        }
 
         // The backup replaces the main save and its own slot is removed, so a second LoadBackup
         // finds no backup to copy.
