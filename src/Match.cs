@@ -10,7 +10,7 @@ public class Match{
 	/// Candidate 1 is checked last, so it decides the match when it faces candidate 2.
 	/// </summary>
 	private int TweakTheSimulationForTheLeagueInGroupStage(){
-		int soggetto = 0;
+		int soggetto = -1;
 		if (EncryptedPlayerPrefs.GetString("Candidate2ForTournament") != null) {
 			if(Local.ID == EncryptedPlayerPrefs.GetString("Candidate2ForTournament")){
 				soggetto = 0;//local win
@@ -32,11 +32,11 @@ public class Match{
 
 	/// <summary>
 	/// Candidate 1 is checked after candidate 2, so when both candidates meet, candidate 1's
-	/// outcome is the one kept. Returns 0 for a local win and 1 for a visitor win, and 0 when
+	/// outcome is the one kept. Returns 0 for a local win and 1 for a visitor win, and -1 when
 	/// neither candidate plays.
 	/// </summary>
 	private int TweakTheSimulationForTheLeague(ref bool allowTie){
-		int soggetto = 0;
+		int soggetto = -1;
 
 		//por defecto el candidato 2 tiene que perder pero quizas el que simula el partido es el candidato 2 
 		//cuando este es el caso hacemos una excepcion a las condiciones del candidato 2
@@ -140,7 +140,7 @@ public class Match{
 	}
 
 	private int TweakTheSimulationForTheTournament(){
-		int soggetto = 0;
+		int soggetto = -1;
 		if (EncryptedPlayerPrefs.GetString ("Candidate2ForTournament") != null) {
 			if(Local.ID == EncryptedPlayerPrefs.GetString("Candidate2ForTournament")){
 				soggetto = 0;//local win
@@ -159,24 +159,33 @@ public class Match{
 	}
 
 	/// <summary>
-	/// Scores stay -1 until this runs. The raffle result is replaced in league mode and in
-	/// tournament group and knockout phases, so there strength only matters when neither candidate
-	/// plays.
+	/// Scores stay -1 until this runs. In league mode and in tournament group and knockout phases
+	/// the raffle result is replaced when a candidate plays, so there strength only matters when
+	/// neither candidate plays.
 	/// </summary>
 	public void Simulate(bool allowTie){
 		int score = raffle ();
 		//soggetto is local win is equal 0
 		//soggetto is visitor win is equal 1
 		if (Blackboard.Instance.gameMode == Blackboard.GameMode.League) {
-			score = TweakTheSimulationForTheLeague (ref allowTie);
+			int leagueScore = TweakTheSimulationForTheLeague (ref allowTie);
+			if (leagueScore != -1) {
+				score = leagueScore;
+			}
 		} else if (Blackboard.Instance.gameMode == Blackboard.GameMode.Tournament) {
 			if (CompetitionManager.Instance.CurrentTournament.CurrentPhase == Phase.GroupStage) {
-				score = TweakTheSimulationForTheLeagueInGroupStage ();
+				int groupScore = TweakTheSimulationForTheLeagueInGroupStage ();
+				if (groupScore != -1) {
+					score = groupScore;
+				}
 				allowTie = false;
 			} else if (CompetitionManager.Instance.CurrentTournament.CurrentPhase == Phase.RoundOf16 || 
 							CompetitionManager.Instance.CurrentTournament.CurrentPhase == Phase.QuarterFinal ||
 							CompetitionManager.Instance.CurrentTournament.CurrentPhase == Phase.SemiFinal) {
-				score = TweakTheSimulationForTheTournament ();
+				int knockoutScore = TweakTheSimulationForTheTournament ();
+				if (knockoutScore != -1) {
+					score = knockoutScore;
+				}
 				allowTie = false;
 			}
 		}
