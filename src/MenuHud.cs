@@ -298,6 +298,7 @@ public class MenuHud : MonoBehaviour {
 					
 				currentMenu = scoreMenu;
 					
+				MenuManager.Instance.TriggerOnMenuChanged(currentMenu.name);
 			}//El usuario aun sigue en la pantalla de puntajes.
 			else if ( (CompetitionManager.Instance.CurrentTournament.CurrentPhase == Phase.SemiFinal) || 
 				 (CompetitionManager.Instance.CurrentTournament.CurrentPhase == Phase.Final)) {
@@ -361,7 +362,7 @@ public class MenuHud : MonoBehaviour {
 			PushToStackActivating(teamChallengeScoreMenu);
 			teamChallengeScoreMenu.transform.localPosition = Vector3.zero;
 			
-			currentMenu = scoreMenu;
+			currentMenu = teamChallengeScoreMenu;
 			MenuManager.Instance.TriggerOnMenuChanged(currentMenu.name);
 			
 		}
