@@ -1342,10 +1342,10 @@ public class MenuManager : MonoBehaviour
 		panelEquipVisitor.clipOffset = new Vector2(Blackboard.Instance.indexOpponent * emblemCellWidth, 0);
 
 		ScrollViewHolder = survivalScrollViewGrid.transform.parent.gameObject;
-		ScrollViewHolder.transform.localPosition = new Vector3(Blackboard.Instance.indexTeam * emblemCellWidth * -1, 0, 0);
+		ScrollViewHolder.transform.localPosition = new Vector3(Blackboard.Instance.indexSurvival * emblemCellWidth * -1, 0, 0);
 
 		UIPanel panelEquipSurvival = ScrollViewHolder.GetComponent<UIPanel>();
-		panelEquipSurvival.clipOffset = new Vector2(Blackboard.Instance.indexTeam * emblemCellWidth, 0);
+		panelEquipSurvival.clipOffset = new Vector2(Blackboard.Instance.indexSurvival * emblemCellWidth, 0);
 	}
 	
 	void LoadShopInfo()
