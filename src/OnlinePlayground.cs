@@ -41,9 +41,13 @@ public class OnlinePlayground : MonoBehaviour
 	
 	}
 
+	void OnDestroy ()
+	{
+		Destroy();
+	}
+
 	/// <summary>
-	/// A private method named Destroy is not a Unity callback and is never called automatically, so
-	/// the unsubscribe here only runs if something calls it.
+	/// A private method named Destroy is not a Unity callback, so OnDestroy calls it.
 	/// </summary>
 	private void Destroy()
 	{
