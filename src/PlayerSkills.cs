@@ -657,6 +657,7 @@ public class PlayerSkills : MonoBehaviour
 	private void HandleExchallengeSucefull ()
 	{
 		MessageExchangeMoney.ExchallengeSucefull -= HandleExchallengeSucefull;
+		coinsNeeded = 0;
 	}
 	
 	void SendUnlockedTickToAnalytics() {
@@ -1077,6 +1078,7 @@ public class PlayerSkills : MonoBehaviour
 		if(Blackboard.Instance.gems >= coinsNeeded / 200) {
 			Blackboard.Instance.coins += coinsNeeded;
 			Blackboard.Instance.AddOrSubstractCoinsAnimatingTheLabel(false, false, coinsNeeded / 200);
+			coinsNeeded = 0;
 			SingletonMessagesCenter.Instance.CloseCurrentMessage();
 		} else {
 			SingletonMessagesCenter.Instance.CloseCurrentMessage();

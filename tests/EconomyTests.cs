@@ -150,6 +150,7 @@ public class EconomyTests : GameTest
     [Fact]
     public void SkillsBoughtWithCoinsRaiseTheLevelWhoseMessagePaysItsGems()
     {
+        GoogleIAB.SucceedNextPurchase(ProductID(IAP.Gems1), "0,99 €");
         StartGame();
         TakeTheDaysReward();
         Player.Tap("Play Button");
@@ -179,6 +180,21 @@ public class EconomyTests : GameTest
         Player.Wait(1);
         Assert.NotEqual("MessageLevelUp(Clone)", Top());
         Assert.Equal(15, Blackboard.Instance.gems);
+
+        // A shortfall declined, then gems bought twice: the shortfall's coins come with the first purchase only.
+        Player.Tap("speed/Button");
+        Player.Wait(1);
+        Player.Tap("MessageExchangeMoney(Clone)/Cancel");
+        Player.Wait(1);
+        int[] coins = new int[2];
+        for (int i = 0; i < 2; i++)
+        {
+            GoogleIAB.SucceedNextPurchase(ProductID(IAP.Gems1));
+            Singleton<SingletonInAppManager>.Instance.Purchase(IAP.Gems1);
+            Player.Wait(3);
+            coins[i] = Blackboard.Instance.coins;
+        }
+        Assert.Equal(coins[0], coins[1]);
         Assert.Empty(Engine.errors);
     }
 
