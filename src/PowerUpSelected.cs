@@ -33,7 +33,7 @@ public class PowerUpSelected : MonoBehaviour {
 			return;
 		}
 		
-		if(MenuManager.Instance.powerupsList != null ){
+		if(MenuManager.Instance != null && MenuManager.Instance.powerupsList != null ){
 			for (int i = 0; i < MenuManager.Instance.powerupsList.Count; i++) {
 				// Ids are compared as zero-padded strings: selectedPowerup 7 becomes "07", so list
 				// ids must use two digits.
