@@ -236,9 +236,9 @@ public class PrizePanel : MonoBehaviour
 					Singleton<SingletonAnalyticsManager>.Instance.DesignCupLose();
 				}
 			}
-			// Set even when the competition is not over, so a placeholder result also blocks any
-			// later refresh until this component is recreated.
-			prizePanelLoaded = true;
+			// Set only once the competition is over, so a placeholder result does not block a
+			// later refresh.
+			prizePanelLoaded = (posFixedGroupPhase == Phase.Ended);
 		}
 
 	}
@@ -272,9 +272,9 @@ public class PrizePanel : MonoBehaviour
 			int nStages = CompetitionManager.Instance.CurrentLeague.Stages.Count;
 			int currentStage = CompetitionManager.Instance.CurrentLeague.CurrentStage;
 
-			// The league counts as finished once currentStage reaches the last index (nStages -
-			// 1), while LeagueEnded below requires CurrentStage == Stages.Count.
-			if (currentStage < nStages - 1) 
+			// The league counts as finished once currentStage reaches nStages, matching
+			// LeagueEnded below, which requires CurrentStage == Stages.Count.
+			if (currentStage < nStages) 
 			{
 				title.GetComponent<UILabel> ().text = "WIP...";
 			} 
@@ -365,7 +365,7 @@ public class PrizePanel : MonoBehaviour
 					Singleton<SingletonAnalyticsManager>.Instance.DesignLeagueLose();
 				}
 			}
-			prizePanelLoaded = true;
+			prizePanelLoaded = (currentStage >= nStages);
 		}
 
 	}
