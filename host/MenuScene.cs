@@ -120,6 +120,7 @@ public static partial class Scenes
         hud.playerConfigMenu = Menu(hud, "Player Configuration Menu");
         hud.shopMenu = Menu(hud, "Shop Menu");
         hud.scoreMenu = Menu(hud, "Score Panel");
+        hud.scoreMenu.tag = "Score";
         hud.prizeMenu = Menu(hud, "Prize Menu");
         hud.leagueTableMenu = Menu(hud, "League Table Menu");
         hud.tournamentPreviousLeagueMenu = Menu(hud, "Tournament Previous League Menu");

@@ -35,6 +35,7 @@ public class ScorePanel : MonoBehaviour {
 	private int matchCoins;
 	private int goalsCoins;
 	private int totalCoins;
+	private bool rewardCredited;
 	
 	private uint playerGoals;
 	private uint opponentGoals;
@@ -528,11 +529,12 @@ public class ScorePanel : MonoBehaviour {
     }
 	
 	/// <summary>
-	/// Credits totalCoins each time it is called: at the end of Start and whenever the challenge
+	/// Credits totalCoins once, on the first call: at the end of Start or when the challenge
 	/// message closes in this panel. Analytics record only wins and draws.
 	/// </summary>
 	private void ManageTheRewardObtained(){
-		if(this.totalCoins > 0){
+		if(this.totalCoins > 0 && !this.rewardCredited){
+			this.rewardCredited = true;
 			Singleton<Blackboard>.Instance.AddOrSubstractCoinsAnimatingTheLabel(true,true,this.totalCoins);
 			
 			if (this.playerGoals > this.opponentGoals) {

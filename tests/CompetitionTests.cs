@@ -409,6 +409,13 @@ public class CompetitionTests : GameTest
         bool[] completed = ChallengeManager.Instance.GetChallengesForTeam(rival).Select(c => c.Completed).ToArray();
         Assert.Equal(new[] { true, true, false, false, true }, completed.Where((c, i) => i != 4));
         Assert.Equal(completed, Enumerable.Range(1, 6).Select(i => Player.Find("MessageChallengueUnlocked(Clone)/Tick " + i) != null));
+        // A pop-up closed over the challenges' one on the score panel: the match's coins are not credited again.
+        int coins = Blackboard.Instance.coins;
+        SingletonMessagesCenter.Instance.EnqueueAndShowNow(new Message { Type = Message.MessageType.Information, param1 = "On top" });
+        Player.Wait(1);
+        Player.Tap("MessageInformation(Clone)/OK");
+        Player.Wait(2);
+        Assert.Equal(coins, Blackboard.Instance.coins);
         Restart();
         StartGame();
         Assert.Equal(completed, ChallengeManager.Instance.GetChallengesForTeam(rival).Select(c => c.Completed));
