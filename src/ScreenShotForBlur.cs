@@ -10,6 +10,8 @@ public class ScreenShotForBlur : MonoBehaviour
 {
 	private const int height = 1550;
 
+	private Texture2D screenshotTexture;
+
 	public static event Action OnScreenshotForBlurBlurDone;
 
 	public void TakeScreenshot(RenderTexture rt)
@@ -35,6 +37,11 @@ public class ScreenShotForBlur : MonoBehaviour
 		RenderTexture.active = rt;
 		texture2D.ReadPixels(new Rect(0f, 0f, (float)width, (float)height), 0, 0, false);
 		texture2D.Apply();
+		if (this.screenshotTexture != null)
+		{
+			UnityEngine.Object.Destroy(this.screenshotTexture);
+		}
+		this.screenshotTexture = texture2D;
 		component.mainTexture = texture2D;
 		// Keeps the aspect ratio at a fixed height of 1550; e.g. a 1024x768 capture gives
 		// 1550*1024/768 = 2066 wide.
