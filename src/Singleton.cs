@@ -69,8 +69,13 @@ using UnityEngine;
 				
 			}	
 		}
-	    public void OnDestroy ()
+	    void OnApplicationQuit ()
 	    {
 	        applicationIsQuitting = true;
+	    }
+	    public void OnDestroy ()
+	    {
+	        if (_instance == this)
+	            _instance = null;
 	    }
 	}
