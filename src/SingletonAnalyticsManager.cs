@@ -316,9 +316,9 @@ public class SingletonAnalyticsManager : Singleton<SingletonAnalyticsManager>
 			competitionId = (Singleton<Blackboard>.Instance.selectedTournament).ToString("00");
 			break;
 		case Blackboard.GameMode.Survival:
-			// Unlike the start event, the round is not zero-padded here, so round 7 is sent as
-			// "7".
-			phase = CompetitionManager.Instance.CurrentSurvival.Round.ToString();
+			// As in the start event, the round is zero-padded here, so round 7 is sent as
+			// "007".
+			phase = CompetitionManager.Instance.CurrentSurvival.Round.ToString("000");
 			competitionId = "Survival";
 			break;
 		case Blackboard.GameMode.TeamChallenge:
@@ -331,7 +331,7 @@ public class SingletonAnalyticsManager : Singleton<SingletonAnalyticsManager>
 
 		GameAnalyticsSDK.GA_Progression.NewEvent(gaProgressionStatus,
 			Singleton<Blackboard>.Instance.gameMode.ToString()+"_"+phase,
-			Singleton<Blackboard>.Instance.gameMode.ToString()+"_"+competitionId,
+			(competitionId == Singleton<Blackboard>.Instance.gameMode.ToString() ? competitionId : Singleton<Blackboard>.Instance.gameMode.ToString()+"_"+competitionId),
 			PlayerLevelIntToString( Singleton<Blackboard>.Instance.GetPlayerTotalSkillUpgrades() ),
 			goalsDelta
 		);
