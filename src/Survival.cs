@@ -37,10 +37,10 @@ public class Survival{
 	}
 
 	/// <summary>
-	/// Matches on Local and Visitor identity. The first match found is replaced.
+	/// Matches on Local and Visitor identity. The most recent match found is replaced.
 	/// </summary>
 	public void UpdateScoreMatch(Match match){
-		for (int i = 0; i < Historic.Count; i++) {
+		for (int i = Historic.Count - 1; i >= 0; i--) {
 			Match m = Historic [i];
 			if (m.Local == match.Local && m.Visitor == match.Visitor) {
 				Historic [i] = match;
