@@ -611,6 +611,10 @@ public class Tournament
     public void LoadBackup()
     {
         string jsonBackup = DataUtils.Retrieve("tournament_savename_backup");
+        if (string.IsNullOrEmpty(jsonBackup))
+        {
+            return;
+        }
         DataUtils.Delete("tournament_savename");
         DataUtils.Delete("tournament_savename_backup");
         DataUtils.Store(jsonBackup, "tournament_savename");
