@@ -288,23 +288,23 @@ public class Match{
 	/// </summary>
 	private int raffle(){
 		int randomResult = -1;
-		float[] asdf=new float[]{Local.Quality,Visitor.Quality};
+		float[] qualities=new float[]{Local.Quality,Visitor.Quality};
 		float total = 0;
-		for (int i = 0; i < asdf.Length; i++) {
-			total+= asdf[i];
+		for (int i = 0; i < qualities.Length; i++) {
+			total+= qualities[i];
 		}
 		float num = Random.Range(0,total);
 		float parts = 0f;
 		// The loop stops before the last entry; anything not under the local share falls through
 		// to the visitor below.
-		for(int i = 0;i < asdf.Length-1; i++){
-				parts+= asdf[i];
+		for(int i = 0;i < qualities.Length-1; i++){
+				parts+= qualities[i];
 				if (num <parts) {
 					randomResult = i;
 				}
 		}
 		if (randomResult == -1) {
-			randomResult = asdf.Length-1;
+			randomResult = qualities.Length-1;
 		}
 		return randomResult;
 	}
