@@ -129,7 +129,7 @@ public class GameManager : MonoBehaviour
     public bool inCountdown;
     public string selectedTeam;
     public int selectedPlayerId;
-    private bool test;
+    private bool pauseStarted;
     private bool visualEffectsSupported = true;
     #region Singleton implementation
     private static GameManager instance;
@@ -683,7 +683,7 @@ public class GameManager : MonoBehaviour
 			Time.timeScale = 1;
 			gameState = Game.Running;
 			SingletonEngagementManager.Instance.EveryplayResumeRecording();
-			test=false;
+			pauseStarted=false;
 		}
     }
 
@@ -1009,13 +1009,13 @@ public class GameManager : MonoBehaviour
     
     private void PauseWillLoad()
     {
-		// test is set on the first paused frame and cleared in PauseTweenAlphaEnded. Because of
-		// this, timeScale is set to 0 and the pause tween starts only once per pause.
-		if (test) 
+		// pauseStarted is set on the first paused frame and cleared in PauseTweenAlphaEnded. Because
+		// of this, timeScale is set to 0 and the pause tween starts only once per pause.
+		if (pauseStarted) 
 		{
 			return;
 		}
-		test=true;
+		pauseStarted=true;
         if (Time.timeScale != 0) Time.timeScale = 0;
         if (!pauseLoaded) {			
 			gameHud.PauseAlphaTween();
