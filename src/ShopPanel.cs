@@ -206,47 +206,47 @@ public class ShopPanel : MonoBehaviour
 			}
 		}
 		this.AnimateActivePanel();
-		TweenAlpha tweenAlpha2 = TweenAlpha.Begin(this.textLabelDescriptionPanel.gameObject, 0.4f, 1f);
-		tweenAlpha2.delay = 0.2f;
+		TweenAlpha fadeIn = TweenAlpha.Begin(this.textLabelDescriptionPanel.gameObject, 0.4f, 1f);
+		fadeIn.delay = 0.2f;
 	}
 
 	public void AnimateActivePanel()
 	{
 		// Each row fades in over 0.4 s, starting 0.2 s after the previous, so row 5 starts at 1.0
 		// s and ends at 1.4 s.
-		float num = 0.2f;
-		float num2 = 0.4f;
+		float rowDelay = 0.2f;
+		float fadeDuration = 0.4f;
 		if (this.selectedTab == Tab.Coins)
 		{
 			for (int i = 1; i <= 5; i++)
 			{
-				GameObject gameObject = this.coinsPanel.transform.FindChild("Coins " + i).gameObject;
-				TweenAlpha tweenAlpha = TweenAlpha.Begin(gameObject, 0f, 0f);
-				tweenAlpha.delay = 0f;
-				TweenAlpha tweenAlpha2 = TweenAlpha.Begin(gameObject, num2, 1f);
-				tweenAlpha2.delay = 0f + num * (float)i;
+				GameObject row = this.coinsPanel.transform.FindChild("Coins " + i).gameObject;
+				TweenAlpha hide = TweenAlpha.Begin(row, 0f, 0f);
+				hide.delay = 0f;
+				TweenAlpha fadeIn = TweenAlpha.Begin(row, fadeDuration, 1f);
+				fadeIn.delay = rowDelay * i;
 			}
 		}
 		else if (this.selectedTab == Tab.Gems)
 		{
 			for (int j = 1; j <= 5; j++)
 			{
-				GameObject gameObject2 = this.gemsPanel.transform.FindChild("Gems " + j).gameObject;
-				TweenAlpha tweenAlpha3 = TweenAlpha.Begin(gameObject2, 0f, 0f);
-				tweenAlpha3.delay = 0f;
-				TweenAlpha tweenAlpha4 = TweenAlpha.Begin(gameObject2, num2, 1f);
-				tweenAlpha4.delay = 0f + num * (float)j;
+				GameObject row = this.gemsPanel.transform.FindChild("Gems " + j).gameObject;
+				TweenAlpha hide = TweenAlpha.Begin(row, 0f, 0f);
+				hide.delay = 0f;
+				TweenAlpha fadeIn = TweenAlpha.Begin(row, fadeDuration, 1f);
+				fadeIn.delay = rowDelay * j;
 			}
 		}
 		else if (this.selectedTab == Tab.Free)
 		{
 			for (int k = 1; k <= 5; k++)
 			{
-				GameObject gameObject3 = this.freePanel.transform.FindChild("Free " + k).gameObject;
-				TweenAlpha tweenAlpha5 = TweenAlpha.Begin(gameObject3, 0f, 0f);
-				tweenAlpha5.delay = 0f;
-				TweenAlpha tweenAlpha6 = TweenAlpha.Begin(gameObject3, num2, 1f);
-				tweenAlpha6.delay = 0f + num * (float)k;
+				GameObject row = this.freePanel.transform.FindChild("Free " + k).gameObject;
+				TweenAlpha hide = TweenAlpha.Begin(row, 0f, 0f);
+				hide.delay = 0f;
+				TweenAlpha fadeIn = TweenAlpha.Begin(row, fadeDuration, 1f);
+				fadeIn.delay = rowDelay * k;
 			}
 		}
 	}
@@ -442,16 +442,16 @@ public class ShopPanel : MonoBehaviour
 		{
 			// Positive here, since the balance is below the price; it is the gem shortfall used to
 			// pick a pack to suggest.
-			int num = iAPCurrency.GemsPrice - Singleton<Blackboard>.Instance.gems;
+			int gemsNeeded = iAPCurrency.GemsPrice - Singleton<Blackboard>.Instance.gems;
 			// The suggested pack is stored on the manager so the Yes answer of the dialog can buy
 			// it.
-			Singleton<SingletonInAppManager>.Instance.SuggestedIAP = Singleton<SingletonInAppManager>.Instance.FindIAP(Currency.Gems, num);
-			IAPCurrency iAPCurrency2 = Singleton<SingletonInAppManager>.Instance.GetIAPInfo(Singleton<SingletonInAppManager>.Instance.SuggestedIAP) as IAPCurrency;
+			Singleton<SingletonInAppManager>.Instance.SuggestedIAP = Singleton<SingletonInAppManager>.Instance.FindIAP(Currency.Gems, gemsNeeded);
+			IAPCurrency offeredPack = Singleton<SingletonInAppManager>.Instance.GetIAPInfo(Singleton<SingletonInAppManager>.Instance.SuggestedIAP) as IAPCurrency;
 			string text = Localization.Get("GEMSIAPOFFERED");
 			// Placeholder tokens in the localized text are replaced in this order.
-			text = text.Replace("GEMSNEEDED", num.ToString());
-			text = text.Replace("GEMSOFFERED", iAPCurrency2.TotalUnits.ToString());
-			text = text.Replace("PRICE", iAPCurrency2.Price.ToString());
+			text = text.Replace("GEMSNEEDED", gemsNeeded.ToString());
+			text = text.Replace("GEMSOFFERED", offeredPack.TotalUnits.ToString());
+			text = text.Replace("PRICE", offeredPack.Price.ToString());
 			Message message = new Message();
 			message.Type = Message.MessageType.YesOrNo;
 			message.param1 = text;

@@ -107,19 +107,19 @@ public class SingletonVideoAdsManager : Singleton<SingletonVideoAdsManager>
 		if (!this.startedVideoManager)
 		{
 			this.startedVideoManager = true;
-			GameObject gameObject = new GameObject("SponsorPayPLugin");
-			gameObject.AddComponent<SponsorPayPluginMonoBehaviour>();
-			gameObject.transform.localPosition = UnityEngine.Vector3.one;
-			gameObject.transform.localScale = UnityEngine.Vector3.one;
+			GameObject pluginObject = new GameObject("SponsorPayPLugin");
+			pluginObject.AddComponent<SponsorPayPluginMonoBehaviour>();
+			pluginObject.transform.localPosition = UnityEngine.Vector3.one;
+			pluginObject.transform.localScale = UnityEngine.Vector3.one;
 			// Parenting under this object ties the plugin's lifetime to the manager.
-			gameObject.transform.parent = base.gameObject.transform;
-			this.sponsorPayPluginMB = gameObject.GetComponent<SponsorPayPluginMonoBehaviour>();
-			string text = null;
-			string text2 = "YOUR_SPONSORPAY_APP_ID";
-			string text3 = "YOUR_SPONSORPAY_SECURITY_TOKEN";
-			UnityEngine.Debug.Log("VideoAdsManager - using ID: " + text2);
+			pluginObject.transform.parent = base.gameObject.transform;
+			this.sponsorPayPluginMB = pluginObject.GetComponent<SponsorPayPluginMonoBehaviour>();
+			string userId = null;
+			string appId = "YOUR_SPONSORPAY_APP_ID";
+			string securityToken = "YOUR_SPONSORPAY_SECURITY_TOKEN";
+			UnityEngine.Debug.Log("VideoAdsManager - using ID: " + appId);
 			this.sponsorPayPlugin = SponsorPayPluginMonoBehaviour.PluginInstance;
-			this.sponsorPayPlugin.Start(text2, text, text3);
+			this.sponsorPayPlugin.Start(appId, userId, securityToken);
 			this.sponsorPayPlugin.OnNativeExceptionReceived += new NativeExceptionHandler(this.OnNativeExceptionReceivedFromSDK);
 			this.sponsorPayPlugin.OnBrandEngageRequestResponseReceived += new BrandEngageRequestResponseReceivedHandler(this.OnSPBrandEngageResponseReceived);
 			this.sponsorPayPlugin.OnBrandEngageRequestErrorReceived += new BrandEngageRequestErrorReceivedHandler(this.OnSPBrandEngageErrorReceived);
@@ -330,8 +330,7 @@ public class SingletonVideoAdsManager : Singleton<SingletonVideoAdsManager>
 	public bool CanShowVideo()
 	{
 		// True only after a positive offer response and before the timeout.
-		bool flag = !this.timeoutReached && this._campaignsAvailable;
-		return flag;
+		return !this.timeoutReached && this._campaignsAvailable;
 	}
 
 	public bool GetCampaignsAvailable()
@@ -547,10 +546,10 @@ public class SingletonVideoAdsManager : Singleton<SingletonVideoAdsManager>
 				if (component != null)
 				{
 					// Rewrites the open loading message in place instead of queuing a new one.
-					UILabel component2 = component.transform.FindChild("Data/Text").GetComponent<UILabel>();
-					if (component2 != null)
+					UILabel text = component.transform.FindChild("Data/Text").GetComponent<UILabel>();
+					if (text != null)
 					{
-						component2.text = Localization.Get("TRYAGAINLATER");
+						text.text = Localization.Get("TRYAGAINLATER");
 						component.EnableOKButton();
 						if (this.SingletonManagerStateChangedInDailyReward != null)
 						{

@@ -62,9 +62,9 @@ public class SplashPanel : MonoBehaviour
 	{
 		this.PlayMenuMusic();
 		Vector3 localPosition = this.logoGameObject.transform.localPosition;
-		float num = 20f;
+		float bobHeight = 20f;
 		// Bobs the logo 20 units up and back over 2.2 seconds, repeating forever.
-		TweenPosition tweenPosition = TweenPosition.Begin(this.logoGameObject, 2.2f, new Vector3(localPosition.x, localPosition.y + num, 0f));
+		TweenPosition tweenPosition = TweenPosition.Begin(this.logoGameObject, 2.2f, new Vector3(localPosition.x, localPosition.y + bobHeight, 0f));
 		tweenPosition.method = UITweener.Method.EaseInOut;
 		tweenPosition.style = UITweener.Style.PingPong;
 	}
