@@ -1,5 +1,5 @@
 // The host's scene table: for each scene the code loads, the objects that carry its scripts, the buttons its jobs
-// are pressed through and the inspector values the code needs; everything else is a placeholder (see DESIGN.md).
+// are pressed through and the inspector values the code needs; everything else is a placeholder.
 using UnityEngine;
 
 public static partial class Scenes

@@ -12,7 +12,7 @@ namespace UnityEngine
         internal bool activeSelfFlag = true;
         internal bool dontDestroyOnLoad;
         internal bool isTemplate;
-        /// <summary>A blank stand-in for scene or prefab content that is not written (see DESIGN.md).</summary>
+        /// <summary>A blank stand-in for scene or prefab content that is not written.</summary>
         public bool isPlaceholder;
         Transform ownTransform;
 
