@@ -255,8 +255,8 @@ public class League
     }
 
     /// <summary>
-    /// Builds one Match per slot, including both mirrored copies; CreateLeague keeps only the
-    /// halves it needs. PreprocessedStages is only created by CreateLeague.
+    /// Builds one Match per slot, including both mirrored copies, and skips the dummy team's
+    /// slots; CreateLeague keeps only the halves it needs. PreprocessedStages is only created by CreateLeague.
     /// </summary>
     public string GetCurrentRoundPreprocessed()
     {

@@ -127,8 +127,8 @@ public class PrizePanel : MonoBehaviour
 		{
 			Phase posFixedGroupPhase = CompetitionManager.Instance.CurrentTournament.CurrentPhase;
 
-			// A tournament that is not over yet only gets a placeholder title, but the panel is
-			// still marked as loaded below.
+			// A tournament that is not over yet only gets a placeholder title, and the panel is
+			// not marked as loaded below.
 			if (posFixedGroupPhase != Phase.Ended) 
 			{
 				title.GetComponent<UILabel> ().text = "WIP...";
