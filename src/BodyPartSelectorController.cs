@@ -153,9 +153,9 @@ public class BodyPartSelectorController : PlayerEditorFather {
 		// round-trip; anything else logs an error and becomes White.
 		skinColorSelected = SkinColorStringToEnum(EncryptedPlayerPrefs.GetString(pathsKeys.Skin_path.ToString(), "White"));
 
-		// GetSkinPath reads the field skinColor, not skinColorSelected. The limb paths therefore
-		// use whatever skinColor held before the assignment at the end of this method. On the
-		// first call from Awake, that is the field default.
+		// GetSkinPath reads the field skinColor, so it takes the saved skin before the limb paths
+		// are built.
+		skinColor = skinColorSelected;
 		string skinPath = GetSkinPath();
 		// The limb path is the skin folder plus the tag name. For White this gives
 		// "Tex/BodyParts/Skins/B/" followed by the Leg_Left name.
@@ -165,8 +165,6 @@ public class BodyPartSelectorController : PlayerEditorFather {
 		rightArmSelected = skinPath + bodyTag.Arm_Right;
 		leftHandSelected = skinPath + bodyTag.Hand_Left;
 		rightHandSelected = skinPath + bodyTag.Hand_Right;
-		// This runs after the limb paths are built, so it affects only later calls to GetSkinPath.
-		skinColor = skinColorSelected;
 	}
 
 	/// <summary>

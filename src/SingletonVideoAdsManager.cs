@@ -154,13 +154,14 @@ public class SingletonVideoAdsManager : Singleton<SingletonVideoAdsManager>
 			this.timeWaitingVideo += UnityEngine.Time.deltaTime;
 			if (this.timeWaitingVideo >= this.waitingVideoTimeout)
 			{
-				// timeoutReached makes CanShowVideo false, so a late positive response cannot
-				// start a video; DidHideInformationMessageHandler clears it afterwards.
-				this.timeoutReached = true;
 				this.timeWaitingVideo = 0f;
 				this.requestVideoStarted = false;
 				// This also clears requestInProgress, so the user can request again.
 				this.ShowTryAgainLaterMessage();
+				// Set after the message, whose reset would clear it. timeoutReached makes
+				// CanShowVideo false, so a late positive response cannot start a video;
+				// DidHideInformationMessageHandler clears it afterwards.
+				this.timeoutReached = true;
 			}
 		}
 	}
@@ -346,14 +347,15 @@ public class SingletonVideoAdsManager : Singleton<SingletonVideoAdsManager>
     {
         string strDate = EncryptedPlayerPrefs.GetString("Shop.VideoDate", string.Empty);
         int iVideoWatched = EncryptedPlayerPrefs.GetInt("Shop.Video", 0);
-        // GetString is given an empty default, so a missing key reaches TryParse; a failed parse
-        // leaves lastDate at DateTime.MinValue, which counts as a new day.
+        // GetString is given an empty default, so a missing key reaches TryParseExact; a failed
+        // parse leaves lastDate at DateTime.MinValue, which counts as a new day. The date is read
+        // in the form SaveVideoWatched writes, whatever the device's date order.
         if (strDate == null)
             return true;
 
         DateTime currDate = DateTime.Now;
         DateTime lastDate;
-        DateTime.TryParse(strDate, out lastDate);
+        DateTime.TryParseExact(strDate, "MM/dd/yyyy", null, System.Globalization.DateTimeStyles.None, out lastDate);
         bool canWatchVideo = false;
         // Days counts whole 24-hour spans, not calendar days: a date saved as midnight and read at
         // 23:00 the same day gives 0.

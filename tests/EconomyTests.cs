@@ -1,6 +1,7 @@
 // The economy and its pop-ups: the shop and in-app purchases, rewarded videos, the daily reward, level up and the
 // message centre.
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -64,10 +65,21 @@ public class EconomyTests : GameTest
     [Fact]
     public void VideosPayTheirZonesRewardOnceEachAndTheShopCountsItsDailyCap()
     {
+        CultureInfo.CurrentCulture = new CultureInfo("en-GB");    // a device whose dates are day-first
         StartGame();
         OpenShop();
         Player.Tap("Free Tab");
         Assert.Equal("+1", Text("Free 4/Label"));
+        // The device holds the offers' answer past the 10 s wait: the user is told to try later, and the late answer
+        // plays no video.
+        GameObject device = GameObject.Find("NativeMessages");
+        device.SetActive(false);
+        Player.Tap("Free 4/Button");
+        Player.Wait(11);
+        Assert.Equal("No video available. Try again later.", Text("MessageInformation(Clone)/Data/Text"));
+        device.SetActive(true);
+        Player.Wait(2);
+        Assert.Null(Player.Find("Collect"));
         for (int video = 1; video <= 5; video++)
         {
             Player.Tap("Free 4/Button");
